@@ -1,0 +1,48 @@
+using UnityEngine;
+
+public class DownBtn : MonoBehaviour
+{
+    public UnityEngine.UI.Image MyIm;
+    public Sprite[] AllBtnSp;
+    public Sprite[] AllBtnSpEn;
+    public Sprite[] AllSp;
+    int CurId;
+    public bool IsEn = false;
+    float ScrollValue;
+    private void Awake()
+    {
+        AllSp = new Sprite[5];
+    }
+    // Start is called before the first frame update
+    void Start()
+    {
+        CurId = 2;
+    }
+    public void ChangeToEn()
+    {
+    }
+    /// <summary>
+    /// Picks the sprite for index id from the English or the default array; id must be a valid
+    /// index into whichever array IsEn selects.
+    /// </summary>
+    public void ChangeBtn(int id)
+    {
+        if (IsEn)
+        {
+            // The English path sets sprite while the other path sets overrideSprite, so a later
+            // change of IsEn can leave an override showing over the new sprite.
+            MyIm.sprite = AllBtnSpEn[id];
+        }
+        else
+        {
+            MyIm.overrideSprite = AllBtnSp[id];
+        }
+        CurId = id;
+    }
+    public void IChange()
+    {
+    }
+    void Update()
+    {
+    }
+}

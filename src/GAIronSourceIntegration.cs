@@ -1,0 +1,12 @@
+using System;
+using UnityEngine;
+
+public class GAIronSourceIntegration
+{
+	/// <summary>
+	/// Empty body, so the callback is never invoked.
+	/// </summary>
+	public static void ListenForImpressions(Action<string> callback)
+	{
+	}
+}

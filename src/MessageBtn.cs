@@ -1,0 +1,26 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class MessageBtn : MonoBehaviour
+{
+    public string MyMessage;
+    public Text MyTxt;
+    public MatchMessage MatchMesage;
+    private MatchMessage temp;
+    private void Start()
+    {
+        MyTxt.text = MyMessage;
+    }
+
+    public void Iselected()
+    {
+        // The message spawns beside the target menu, and then the panel holding this button is
+        // hidden.
+        temp = Instantiate(MatchMesage, SquenceControler.ins.TargetMenu.transform.parent);
+        temp.ShowMessage(MyMessage);
+        transform.parent.gameObject.SetActive(false);
+
+    }
+
+
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows coach selection until a coach id is saved, and the power and coach panels after that.
+/// </summary>
+public class PowerManager : MonoBehaviour
+{
+    public GameObject SelectCoachPanel;
+    public GameObject PowerPanelObj;
+    public GameObject CoachPanelObj;
+    public PowerPanel CoachPanel;
+    void OnEnable()
+    {
+        // An empty coach id means no coach has been chosen yet.
+        if (LocalDataCtrl.ins.Profile.Coach.Id!="")
+        {
+            SelectCoachPanel.SetActive(false);
+            PowerPanelObj.SetActive(true);
+            CoachPanelObj.SetActive(true);
+        }
+        else
+        {
+            SelectCoachPanel.SetActive(true);
+            PowerPanelObj.SetActive(false);
+            CoachPanelObj.SetActive(false);
+
+        }
+        
+    }
+    public void CoachSelected(string CoachId) {
+        // The new coach is shown with a Power built from its id and the values 1 and 1.
+        CoachPanel.SetData(new Power(CoachId,1,1));
+        SelectCoachPanel.SetActive(false);
+        PowerPanelObj.SetActive(true);
+        CoachPanelObj.SetActive(true);
+    }
+}

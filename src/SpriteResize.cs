@@ -1,0 +1,29 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Stretches the object horizontally by the screen aspect relative to 0.5625 (9:16), e.g. a
+/// 1080x1920 screen gives factor 1 and leaves it unchanged.
+/// </summary>
+public class SpriteResize : MonoBehaviour
+{
+    public        int     defaultWidth   = 720;
+    public        int     defaultHeight  = 220;
+    public        Vector3 scale;
+    float ScaleFactor;
+    float factor1;
+    float factor2;
+    void Start()
+    {
+        factor1 = 0.5625f  ;
+        factor2 = (float)Screen.width / (float)Screen.height;
+        ScaleFactor=factor2 / factor1;
+        transform.localScale = Vector3.Scale(transform.localScale, new Vector3(ScaleFactor, 1f, 1f));
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}

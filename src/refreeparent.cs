@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Turns to face target on the horizontal plane only.
+/// </summary>
+public class refreeparent : MonoBehaviour
+{
+  public Transform target;
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Keeping this object's own height stops the look direction from tilting up or down.
+        Vector3 t=new Vector3(target.position.x,transform.position.y,target.position.z);
+        transform.LookAt(t);
+    }
+    void Start()
+    {
+        
+    }
+}
