@@ -167,7 +167,7 @@ public class ADSCtrl : MonoBehaviour
     private void InitDeema()
     {
 
-        DialogConfig dialogConfig = new DialogConfig()
+        Deema.DialogConfig dialogConfig = new Deema.DialogConfig()
         {
             title = "title",
             description = "descriptio",

@@ -338,6 +338,21 @@ public class AwayDeck : MonoBehaviour
         MyWrestler.Remove(tempW);
         SquenceControler.ins.p2 = P2Ctemp.mydata;
     }
+    /// <summary>
+    /// Gardan board: lays one of the remaining cards on the first free square; the board then looks
+    /// for a duel, as it does for the player's dropped card.
+    /// </summary>
+    void ThrowACard()
+    {
+        GardanChalengePanel board = FindObjectOfType<GardanChalengePanel>();
+        int slot = System.Array.FindIndex(board.AllSlot, s => s.childCount == 0);
+        tempW = MyWrestler[Random.Range(0, MyWrestler.Count)];
+        MyWrestler.Remove(tempW);
+        P2Ctemp = Instantiate(DeckCardPrefab, board.AllSlot[slot]);
+        P2Ctemp.SetData(tempW);
+        P2Ctemp.IsP1 = false;
+        board.CheckForChalenge(slot, 2);
+    }
     public void GoUpAwayCArd()
     {
 

@@ -124,7 +124,7 @@ public class EndGameWindow : MonoBehaviour {
 		ExtraPointTxt.text = "";
 		PackPanel.gameObject.SetActive(false);
 		PackPanel.SetActive(false);
-		if (GuiManager.ins.gameMode == GuiManager.GameMode.Exhibition)
+		if (GuiManager.ins.gameMode == GuiManager.GameMode.Exibition)
 		{
 			// A training match always counts as a pack grant and never offers the double buttons.
 			// It also moves the onboarding level forward (3 after the first training match, 7
@@ -227,7 +227,7 @@ public class EndGameWindow : MonoBehaviour {
 		ExtraCupTxt.text = "";
 		win = 0;
 		lose = 0;
-		if (GuiManager.ins.gameMode == GuiManager.GameMode.Exhibition)
+		if (GuiManager.ins.gameMode == GuiManager.GameMode.Exibition)
 		{
 			// Training matches are always shown as a win with fixed rewards: 500 coins, 15 energy,
 			// 10 xp and a pack. The actual score is ignored.

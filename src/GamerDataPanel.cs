@@ -82,7 +82,7 @@ public class GamerDataPanel : MonoBehaviour
         // Rank titles depend on the level. The Persian list has extra tiers from level 20 and
         // level 30 up to a top title from level 50. Other languages use the fourth title for every
         // level from 11.
-        if(LocalDataCtrl.ins.NowLanguage==SystemLanguage.Persian)
+        if(LocalDataCtrl.ins.NowLanguage==LocalDataCtrl.Lang.FA)
         {
             if (mylevel < 4)
                 AkaTxt.text = "معمولی";

@@ -459,10 +459,15 @@ public class GuiManager : MonoBehaviour {
 		}
 	}
 
+	public MessageContrlloer MessageMenu;
 	public void ShowMessageMenu()
 	{
 		this.Invoke("ShowMessageNow", 0.3f);
 		AS.Play();
+	}
+	void ShowMessageNow()
+	{
+		MessageMenu.gameObject.SetActive(true);
 	}
 
 	public void ShowPrematchNow()
@@ -615,6 +620,11 @@ public class GuiManager : MonoBehaviour {
 		InGardan = true;
 
 		GrandPrize.SetActive(true);
+	}
+	void ShowGardan()
+	{
+		InGardan = true;
+		GardanShekanan.gameObject.SetActive(true);
 	}
 
 	public void ShowEditdeck()

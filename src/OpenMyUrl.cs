@@ -151,7 +151,7 @@ public class OpenMyUrl : MonoBehaviour
         PlayerPrefs.SetInt("VolleyBallOfferClick", 1);
         // Any market other than Bazzar goes to the second store link. The event carries the market
         // and segment.
-        if (EncryptDecrypt.ins.NowMarket == Market.Bazzar)
+        if (EncryptDecrypt.ins.NowMarket == EncryptDecrypt.market.bazzar)
         {
             GameAnalytics.NewDesignEvent("Volleyball:MarketClicked:Bazzar:" + Segmenation.ins.MySegment);
             Application.OpenURL("https://cafebazaar.ir/app/ir.meldario.mvb19");

@@ -140,7 +140,7 @@ public class PackInfoWin : MonoBehaviour
         AllPackDataPanel[2].gameObject.SetActive(false);
         GemPanel.SetActive(false);
         CoinPanel.SetActive(false);
-        if (Packtype == Pack.PType.Cooper)
+        if (Packtype == Pack.PType.common)
         {
             NameTxt.text = "بسته معمولی";
             AllPackDataPanel[0].gameObject.SetActive(true);

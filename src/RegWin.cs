@@ -38,6 +38,15 @@ public class RegWin : MonoBehaviour
         
     }
 
+    public void Submit()
+    {
+        if (NameTxt.text.Length <= 3)
+            return;
+        EncryptDecrypt.ins.Register(NameTxt.text, LastSelID);
+        gameObject.SetActive(false);
+        GuiManager.ins.Invoke("ActiveMenuBtn", 0.5f);
+    }
+
     public void CheckName()
     {
         Index.transform.position = LogoRoot.GetChild(LastSelID).transform.position;

@@ -99,7 +99,7 @@ public class SquenceControler : MonoBehaviour
 
         // Country i owns the six city entries from i*6 to i*6+5. StartNowGrand reads the city by
         // that index, so add or remove cities only in blocks of six and in the same country order.
-        if (LocalDataCtrl.ins.NowLanguage == LocalDataCtrl.Languageype.fa)
+        if (LocalDataCtrl.ins.NowLanguage == LocalDataCtrl.Lang.FA)
         {
             grandPrize.CountryName.Add("آذربایجان");
             grandPrize.CountryName.Add("گرجستان");

@@ -28,7 +28,7 @@ public class TargetWin : MonoBehaviour {
 
     public void StartNewGame() {
         P1Name.text = LocalDataCtrl.ins.Profile.name.GetString();
-        if (GuiManager.ins.gameMode == GuiManager.GameMode.CustomQuickMatch || GuiManager.ins.gameMode == GuiManager.GameMode.GardanShekanan) {
+        if (GuiManager.ins.gameMode == GuiManager.GameMode.Exibition || GuiManager.ins.gameMode == GuiManager.GameMode.GardanShekanan) {
             if (SquenceControler.ins.IsTrainMatch) {
                 P2Name.text = SquenceControler.ins.TrainProfile.name.GetString();
             }

@@ -69,7 +69,7 @@ public class WrestlerCard : MonoBehaviour
 
         if (Up == true)
         {
-            StartCoroutine("UpPower", 1f);
+            StartCoroutine("UpPower");
             As.PlayOneShot(UpPowerSFX);
             TargetTEC = mydata.TEC += TargetUp;
             TargetSPD = mydata.SPD += TargetUp;
@@ -78,7 +78,7 @@ public class WrestlerCard : MonoBehaviour
         }
         else
         {
-            StartCoroutine("DownPower", 1f);
+            StartCoroutine("DownPower");
             As.PlayOneShot(DownPowerSFX);
 
             TargetTEC = mydata.TEC -= TargetUp;

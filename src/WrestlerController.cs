@@ -258,7 +258,7 @@ public class WrestlerController : MonoBehaviour
         {
             // These two modes use the techniques from the opponent's profile. Every other mode
             // uses the shared GrandTec list.
-            if(GuiManager.ins.gameMode == GuiManager.GameMode.PaikarePahlavan || GuiManager.ins.gameMode == GuiManager.GameMode.GardanShekanan)
+            if(GuiManager.ins.gameMode == GuiManager.GameMode.Exibition || GuiManager.ins.gameMode == GuiManager.GameMode.GardanShekanan)
             {
                 Awaytec = squenceControler.OpponentProfile.Profile.MyTec[AwayTecIndex];
                 

@@ -303,7 +303,7 @@ public class WrestlerShopElement : MonoBehaviour
                         LocalDataCtrl.ins.cardmenu.MustGiveFromFirst = true;
                         GuiManager.ins.PreMatchWin.MustGiveFromFirst = true;
                         EncryptDecrypt.ins.Shopcontroler.WrestlerBuyWindow.SetActive(false);
-                        if (LocalDataCtrl.ins.NowLanguage == enums.language.fa)
+                        if (LocalDataCtrl.ins.NowLanguage == LocalDataCtrl.Lang.FA)
                         {
                             GuiManager.ins.Msgctrl.InfoMsg("خرید موفق", "تبریک خرید با موفقیت انجام شد ");
                         }
@@ -351,7 +351,7 @@ public class WrestlerShopElement : MonoBehaviour
                         LocalDataCtrl.ins.cardmenu.MustGiveFromFirst = true;
                         GuiManager.ins.PreMatchWin.MustGiveFromFirst = true;
                         EncryptDecrypt.ins.Shopcontroler.WrestlerBuyWindow.SetActive(false);
-                        if (LocalDataCtrl.ins.NowLanguage == enums.language.fa)
+                        if (LocalDataCtrl.ins.NowLanguage == LocalDataCtrl.Lang.FA)
                         {
                             GuiManager.ins.Msgctrl.InfoMsg("خرید موفق", "تبریک خرید با موفقیت انجام شد ");
                         }

@@ -49,6 +49,10 @@ public class loading : MonoBehaviour
     void TryAgain() {
           Invoke("ServerEror",10);
     }
+    void ServerEror() {
+        GuiManager.ins.Msgctrl.gameObject.SetActive(true);
+        GuiManager.ins.Msgctrl.TrayAgainError.SetActive(true);
+    }
     /// <summary>
     /// The hide animations play before the menu background appears, and GotoGame runs 0.4 seconds
     /// later so they can finish first.

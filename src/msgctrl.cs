@@ -49,7 +49,7 @@ public class msgctrl : MonoBehaviour {
 		endRestMsg.gameObject.SetActive(false);
 		UpdateBtn.SetActive(false);
 
-		if (p.PackType==Pack.PType.Normal)
+		if (p.PackType==Pack.PType.common)
 			chooscount=3;
 		else if (p.PackType==Pack.PType.Pro)
 			chooscount=4;
@@ -186,7 +186,7 @@ public class msgctrl : MonoBehaviour {
 
 	public void UpdateGame()
 	{
-		if ( EncryptDecrypt.ins.NowMarket == Market.Cafebazzar )
+		if ( EncryptDecrypt.ins.NowMarket == EncryptDecrypt.market.bazzar )
 			Application.OpenURL("https://cafebazaar.ir/app/com.draroren.Wrestling2019");
 		else
 			Application.OpenURL("https://myket.ir/app/com.draroren.Wrestling2019");

@@ -1,0 +1,8 @@
+// Stand-in for DOTween (DG.Tweening): the game imports the namespace but calls nothing in it.
+
+namespace DG.Tweening
+{
+    public static class DOTween
+    {
+    }
+}
