@@ -41,7 +41,7 @@ public class Player
             catch (Exception ex)
             {
                 Exception e = ex.InnerException ?? ex;
-                Console.WriteLine("! " + e.Message + "\n" + string.Join("\n", (e.StackTrace ?? "").Split('\n').Where(l => l.Contains(" in /")).Take(3)));
+                Console.WriteLine("! " + e.Message + "\n" + string.Join("\n", (e.StackTrace ?? "").Split('\n').Where(l => l.Contains("/src/")).Take(3)));
             }
         }
         PlayerPrefs.Save();
@@ -151,7 +151,9 @@ public class Player
         GameObject go = o is GameObject g ? g : (o as Component)?.gameObject;
         if (go == null) return;
         string state = go.activeInHierarchy ? "" : " (inactive)";
-        var texts = go.GetComponentsInChildren<Text>(true).Where(t => t.gameObject.activeInHierarchy || !go.activeInHierarchy).Select(t => "\"" + t.text + "\"").ToList();
+        bool other = o is GameObject && go.GetComponents<MonoBehaviour>().Any(b => Scene.Get(b.GetType()) == b);
+        var texts = other ? new List<string>() : go.GetComponentsInChildren<Text>(true)
+            .Where(t => t.text != "" && (t.gameObject.activeInHierarchy || !go.activeInHierarchy)).Select(t => "\"" + t.text + "\"").ToList();
         Image im = go.GetComponent<Image>();
         string fill = im != null && im.fillAmount < 1f ? " fill " + im.fillAmount.ToString("0.##", CultureInfo.InvariantCulture) : "";
         output.WriteLine("  " + label + state + fill + (texts.Count > 0 ? ": " + string.Join(" ", texts) : ""));

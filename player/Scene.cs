@@ -1,7 +1,28 @@
-// The game's scene, built from code as Unity's loader would build it from the scene file: one object
-// per component of the game (scene.txt says which are windows shown later, which types are never
-// shared, and the wiring no default can guess); every serialized field is filled the way a scene fills
-// it, then the objects get their messages.
+// The game's scene, built from code as Unity's loader builds it from a scene file; player/scene/*.txt
+// holds the wiring no default can guess, one file per part of the game. Every component type of the game
+// gets one object in the scene, except the types marked "many", which are never shared. A serialized field
+// that no line of those files names is filled as a scene fills it: a reference to one of the game's
+// components points at the scene's object of that type; a GameObject, Transform or UI part is a fresh
+// blank part (two levels under its owner, as a part sits in a panel); art is a blank placeholder named
+// after the field; an array is empty; a list is empty; a [Serializable] class is a new instance; a string
+// is "".
+//
+//   scene T1 T2 ...        these objects come first, in this order (then the rest, by name)
+//   many T1 T2 ...         types never shared: each field of such a type gets its own object
+//   hidden T1 T2 ...       windows that start hidden (their object is inactive when the scene loads)
+//   with C T1 T2 ...       objects of these types carry component C too (an engine or game type)
+//   object "Name" C1 C2    an object the scripts find by its name, with components C1, C2
+//   T.Field = @U           the scene's object of type U (its GameObject or Transform for such a field)
+//   T.Field.Sub = …        a rule for the part made for T.Field only (T.Field's own type's rules apply too)
+//   T.Field = @U.Field     what U's field holds
+//   T.Field = [N] rule     an array or list of N elements named 0 … N-1, each made by the rule (or by default)
+//   T.Field = children N   a fresh part with N blank children named 0 … N-1
+//   T.Field = named a b-5  art placeholders with these names (an array or list); "c1-55" stands for c1 … c55
+//   T.Field = prefab U V   a prefab (an asset outside the scene) with components U, V
+//   T.Field = new U V      a fresh part with components U, V (the field gets the first)
+//   T.Field = off          a fresh part that starts inactive
+//   T.Field = text Name    the game's shipped data file Resources/Name.*
+//   T.Field = 12 / "x"     a value set in the scene
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -36,7 +57,7 @@ public class Scene
             int eq = line.IndexOf('=');
             if (eq > 0)
             {
-                rules[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim();
+                rules.Add(line.Substring(0, eq).Trim(), line.Substring(eq + 1).Trim());
                 continue;
             }
             if (line.StartsWith("object \""))
@@ -60,7 +81,8 @@ public class Scene
         }
     }
 
-    public static Scene Load() => new Scene(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "scene.txt")));
+    public static Scene Load() => new Scene(string.Join("\n",
+        Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "scene"), "*.txt").OrderBy(f => f, StringComparer.Ordinal).Select(File.ReadAllText)));
 
     /// <summary>A component type of the game, or of the engine by its short name.</summary>
     public static Type TypeNamed(string name) =>
@@ -151,6 +173,7 @@ public class Scene
     object Default(Type type, GameObject owner, string name, string path)
     {
         if (type == typeof(string)) return "";
+        if (type.IsValueType) return Activator.CreateInstance(type);
         if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
         if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
         if (type == typeof(GameObject)) return Part(owner, name);

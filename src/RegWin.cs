@@ -40,8 +40,6 @@ public class RegWin : MonoBehaviour
 
     public void Submit()
     {
-        if (NameTxt.text.Length <= 3)
-            return;
         EncryptDecrypt.ins.Register(NameTxt.text, LastSelID);
         gameObject.SetActive(false);
         GuiManager.ins.Invoke("ActiveMenuBtn", 0.5f);

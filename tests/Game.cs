@@ -51,6 +51,7 @@ public sealed class Game : IDisposable
 
     public void Dispose()
     {
+        PlayerPrefs.Save();
         server.Dispose();
         try { Directory.Delete(folder, true); } catch (IOException) { }
     }

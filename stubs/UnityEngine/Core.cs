@@ -135,12 +135,7 @@ namespace UnityEngine
             Values.Clear();
             dirty = true;
         }
-        public static void Save()
-        {
-            if (values == null) return;
-            dirty = true;
-            Flush();
-        }
+        public static void Save() => Flush();
         internal static void Flush()
         {
             if (!dirty || values == null) return;

@@ -41,7 +41,7 @@ namespace UnityEngine
         /// <summary>Clears the scene and the clock, flushing the old PlayerPrefs first.</summary>
         public static void Reset(string persistentDataPath)
         {
-            PlayerPrefs.Save();
+            PlayerPrefs.Flush();
             objects = new List<GameObject>();
             invokes = new List<Invocation>();
             coroutines = new List<Coroutine>();
@@ -193,7 +193,7 @@ namespace UnityEngine
         static void Report(Object o, string where, Exception ex)
         {
             Errors.Add(ex);
-            string at = string.Join("\n", (ex.StackTrace ?? "").Split('\n').Where(l => l.Contains(" in /")).Take(3));
+            string at = string.Join("\n", (ex.StackTrace ?? "").Split('\n').Where(l => l.Contains("/src/")).Take(3));
             Debug.LogError(ex.GetType().Name + " in " + o.GetType().Name + "." + where + ": " + ex.Message + "\n" + at);
         }
 
