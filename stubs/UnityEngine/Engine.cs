@@ -14,6 +14,7 @@ namespace UnityEngine
         public const float FrameTime = 0.05f;
 
         static List<GameObject> objects = new List<GameObject>();
+        static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static List<Invocation> invokes = new List<Invocation>();
         static List<Coroutine> coroutines = new List<Coroutine>();
         static List<(Object obj, double at)> doomed = new List<(Object, double)>();
@@ -43,6 +44,7 @@ namespace UnityEngine
         {
             PlayerPrefs.Flush();
             objects = new List<GameObject>();
+            behaviours = new List<MonoBehaviour>();
             invokes = new List<Invocation>();
             coroutines = new List<Coroutine>();
             doomed = new List<(Object, double)>();
@@ -79,6 +81,7 @@ namespace UnityEngine
         }
 
         internal static void Register(GameObject go) => objects.Add(go);
+        internal static void Register(MonoBehaviour b) => behaviours.Add(b);
         internal static IEnumerable<GameObject> SceneObjects() => objects.Where(g => !g.destroyed).ToList();
 
         internal static IEnumerable<T> FindAll<T>(bool includeInactive) where T : Object
@@ -207,20 +210,27 @@ namespace UnityEngine
             DeltaTime = dt * Time.timeScale;
             GameTime += DeltaTime;
 
-            List<MonoBehaviour> live = Behaviours(SceneObjects()).Where(b => b.enableSent).ToList();
+            behaviours.RemoveAll(b => b.destroyed);
+            List<MonoBehaviour> live = behaviours.Where(b => b.enableSent).ToList();
             foreach (MonoBehaviour b in live.Where(b => !b.started))
             {
                 if (b.destroyed || !b.enableSent) continue;
                 b.started = true;
                 Send(b, "Start");
             }
-            foreach (MonoBehaviour b in live) if (b.started && b.enableSent && !b.destroyed) Send(b, "Update");
+            Call(live, "Update");
             RunInvokes();
             RunCoroutines();
-            foreach (MonoBehaviour b in live) if (b.started && b.enableSent && !b.destroyed) Send(b, "LateUpdate");
-            foreach (MonoBehaviour b in live) if (b.started && b.enableSent && !b.destroyed) Send(b, "OnGUI");
+            Call(live, "LateUpdate");
+            Call(live, "OnGUI");
             RunDestroys();
             PlayerPrefs.Flush();
+        }
+
+        static void Call(List<MonoBehaviour> live, string message)
+        {
+            foreach (MonoBehaviour b in live)
+                if (b.started && b.enableSent && !b.destroyed && FindMethod(b.GetType(), message, 0) != null) Send(b, message);
         }
 
         /// <summary>Lets seconds of unscaled time pass in frames; past the first ten seconds each frame

@@ -99,6 +99,7 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type, true);
             c.owner = this;
             components.Add(c);
+            if (c is MonoBehaviour b) Engine.Register(b);
             return c;
         }
 
