@@ -210,6 +210,8 @@ public class EndGameWindow : MonoBehaviour {
 		{
 			ChallegeManager.ins.UpdateChallenge(P1Point);
 		}
+		// Every match played fills the match pack by one.
+		GuiManager.ins.PreMatchWin.MatchpackPanel.Progress(1);
 		// All totals are cleared before the branches set them, so an outcome that leaves one
 		// untouched reports 0 instead of the previous match's value.
 		finalpointCount = 0;

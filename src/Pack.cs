@@ -198,7 +198,6 @@ public class Pack : MonoBehaviour
             else
             {
                 intime = false;
-                // These card counts differ from the ones in ShowWin for Legend and UltraLegend.
                 if (PackType==PType.common)
                 {
 
@@ -222,7 +221,7 @@ public class Pack : MonoBehaviour
                 }
                 else if (PackType==PType.UltraLegend)
                 {
-                    chooscount = 7;
+                    chooscount = 5;
                     PackOpener.PackType  = PackOpenController.PType.UltraLegend;
                 }
                 else if (PackType==PType.TrainPack)
@@ -281,7 +280,7 @@ public class Pack : MonoBehaviour
                 }
                 else if (PackType==PType.Legend)
                 {
-                    chooscount = 6;
+                    chooscount = 7;
                     PackOpener.PackType  = PackOpenController.PType.Legend;
                 }
                 else if (PackType==PType.UltraLegend)

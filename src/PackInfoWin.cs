@@ -115,7 +115,7 @@ public class PackInfoWin : MonoBehaviour
             PackImage.sprite = PackSprite[4];
             PricTxt.text = "1500";
             price = 1500;
-            chooscount = 8;
+            chooscount = 5;
         }
         // Swaps the open button for the price button. ShowPackWin does the reverse.
         NprmalBtn.SetActive(false);
@@ -213,11 +213,11 @@ public class PackInfoWin : MonoBehaviour
             NameTxt.text = "بسته فوق افسانه ای";
             PackImage.sprite = PackSprite[4];
             AllPackDataPanel[0].gameObject.SetActive(true);
-            AllPackDataPanel[0].SetData("l", 1);
+            AllPackDataPanel[0].SetData("ul", 2);
             AllPackDataPanel[1].gameObject.SetActive(true);
-            AllPackDataPanel[1].SetData("up", 3);
+            AllPackDataPanel[1].SetData("l", 2);
             AllPackDataPanel[2].gameObject.SetActive(true);
-            AllPackDataPanel[2].SetData("p", 3);
+            AllPackDataPanel[2].SetData("up", 1);
             CoinTxt.text = "3000 - 2000";
             Timetxt.text = "1 روز";
 

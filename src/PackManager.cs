@@ -124,6 +124,7 @@ public class PackManager : MonoBehaviour
 
             }
 
+            ptemp.Init();
             // Without DirectAdd the pack stays as the prefab left it until ShowPack enables it.
             if (DirectAdd)
             {

@@ -354,7 +354,7 @@ public class PackOpenController : MonoBehaviour
                     PackName.text = "" + "بسته افسانه ای ";
 
                 }
-                ChooseCount = 6;
+                ChooseCount = 7;
                 Gr = 0;
                 Cr = UnityEngine.Random.Range(1000, 1200) + (LocalData.Profile.level.GetInt() * 15);
                 if (Cr > 2000)
@@ -711,7 +711,7 @@ public class PackOpenController : MonoBehaviour
         }
         else if (Type == 1)
         {
-            price = 150;
+            price = 78;
         }
         else if (Type == 2)
         {
@@ -719,11 +719,11 @@ public class PackOpenController : MonoBehaviour
         }
         else if (Type == 3)
         {
-            price = 560;
+            price = 569;
         }
         else if (Type == 4)
         {
-            price = 1380;
+            price = 1500;
         }
 
         if (Type == -100)

@@ -58,7 +58,7 @@ public class msgctrl : MonoBehaviour {
 		else if (p.PackType==Pack.PType.Legend)
 			chooscount=7;
 		else if (p.PackType==Pack.PType.UltraLegend)
-			chooscount=8;
+			chooscount=5;
 
 		MyType=MsgBoxType.finishpack;
 		packplace=place;
@@ -232,7 +232,7 @@ public class msgctrl : MonoBehaviour {
 		}
 		else if (MyType == MsgBoxType.finishpack)
 		{
-			if (LocalDataCtrl.ins.Profile.MyCards.Count + chooscount <= EncryptDecrypt.ins.CardCountLimit)
+			if (LocalDataCtrl.ins.Profile.MyCards.Count + chooscount < EncryptDecrypt.ins.CardCountLimit)
 			{
 
 				if (LocalDataCtrl.ins.Profile.gem.GetInt() >= Price)
