@@ -29,11 +29,10 @@ public class DailyLogin : MonoBehaviour
         ExitBtn.SetActive(false);
         CollectBtn.SetActive(true);
 
-        nowday = PlayerPrefs.GetInt("DailyDay", 0);
-        // Only values above 30 reset, so day 30 itself stays and has no entry in the 30-item
-        // lists.
-        if (nowday > 30)
+        // After the 30th day (index 29) the calendar starts again from the first.
+        if (PlayerPrefs.GetInt("DailyDay", 0) >= 30)
             ResetDaily();
+        nowday = PlayerPrefs.GetInt("DailyDay", 0);
 
 
 
@@ -118,8 +117,12 @@ public class DailyLogin : MonoBehaviour
 
         };
 
-        // Panels are added on every enable and Allgift is never cleared, so later indexes point at
-        // panels from earlier enables.
+        // The panels of an earlier enable go, so the indexes below point at this enable's panels.
+        foreach (DailyRewardPanel p in Allgift)
+        {
+            Destroy(p.gameObject);
+        }
+        Allgift.Clear();
         for (int i = 0; i < GiftType.Count; i++)
         {
             if (i == nowday)

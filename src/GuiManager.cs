@@ -180,7 +180,7 @@ public class GuiManager : MonoBehaviour {
 		// The daily gift badge shows only when the last reward fell on another day than now, the
 		// "giftgived" flag is 0 (it defaults to 1, so a fresh install shows nothing) and
 		// onboarding has reached step 8.
-		if (LastGetRewardDate.Day != LocaldataCtrl.NowDate.Day && PlayerPrefs.GetInt("giftgived", 1) == 0 && PlayerPrefs.GetInt("OnBoardingLevel", -1) >= 8)
+		if (LastGetRewardDate.Date != LocaldataCtrl.NowDate.Date && PlayerPrefs.GetInt("giftgived", 1) == 0 && PlayerPrefs.GetInt("OnBoardingLevel", -1) >= 8)
 		{
 			EncryptDecrypt.ins.Shopcontroler.DailyGiftNotif.SetActive(true);
 		}

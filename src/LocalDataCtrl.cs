@@ -81,6 +81,13 @@ public class LocalDataCtrl : MonoBehaviour
             startUnix = t - (int)Time.realtimeSinceStartup;
         }
         ClockAsked = true;
+        InvokeRepeating("SetGoldenTime", 0f, 60f);
+    }
+
+    /// <summary>Golden time, every night from 21:00 to 22:00 on the game clock: "GoldenTime" 2 doubles the rewards, else 1.</summary>
+    void SetGoldenTime()
+    {
+        PlayerPrefs.SetInt("GoldenTime", NowDate.Hour == 21 ? 2 : 1);
     }
 
     /// <summary>The profile's lists as kept in PlayerPrefs and sent to the server; the deck by GenId.</summary>

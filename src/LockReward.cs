@@ -38,7 +38,7 @@ public class LockReward : MonoBehaviour
             // zero-padded.
             h = RemainTime / 3600;
             m = (RemainTime % 3600) / 60;
-            if (RemainTime > 60)
+            if (RemainTime >= 60)
             {
                 s = RemainTime % ((h * 3600) + (m * 60));
             }

@@ -167,7 +167,6 @@ public class ShopController : MonoBehaviour
                 LastGetRewardDate=new System.DateTime(1970,1,1,0,0,0).AddSeconds(LocalDataCtrl.ins.Profile.LastGetReward.GetInt()+(60*60*4)+30*60);
             PlayerPrefs.SetInt("MyLastDay",NowDate.Day);
             remaintime=24*60-NowDate.Hour*60+NowDate.Minute;
-            PlayerPrefs.SetString("RewardSet","yes");
             if(remaintime<=1)
             {
                 SetNewWrestler();
@@ -191,7 +190,7 @@ public class ShopController : MonoBehaviour
             }
 
 
-            if(LastGetRewardDate.Day!=NowDate.Day)
+            if(LastGetRewardDate.Date!=NowDate.Date)
             {
                 GiftType=PlayerPrefs.GetInt("GiftTypes",1);
 
@@ -204,7 +203,10 @@ public class ShopController : MonoBehaviour
                     GiftPriceCapTxt.text="رایگان";
                 GiftBtn.enabled=true;
                 GiftCountTxt.text=PlayerPrefs.GetInt("giftCounts",10).ToString();
-                
+                giftCount=PlayerPrefs.GetInt("giftCounts",10);
+                // The gift and the daily cards are rolled once a day, not on every open.
+                if(PlayerPrefs.GetInt("LastDayRewardSet",-1)!=LocalDataCtrl.ins.NowDate.Day)
+                {
                 SetNewWrestler();
                 PlayerPrefs.SetInt("LastDayRewardSet",LocalDataCtrl.ins.NowDate.Day);
 
@@ -253,6 +255,7 @@ public class ShopController : MonoBehaviour
                 {
                     PackPanel.SetActive(true);
                     CurPanel.SetActive(false);
+                }
                 }
                 string g=PlayerPrefs.GetString("gift","DontGived");
                 GiftBackIm.sprite=NormalBack;
