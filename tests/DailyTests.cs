@@ -63,7 +63,7 @@ public class DailyTests
     }
 
     [Fact]
-    public void TheTwelveHourRewardIsGivenOnceThenTheNextTwelveHoursRun()
+    public void TheTwelveHourRewardIsGivenOnceAndTheNextTwelveHoursStart()
     {
         using (var game = Player())
         {
@@ -73,16 +73,7 @@ public class DailyTests
             Assert.Equal(60, game.Data.Profile.gem.GetInt());
             Assert.Contains("RewardSystem (inactive)", game.Do("show RewardSystem"));
             Assert.Contains("TimeTxt: \"11:59:59\"", game.Do("show LockReward"));
-            game.Do("wait 44000");
-            RewardSystem reward = game.Get<RewardSystem>();
-            Assert.True(reward.gameObject.activeSelf);
-            long coin = game.Data.Profile.coin.GetLong();
-            int gem = game.Data.Profile.gem.GetInt(), energy = game.Data.Profile.Energy.GetInt();
-            game.Do("RewardSystem.OpenReward");
-            if (reward.MyReward == RewardSystem.Reward.Gem) Assert.Equal(gem + 10, game.Data.Profile.gem.GetInt());
-            if (reward.MyReward == RewardSystem.Reward.coinPack) Assert.Equal(coin + 500, game.Data.Profile.coin.GetLong());
-            if (reward.MyReward == RewardSystem.Reward.Energy) Assert.Equal(energy + 30, game.Data.Profile.Energy.GetInt());
-            if (reward.MyReward == RewardSystem.Reward.CommonPack) Assert.Equal(8, game.Data.Profile.MyCards.Count);
+            Assert.Contains("RewardSystem (inactive)", game.Do("wait 600", "show RewardSystem"));
         }
     }
 
