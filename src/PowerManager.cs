@@ -28,8 +28,14 @@ public class PowerManager : MonoBehaviour
         
     }
     public void CoachSelected(string CoachId) {
-        // The new coach is shown with a Power built from its id and the values 1 and 1.
-        CoachPanel.SetData(new Power(CoachId,1,1));
+        // The new coach is stored with the values 1 and 1 and shown; the three powers start at level 1.
+        EncryptDecrypt.ins.UpdatePower(new Power(CoachId,1,1));
+        CoachPanel.SetData(LocalDataCtrl.ins.Profile.Coach);
+        for (int i = 0; i < 3; i++)
+        {
+            EncryptDecrypt.ins.UpdatePower(new Power("p" + i, 1, 5));
+            EncryptDecrypt.ins.PowerPanels[i].SetData(LocalDataCtrl.ins.Profile.Mypower[i]);
+        }
         SelectCoachPanel.SetActive(false);
         PowerPanelObj.SetActive(true);
         CoachPanelObj.SetActive(true);

@@ -645,9 +645,11 @@ public Text Coach_Win_Caption;
     /// </summary>
     public void NowUpgrade()
     {
-        // This same method runs when the countdown ends on its own, so FinishPrice is charged from
-        // the value computed on the last tick, which is at least 1.
+        // This same method runs when the countdown ends on its own; MyUpdate sets FinishPrice to 0
+        // first, so only finishing early costs gems.
         GuiManager.ins.GamerDatapanel.AddGemToServer(FinishPrice*-1);
+        Mydata.InUpgrade = false;
+        Mydata.endtime = 0;
         Mydata.Level += 1;
         if (!IsCoach)
         {
@@ -670,6 +672,7 @@ public Text Coach_Win_Caption;
                 // intime see this one as free during the level-up and the message that follows.
                 intime = false;
                 UpgradePanel.SetActive(false);
+                FinishPrice = 0;
                 NowUpgrade();
                 GuiManager.ins.Msgctrl.InfoMsg("تبریک","ایول!\n "+Mydata.Name+" به سطح "+Mydata.Level.ToString()+ " ارتقاء پیاد کرد !");
             }

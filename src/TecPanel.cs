@@ -801,6 +801,7 @@ public class TecPanel : MonoBehaviour
             ProgressTxt.text = MyData.TecXp.ToString() + "/" + NeedEnergy.ToString();
             FillBar.fillAmount = 1;
             EncryptDecrypt.ins.UpdateTec(MyData, FullNeedCount);
+            FullNeedCount = 0;
         }
         else
         {
@@ -819,7 +820,7 @@ public class TecPanel : MonoBehaviour
         {
             MyData.Level++;
             MyData.TecXp = 0;
-            // For Tec0–Tec4, each value equals the NowPoint that SetData shows for the new level.
+            // For each technique, each value equals the NowPoint that SetData shows for the new level.
             // For example, Tec3 reaching level 5 gets 14.
             if (MyData.Id == "Tec0" || MyData.Id == "Tec1" || MyData.Id == "Tec2")
             {
@@ -868,7 +869,7 @@ public class TecPanel : MonoBehaviour
             }
             if (MyData.Id == "Tec5")
             {
-                if (MyData.Level == 2) MyData.Point = 10;
+                if (MyData.Level == 2) MyData.Point = 8;
                 else if (MyData.Level == 3) MyData.Point = 10;
                 else if (MyData.Level == 4) MyData.Point = 12;
                 else if (MyData.Level == 5) MyData.Point = 15;
