@@ -109,10 +109,10 @@ public class Power
 	public bool InUpgrade;
 	public int Coach_Reward;
 
-	// By coach level; level 0 is no coach.
+	// By coach level; level 0 is no coach (training still passes on a tenth, as TrainPanel prices it).
 	static readonly int[] CoachMatchCount = { 0, 1, 2, 2, 3, 3, 3, 3, 3, 3, 3 };
 	static readonly int[] CoachRest = { 0, 10, 20, 25, 30, 35, 40, 45, 50, 60, 70 };
-	static readonly int[] CoachTrain = { 0, 20, 25, 30, 35, 40, 50, 55, 60, 65, 70 };
+	static readonly int[] CoachTrain = { 10, 20, 25, 30, 35, 40, 50, 55, 60, 65, 70 };
 
 	Power() { }
 

@@ -81,17 +81,17 @@ public class MyCardsMenu : MonoBehaviour
    public void DeleteCard(Wrestler w)
     {
         counter = 0;
-        if (nowpage == 1)
+        if (selectedpage == 1)
         {
             c = CreatRootP1;
             index = 0;
         }
-        else if(nowpage==2)
+        else if(selectedpage==2)
         {
             c = CreatRootP2;
             index = CreatRootP1.childCount;
         }
-        else if(nowpage==3)
+        else if(selectedpage==3)
         {
              c = CreatRootP3;
              index = CreatRootP1.childCount + CreatRootP2.childCount;
@@ -101,16 +101,16 @@ public class MyCardsMenu : MonoBehaviour
         // MyCards[i].
         for (int i = index; i < MyCards.Count; i++)
         {
-            if(nowpage==1)
+            if(selectedpage==1)
             {
                 c = CreatRootP1;
 
             }
-            else if(nowpage==2)
+            else if(selectedpage==2)
             {
                  c = CreatRootP2;
             }
-            else if(nowpage==3)
+            else if(selectedpage==3)
             {
                  c = CreatRootP3;
             }
@@ -167,6 +167,7 @@ public class MyCardsMenu : MonoBehaviour
         {
             PagePanel.SetActive(false);
             nowpage = 1;
+            selectedpage = 1;
             allpageBtn[0].gameObject.SetActive(false);
             allpageBtn[1].gameObject.SetActive(false);
             allpageBtn[2].gameObject.SetActive(false);
@@ -445,9 +446,7 @@ public class MyCardsMenu : MonoBehaviour
 		// least six.
 		if (LocalDataCtrl.ins.Profile.MyCards.Count > 6)
 		{
-			// WTemp is the card most recently built in SelectCard, so it holds the card currently
-			// selected.
-			EncryptDecrypt.ins.DeleteCard(WTemp.mydata, 1, price);
+			EncryptDecrypt.ins.DeleteCard(SelectedWrestler, 1, price);
 		}
 		else
 		{

@@ -230,7 +230,7 @@ public long price;
             }
             else
             {
-                    GuiManager.ins.Msgctrl.MyType = MsgBoxType.CoinConvert;
+                    GuiManager.ins.Msgctrl.MyType = MsgBoxType.train;
                     // Only the shortfall is offered for conversion, not the full price.
                     needCoin = price - LocalDataCtrl.ins.Profile.coin.GetLong();
                 GuiManager.ins.Msgctrl.ShowCoinConverMSG("خرید کمبود سکه با الماس؟", needCoin);

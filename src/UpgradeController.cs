@@ -123,14 +123,15 @@ public class UpgradeController : MonoBehaviour
         Destroy(a.gameObject);
         RootAnim.Play("Upgrade",0,0);
         AS.PlayOneShot(AddSfx);
-        // After the last card the training price is charged once as a negative coin grant and the
-        // end effects are shown.
+        // After the last card the training price is charged once as a negative coin grant, the fed
+        // cards are deleted and the end effects are shown.
         if (i > 0) {
             
             Invoke("AddaCard", .3f);
         }
         else {
             GuiManager.ins.GamerDatapanel.AddCoinToServer(MyCardsMenu.ins.trainPanel.price * -1);
+            DelectCards();
             TrainEndObj.SetActive(true);
             RootAnim.Play("Last", 0, 0);
             StarLight.SetActive(true);

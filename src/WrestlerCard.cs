@@ -273,7 +273,8 @@ public class WrestlerCard : MonoBehaviour
         }
         // A wrestler whose Id equals the sprite name must exist in AllWrestler.
         Givewrestler = LocalDataCtrl.ins.AllWrestler.Find(a => a.Id == s);
-        mydata = Givewrestler;
+        mydata = new Wrestler();
+        mydata.Clone(Givewrestler);
         mydata.Id = Givewrestler.Id;
         mydata.Level = Givewrestler.Level;
 
@@ -521,7 +522,7 @@ public class WrestlerCard : MonoBehaviour
                     SpdTxt.text = string.Format("{0:#,###0}", s1) + "m";
                     StaTxt.text = string.Format("{0:#,###0}", S1) + "m";
                     GenTxt.text = string.Format("{0:#,###0}", g1) + "m";
-                    RateTxt.text = string.Format("{0:#,###0}", mydata.GetRate()) + "m";
+                    RateTxt.text = string.Format("{0:#,###0}", mydata.GetRate() / 1000000) + "m";
                 }
                 else if (mydata.TEC > 100000)
                 {
@@ -533,7 +534,7 @@ public class WrestlerCard : MonoBehaviour
                     SpdTxt.text = string.Format("{0:#,###0}", s1) + "k";
                     StaTxt.text = string.Format("{0:#,###0}", S1) + "k";
                     GenTxt.text = string.Format("{0:#,###0}", g1) + "k";
-                    RateTxt.text = string.Format("{0:#,###0}", mydata.GetRate()) + "k";
+                    RateTxt.text = string.Format("{0:#,###0}", mydata.GetRate() / 1000) + "k";
                 }
                 else
                 {

@@ -1,0 +1,151 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The collection: selling, training and combining, ending a rest, shop cards and singlets.</summary>
+public class CardsTests
+{
+    // A new player (5 cards) given more catalogue cards, as a pack or reward gives them.
+    static Game WithCards(params string[] ids)
+    {
+        var game = new Game("2024-05-15T10:00");
+        game.Do("wait 10");
+        foreach (string id in ids) EncryptDecrypt.ins.AddCard(game.Data.AllWrestler.Find(w => w.Id == id), 0, -1);
+        return game;
+    }
+
+    // "WrestlerCard#i" for the built card of that GenId under root (a page of the menu, the train list …).
+    static string Card(Transform root, int genId) => "WrestlerCard#" + Object.FindObjectsOfType<WrestlerCard>().ToList()
+        .FindIndex(c => c.transform.parent == root && c.mydata.GenId == genId);
+
+    static long Coins(Game game) => game.Data.Profile.coin.GetLong();
+
+    [Fact]
+    public void SellingTheChosenCardRemovesExactlyItAndPaysItsPrice()
+    {
+        using (var game = WithCards("c6", "c7"))
+        {
+            MyCardsMenu menu = game.Get<MyCardsMenu>();
+            Wrestler best = game.Data.Profile.MyCards.OrderByDescending(w => w.GetRate()).First();
+            game.Do("GuiManager.ShowCardsMenu");
+            game.Do(Card(menu.CreatRootP1, best.GenId) + ".ISelectInCards", "wait 1");
+            long price = best.GetRate() * 6;
+            Assert.Contains("PriceTxt: \"" + price + "\"", game.Do("show MyCardsMenu"));
+            game.Do("MyCardsMenu.SellWrestler");
+            Assert.DoesNotContain(game.Data.Profile.MyCards, w => w.GenId == best.GenId);
+            Assert.Equal(6, game.Data.Profile.MyCards.Count);
+            Assert.Equal(1000 + price, Coins(game));
+            Assert.Equal(6, menu.MyCards.Count);
+            Assert.Equal(6, menu.CreatRootP1.childCount);
+        }
+    }
+
+    [Fact]
+    public void SellingIsRefusedWithSixCards()
+    {
+        using (var game = WithCards("c6"))
+        {
+            MyCardsMenu menu = game.Get<MyCardsMenu>();
+            int gen = game.Data.Profile.MyCards[0].GenId;
+            game.Do("GuiManager.ShowCardsMenu", "wait 1");
+            game.Do(Card(menu.CreatRootP1, gen) + ".ISelectInCards", "MyCardsMenu.SellWrestler");
+            Assert.Contains("شما باید حداقل 6 کارت داشته باشید", game.Do("show msgctrl"));
+            Assert.Equal(6, game.Data.Profile.MyCards.Count);
+            Assert.Equal(1000, Coins(game));
+        }
+    }
+
+    // Opens the train panel on the card of genId and picks the fed cards.
+    static void Train(Game game, int genId, params int[] fed)
+    {
+        MyCardsMenu menu = game.Get<MyCardsMenu>();
+        game.Do("GuiManager.ShowCardsMenu", "wait 1");
+        game.Do(Card(menu.CreatRootP1, genId) + ".ISelectInCards", "MyCardsMenu.ShowImprovePanel", "wait 1");
+        foreach (int g in fed) game.Do(Card(menu.trainPanel.CreatRoot, g) + ".ISelectInCards");
+    }
+
+    [Fact]
+    public void TrainingAddsTheShownGainTakesTheShownCoinsAndTheFedCards()
+    {
+        using (var game = WithCards("c6", "c7"))
+        {
+            var cards = game.Data.Profile.MyCards;
+            Wrestler target = cards[0], fed1 = cards[5], fed2 = cards[6];
+            long tec = target.TEC, gen = target.GEN;
+            Train(game, target.GenId, fed1.GenId, fed2.GenId);
+            TrainPanel train = game.Get<TrainPanel>();
+            long gainTec = Mathf.RoundToInt(fed1.TEC * 0.1f) + Mathf.RoundToInt(fed2.TEC * 0.1f);
+            Assert.Equal("+" + gainTec, train.NewDataTxt[0].text);
+            long price = train.price;
+            Assert.Equal(price.ToString(), train.PriceTxt.text);
+            game.Do("TrainPanel.GotoFinalTrain", "wait 5");
+            Wrestler trained = game.Data.Profile.MyCards.Find(w => w.GenId == target.GenId);
+            Assert.Equal(tec + gainTec, trained.TEC);
+            Assert.Equal(gen + long.Parse(train.NewDataTxt[3].text.TrimStart('+')), trained.GEN);
+            Assert.Equal(2, trained.UpgradeC);
+            Assert.Equal(1000 - price, Coins(game));
+            Assert.Equal(5, game.Data.Profile.MyCards.Count);
+            Assert.DoesNotContain(game.Data.Profile.MyCards, w => w.GenId == fed1.GenId || w.GenId == fed2.GenId);
+        }
+    }
+
+    [Fact]
+    public void ShortOfCoinsTheOfferTradesGemsForTheMissingCoinsAndTrains()
+    {
+        using (var game = WithCards("c6", "c7"))
+        {
+            var cards = game.Data.Profile.MyCards;
+            Wrestler target = cards[0], fed = cards[5];
+            EncryptDecrypt.ins.AddCoinToServer(-995);
+            Train(game, target.GenId, fed.GenId);
+            long price = game.Get<TrainPanel>().price;
+            string offer = game.Do("TrainPanel.GotoFinalTrain", "show msgctrl");
+            int gems = System.Math.Max(1, Mathf.RoundToInt((price - 5) / 14.28f) - 1);
+            Assert.Contains("PriceTxt: \"" + gems + "\"", offer);
+            Assert.Equal(5, Coins(game));
+            game.Do("msgctrl.OK", "wait 5");
+            Assert.Equal(50 - gems, game.Data.Profile.gem.GetInt());
+            Assert.Equal(5 + (gems + 1) * 16 - price, Coins(game));
+            Assert.Equal(1, game.Data.Profile.MyCards.Find(w => w.GenId == target.GenId).UpgradeC);
+            Assert.DoesNotContain(game.Data.Profile.MyCards, w => w.GenId == fed.GenId);
+        }
+    }
+
+    [Fact]
+    public void TrainingWithTooFewCoinsAndGemsChangesNothing()
+    {
+        using (var game = WithCards("c6", "c7"))
+        {
+            var cards = game.Data.Profile.MyCards;
+            Wrestler target = cards[0], fed = cards[5];
+            long tec = target.TEC;
+            EncryptDecrypt.ins.AddCoinToServer(-1000);
+            EncryptDecrypt.ins.AddGemToServer(-50);
+            Train(game, target.GenId, fed.GenId);
+            game.Do("TrainPanel.GotoFinalTrain", "msgctrl.OK", "wait 5");
+            Assert.Equal(tec, game.Data.Profile.MyCards.Find(w => w.GenId == target.GenId).TEC);
+            Assert.Equal(7, game.Data.Profile.MyCards.Count);
+            Assert.Equal(0, Coins(game));
+        }
+    }
+
+    [Fact]
+    public void CombiningTwoCopiesAddsTheWholeCopyAndRemovesIt()
+    {
+        using (var game = WithCards("c6", "c1"))
+        {
+            var cards = game.Data.Profile.MyCards;
+            Wrestler target = cards[0], copy = cards[6];
+            Assert.Equal(target.Id, copy.Id);
+            MyCardsMenu menu = game.Get<MyCardsMenu>();
+            game.Do("GuiManager.ShowCardsMenu", "wait 1");
+            game.Do(Card(menu.CreatRootP1, target.GenId) + ".ISelectInCards", "MyCardsMenu.ShowCombinePanel", "wait 1");
+            game.Do(Card(menu.trainPanel.CreatRoot, copy.GenId) + ".ISelectInCards");
+            game.Do("TrainPanel.GotoFinalTrain", "wait 5");
+            Wrestler combined = game.Data.Profile.MyCards.Find(w => w.GenId == target.GenId);
+            Assert.Equal(2 * copy.TEC, combined.TEC);
+            Assert.Equal(6, game.Data.Profile.MyCards.Count);
+            Assert.Equal(1000 - (copy.TEC + copy.SPD + copy.STA + copy.GEN), Coins(game));
+        }
+    }
+}
