@@ -148,4 +148,64 @@ public class CardsTests
             Assert.Equal(1000 - (copy.TEC + copy.SPD + copy.STA + copy.GEN), Coins(game));
         }
     }
+
+    // The shop opened after onboarding (step 8), with coins to spend.
+    static Game AtTheShop(int coins)
+    {
+        Game game = WithCards();
+        PlayerPrefs.SetInt("OnBoardingLevel", 8);
+        EncryptDecrypt.ins.AddCoinToServer(coins - 1000);
+        game.Do("GuiManager.ShowShopMenu", "wait 2");
+        return game;
+    }
+
+    [Fact]
+    public void AShopCardBoughtWithCoinsJoinsTheCollectionAndTheNextCostsMore()
+    {
+        using (var game = AtTheShop(20000))
+        {
+            WrestlerShopElement pro = game.Get<ShopController>().WrestlerShopelement[4];
+            Assert.Contains("WinCoinPriceTxt: \"1,500\"", game.Do("ShopController.ShowWrestlerWin 0", "show ShopController"));
+            game.Do("ShopController.YesBuy");
+            Wrestler bought = game.Data.Profile.MyCards.Last();
+            Assert.Equal(pro.w.Id, bought.Id);
+            Assert.Equal(1, bought.Level);
+            Assert.Equal(6, game.Data.Profile.MyCards.Count);
+            Assert.Equal(18500, Coins(game));
+            Assert.Contains("WinCoinPriceTxt: \"12k\"", game.Do("ShopController.ShowWrestlerWin 0", "show ShopController"));
+            game.Do("ShopController.YesBuy");
+            Assert.Equal(6500, Coins(game));
+            Assert.Equal(10 * game.Data.AllWrestler.Find(w => w.Id == bought.Id).TEC, game.Data.Profile.MyCards.Last().TEC);
+        }
+    }
+
+    [Fact]
+    public void TheCommonShopCardIsGivenForARewardedAd()
+    {
+        using (var game = AtTheShop(1000))
+        {
+            WrestlerShopElement common = game.Get<ShopController>().WrestlerShopelement[5];
+            int i = Object.FindObjectsOfType<WrestlerShopElement>().ToList().IndexOf(common);
+            game.Do("WrestlerShopElement#" + i + ".IBuyed", "wait 2");
+            Assert.Equal(common.w.Id, game.Data.Profile.MyCards.Last().Id);
+            Assert.Equal(6, game.Data.Profile.MyCards.Count);
+            Assert.Equal(1000, Coins(game));
+        }
+    }
+
+    [Fact]
+    public void ShopCardsShortOfCoinsOrGemsAreRefused()
+    {
+        using (var game = AtTheShop(1000))
+        {
+            game.Do("ShopController.ShowWrestlerWin 0", "ShopController.YesBuy");
+            Assert.Contains("سکه شما برای خرید کافی نیست", game.Do("show msgctrl"));
+            game.Do("ShopController.ShowWrestlerWin 3", "ShopController.YesBuy");
+            Assert.Contains("الماس شما برای خرید کافی نیست", game.Do("show msgctrl"));
+            Assert.Equal(5, game.Data.Profile.MyCards.Count);
+            Assert.Equal(1000, Coins(game));
+            Assert.Equal(50, game.Data.Profile.gem.GetInt());
+            Assert.Equal(1500, game.Get<ShopController>().WrestlerShopelement[4].price);
+        }
+    }
 }
