@@ -89,7 +89,7 @@ public class ShopController : MonoBehaviour
 
         if (IsGetWrestlerFromServer)
         {
-            if(AllServerWrestler.Length>3)
+            if(AllServerWrestler.Length>5)
             {
                 WrestlerShopelement[0].SetData(5,AllServerWrestler[5],PlayerPrefs.GetInt("CardFactor5",1));
                 WrestlerShopelement[1].SetData(4,AllServerWrestler[4],PlayerPrefs.GetInt("CardFactor4",1));
@@ -299,7 +299,7 @@ public class ShopController : MonoBehaviour
             //--------------------------------add wrestler
             if (IsGetWrestlerFromServer)
             {
-                if(AllServerWrestler.Length>3)
+                if(AllServerWrestler.Length>5)
                 {
                     WrestlerShopelement[0].SetData(5,AllServerWrestler[5],PlayerPrefs.GetInt("CardFactor5",1));
                     WrestlerShopelement[1].SetData(4,AllServerWrestler[4],PlayerPrefs.GetInt("CardFactor4",1));

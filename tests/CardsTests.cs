@@ -208,4 +208,65 @@ public class CardsTests
             Assert.Equal(1500, game.Get<ShopController>().WrestlerShopelement[4].price);
         }
     }
+
+    [Fact]
+    public void AServerListOfFewerThanSixCardsFallsBackToTheDailyRoll()
+    {
+        using (var game = WithCards())
+        {
+            PlayerPrefs.SetInt("OnBoardingLevel", 8);
+            ShopController shop = game.Get<ShopController>();
+            shop.IsGetWrestlerFromServer = true;
+            shop.AllServerWrestler = "c20,p15,up20,l10".Split(',');
+            game.Do("GuiManager.ShowShopMenu", "wait 2");
+            Assert.Equal(PlayerPrefs.GetString("P_cardId"), shop.WrestlerShopelement[4].w.Id);
+            Assert.Equal(6, shop.WrestlerShopelement.Count(e => e.w.Id != ""));
+        }
+    }
+
+    // A card resting for two hours (as after a match), shown in the pre-match window.
+    static Wrestler Resting(Game game)
+    {
+        Wrestler tired = game.Data.Profile.MyCards[0];
+        tired.SetResetTime(7200);
+        game.Do("GuiManager.ShowPrematchMenu 0", "wait 2");
+        return tired;
+    }
+
+    static WrestlerCard Shown(Game game, Wrestler w) =>
+        Object.FindObjectsOfType<WrestlerCard>().First(c => c.PrematchCard && c.mydata.GenId == w.GenId);
+
+    [Fact]
+    public void EndingARestWithGemsMakesTheCardPlayableAtOnce()
+    {
+        using (var game = WithCards())
+        {
+            Wrestler tired = Resting(game);
+            WrestlerCard card = Shown(game, tired);
+            Assert.True(card.InRestPanel.activeSelf);
+            int i = Object.FindObjectsOfType<WrestlerCard>().ToList().IndexOf(card);
+            string offer = game.Do("WrestlerCard#" + i + ".FinishNowRest", "show EndRestMsg");
+            int gems = game.Get<EndRestMsg>().GemPrice;
+            Assert.Contains("GemTxt: \"" + gems + "\"", offer);
+            game.Do("EndRestMsg.RestWithGem", "wait 2");
+            Assert.True(tired.GetResetTime() <= game.Data.NowUnix);
+            Assert.False(card.InRestPanel.activeSelf);
+            Assert.Equal(50 - gems, game.Data.Profile.gem.GetInt());
+        }
+    }
+
+    [Fact]
+    public void EndingARestWithTooFewGemsLeavesTheCardResting()
+    {
+        using (var game = WithCards())
+        {
+            EncryptDecrypt.ins.AddGemToServer(-50);
+            Wrestler tired = Resting(game);
+            int i = Object.FindObjectsOfType<WrestlerCard>().ToList().IndexOf(Shown(game, tired));
+            game.Do("WrestlerCard#" + i + ".FinishNowRest", "EndRestMsg.RestWithGem", "wait 2");
+            Assert.True(tired.GetResetTime() > game.Data.NowUnix);
+            Assert.True(Shown(game, tired).InRestPanel.activeSelf);
+            Assert.Equal(0, game.Data.Profile.gem.GetInt());
+        }
+    }
 }
