@@ -39,6 +39,8 @@ public class EncryptDecrypt : MonoBehaviour
     public TecManger TecManager;
     public ShopController Shopcontroler;
     public SingletShowOf SingletShowof;
+    // The singlet picker's pictures by singlet id, in its two colours.
+    public Sprite[] SingletSprites1, SingletSprites2;
     public GameObject MenuLocker;
     public GameObject EventNotif;
 
@@ -112,6 +114,10 @@ public class EncryptDecrypt : MonoBehaviour
             PowerPanels[i].SetData(Profile.Mypower[i]);
         }
         TecManager.AllTecData = new List<Tecnique>(Profile.MyTec);
+        foreach (Singlet s in Profile.MySinglets)
+        {
+            AddSingletSprites(s.Id);
+        }
         foreach (pack p in Profile.Mypack)
         {
             PackManager.ins.InsPack(p.place, p.type, true);
@@ -581,9 +587,17 @@ public class EncryptDecrypt : MonoBehaviour
         Singlet s = new Singlet();
         s.Id = id;
         Profile.MySinglets.Add(s);
+        AddSingletSprites(id);
         AddGemToServer(-price);
         SingletShowof.BuySucces();
         SingletShowof.SucsesWindow.SetActive(true);
+    }
+
+    /// <summary>An owned singlet joins the picker, in the order of Profile.MySinglets.</summary>
+    void AddSingletSprites(int id)
+    {
+        SingletShowof.SelectSinglets.MySingletsSp1.Add(SingletSprites1[id]);
+        SingletShowof.SelectSinglets.MySingletsSp2.Add(SingletSprites2[id]);
     }
 
     // ---- the server -----------------------------------------------------------------------------

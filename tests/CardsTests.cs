@@ -269,4 +269,34 @@ public class CardsTests
             Assert.Equal(0, game.Data.Profile.gem.GetInt());
         }
     }
+
+    [Fact]
+    public void ABoughtSingletIsOwnedAndPickedForTheMatch()
+    {
+        using (var game = WithCards())
+        {
+            EncryptDecrypt.ins.AddGemToServer(100);
+            game.Do("SingletShowOf.ShowOf 1", "SingletShowOf.buyMe", "wait 1");
+            Assert.Contains(game.Data.Profile.MySinglets, s => s.Id == 1);
+            Assert.Equal(50, game.Data.Profile.gem.GetInt());
+            Assert.Contains("BuyedBtn\n", game.Do("show SingletShowOf"));
+            game.Do("SelectSinglet.Next", "SelectSinglet.ChangeColor");
+            SelectSinglet picker = game.Get<SelectSinglet>();
+            Assert.Equal(1, picker.SelectedId);
+            Assert.False(picker.IsFirstSinglet);
+            Assert.Equal("singletB1", picker.SingletIm.sprite.name);
+        }
+    }
+
+    [Fact]
+    public void ASingletShortOfGemsIsRefused()
+    {
+        using (var game = WithCards())
+        {
+            game.Do("SingletShowOf.ShowOf 2", "SingletShowOf.buyMe", "wait 1");
+            Assert.Contains("ErrorWindow\n", game.Do("show SingletShowOf"));
+            Assert.Single(game.Data.Profile.MySinglets);
+            Assert.Equal(50, game.Data.Profile.gem.GetInt());
+        }
+    }
 }
