@@ -242,6 +242,12 @@ public long price;
 
         // The check uses counts from before this pick. Selection needs more than five cards left
         // and room below the upgrade cap.
+        // A combine partner already picked is replaced, so its counts are given back first.
+        if (isCombine && UC.SelectedWrestlers.Count > 0)
+        {
+            reamainToMax++;
+            AllCardCount++;
+        }
         if (AllCardCount > 5 && reamainToMax>0)
         {
             CanSelect = true;
@@ -252,8 +258,7 @@ public long price;
         }
         if(CanSelect)
         {
-            // Combine keeps a single partner, so a new pick replaces the earlier one. The counters
-            // still drop on every pick.
+            // Combine keeps a single partner, so a new pick replaces the earlier one.
             if (isCombine)
             {
                 WC.AddToSelList = true;

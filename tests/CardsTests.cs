@@ -299,4 +299,25 @@ public class CardsTests
             Assert.Equal(50, game.Data.Profile.gem.GetInt());
         }
     }
+
+    [Fact]
+    public void ANewCombinePartnerReplacesTheFirstEvenOneStepBelowTheCap()
+    {
+        using (var game = WithCards("c1", "c1"))
+        {
+            var cards = game.Data.Profile.MyCards;
+            Wrestler target = cards[0], first = cards[5], second = cards[6];
+            target.UpgradeC = 14;
+            MyCardsMenu menu = game.Get<MyCardsMenu>();
+            game.Do("GuiManager.ShowCardsMenu", "wait 1");
+            game.Do(Card(menu.CreatRootP1, target.GenId) + ".ISelectInCards", "MyCardsMenu.ShowCombinePanel", "wait 1");
+            game.Do(Card(menu.trainPanel.CreatRoot, first.GenId) + ".ISelectInCards");
+            game.Do(Card(menu.trainPanel.CreatRoot, second.GenId) + ".ISelectInCards");
+            Assert.Equal(new[] { second.GenId }, game.Get<UpgradeController>().SelectedWrestlers.Select(w => w.GenId));
+            game.Do("TrainPanel.GotoFinalTrain", "wait 5");
+            Assert.Contains(game.Data.Profile.MyCards, w => w.GenId == first.GenId);
+            Assert.DoesNotContain(game.Data.Profile.MyCards, w => w.GenId == second.GenId);
+            Assert.Equal(15, game.Data.Profile.MyCards.Find(w => w.GenId == target.GenId).UpgradeC);
+        }
+    }
 }
