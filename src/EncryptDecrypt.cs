@@ -112,6 +112,9 @@ public class EncryptDecrypt : MonoBehaviour
         for (int i = 0; i < Profile.Mypower.Count && i < PowerPanels.Length; i++)
         {
             PowerPanels[i].SetData(Profile.Mypower[i]);
+            // The panel opens on its saved power, so an upgrade still running counts down again.
+            PowerPanels[i].enabled = false;
+            PowerPanels[i].enabled = true;
         }
         TecManager.AllTecData = new List<Tecnique>(Profile.MyTec);
         foreach (Singlet s in Profile.MySinglets)

@@ -82,6 +82,9 @@ public class PowerTests
             Assert.Equal(1, coach.Level);
             Assert.Equal(5, coach.Coach_Reward);
             Assert.Equal(1, coach.Coach_NowMatchCount);
+            Assert.Equal(0.1f, coach.Coach_Rest);
+            Assert.Equal(0.2f, coach.Coach_Train);
+            Assert.Equal(20, EncryptDecrypt.ins.PowerManagerr.CoachPanel.Coach_NowTrain);
             Assert.Equal(new[] { "p0", "p1", "p2" }, game.Data.Profile.Mypower.Select(p => p.Id));
         }
     }
@@ -137,6 +140,22 @@ public class PowerTests
             Assert.Equal(3, game.Data.Profile.Mypower[0].Level);
             Assert.Contains("نیاز به ارتقاء مربی", game.Do("show msgctrl"));
             Assert.Equal(1650, game.Data.Profile.Energy.GetInt());
+        }
+    }
+
+    [Fact]
+    public void APowerUpgradeRunsOnAcrossARestartAndLevelsUpOnce()
+    {
+        using (var game = WithCoach(150))
+        {
+            game.Do("PowerPanel#1.Upgrade", "wait 3");
+            game.Restart();
+            game.Do("wait 30");
+            Assert.Equal(2, game.Data.Profile.Mypower[0].Level);
+            game.Restart();
+            game.Do("wait 30");
+            Assert.Equal(2, game.Data.Profile.Mypower[0].Level);
+            Assert.Equal(50, game.Data.Profile.gem.GetInt());
         }
     }
 }
