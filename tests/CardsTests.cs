@@ -23,20 +23,21 @@ public class CardsTests
     [Fact]
     public void SellingTheChosenCardRemovesExactlyItAndPaysItsPrice()
     {
-        using (var game = WithCards("c6", "c7"))
+        // 42 cards: two pages of 21, the last one built on page 2.
+        using (var game = WithCards(Enumerable.Range(6, 37).Select(i => "c" + i).ToArray()))
         {
             MyCardsMenu menu = game.Get<MyCardsMenu>();
             Wrestler best = game.Data.Profile.MyCards.OrderByDescending(w => w.GetRate()).First();
             game.Do("GuiManager.ShowCardsMenu");
-            game.Do(Card(menu.CreatRootP1, best.GenId) + ".ISelectInCards", "wait 1");
+            game.Do(Card(menu.CreatRootP1, best.GenId) + ".ISelectInCards", "wait 3");
             long price = best.GetRate() * 6;
             Assert.Contains("PriceTxt: \"" + price + "\"", game.Do("show MyCardsMenu"));
             game.Do("MyCardsMenu.SellWrestler");
             Assert.DoesNotContain(game.Data.Profile.MyCards, w => w.GenId == best.GenId);
-            Assert.Equal(6, game.Data.Profile.MyCards.Count);
+            Assert.Equal(41, game.Data.Profile.MyCards.Count);
             Assert.Equal(1000 + price, Coins(game));
-            Assert.Equal(6, menu.MyCards.Count);
-            Assert.Equal(6, menu.CreatRootP1.childCount);
+            Assert.Equal(41, menu.MyCards.Count);
+            Assert.Equal(20, menu.CreatRootP1.childCount);
         }
     }
 
