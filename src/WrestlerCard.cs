@@ -273,8 +273,7 @@ public class WrestlerCard : MonoBehaviour
         }
         // A wrestler whose Id equals the sprite name must exist in AllWrestler.
         Givewrestler = LocalDataCtrl.ins.AllWrestler.Find(a => a.Id == s);
-        mydata = new Wrestler();
-        mydata.Clone(Givewrestler);
+        mydata = Givewrestler;
         mydata.Id = Givewrestler.Id;
         mydata.Level = Givewrestler.Level;
 
