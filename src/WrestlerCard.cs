@@ -521,7 +521,7 @@ public class WrestlerCard : MonoBehaviour
                     SpdTxt.text = string.Format("{0:#,###0}", s1) + "m";
                     StaTxt.text = string.Format("{0:#,###0}", S1) + "m";
                     GenTxt.text = string.Format("{0:#,###0}", g1) + "m";
-                    RateTxt.text = string.Format("{0:#,###0}", mydata.GetRate()) + "m";
+                    RateTxt.text = string.Format("{0:#,###0}", mydata.GetRate() / 1000000) + "m";
                 }
                 else if (mydata.TEC > 100000)
                 {
@@ -533,7 +533,7 @@ public class WrestlerCard : MonoBehaviour
                     SpdTxt.text = string.Format("{0:#,###0}", s1) + "k";
                     StaTxt.text = string.Format("{0:#,###0}", S1) + "k";
                     GenTxt.text = string.Format("{0:#,###0}", g1) + "k";
-                    RateTxt.text = string.Format("{0:#,###0}", mydata.GetRate()) + "k";
+                    RateTxt.text = string.Format("{0:#,###0}", mydata.GetRate() / 1000) + "k";
                 }
                 else
                 {
