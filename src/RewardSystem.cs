@@ -32,9 +32,9 @@ public class RewardSystem : MonoBehaviour
 
     public void SetReward()
     {
-        // Only a negative value unlocks, so at exactly zero the lock still shows.
+        // Zero unlocks too: the countdown ends on it, and a lock shown at zero would restart it at once.
         RemainTime = PlayerPrefs.GetInt("NextReward") - LocalDataCtrl.ins.NowUnix;
-        if (RemainTime < 0)
+        if (RemainTime <= 0)
         {
             gameObject.SetActive(true);
             LockPanel.transform.parent.gameObject.SetActive(false);
