@@ -870,8 +870,8 @@ ReqVideoAds(mytype);
     Deema.Native mynative;
 
     /// <summary>
-    /// Hides the general loading object before showing. RefreshWresler has no Adivery branch, so a
-    /// cycle that lands on Adivery shows nothing for it.
+    /// Hides the general loading object before showing. RefreshWresler has no placement of its own
+    /// and shares the end-of-match one; mytype picks the reward.
     /// </summary>
     public void ShowAdiveryVideo()
     {
@@ -887,6 +887,10 @@ ReqVideoAds(mytype);
         else if (mytype == adstype.EnergyAd)
         {
             AdiveryEnergy.Show();
+        }
+        else if (mytype == adstype.RefreshWresler)
+        {
+            AdiverEndDouble.Show();
         }
         else if (mytype == adstype.AdsOffer)
         {

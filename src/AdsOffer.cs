@@ -50,6 +50,7 @@ public class AdsOffer : MonoBehaviour
 			{
 				PlayerPrefs.SetInt("AdsOfferProgrees", 0);
 				SetData();
+				return;
 			}
 			else
 			{

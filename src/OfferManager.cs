@@ -49,10 +49,10 @@ public class OfferManager : MonoBehaviour
 			if (PlayerPrefs.GetString("LastMenuOffer", "Special") == "CardOffer")
 			{
 				PlayerPrefs.SetString("LastMenuOffer", "Special");
-				// 604800 seconds is seven days. A stored time of 0 makes the sum negative against
-				// any current Unix time, so a new offer is generated.
-				if (PlayerPrefs.GetInt("SpecialOfferSetTime", 0) + 604800 - LocalDataCtrl.ins.NowUnix < 0
-				    || PlayerPrefs.GetString("LastSpecialOffer", "No") + "Buyed" == "Yes")
+				// The stored time is the offer's end (seven days after it was set). A stored time of 0
+				// makes the difference negative against any current Unix time, so a new offer is generated.
+				if (PlayerPrefs.GetInt("SpecialOfferSetTime", 0) - LocalDataCtrl.ins.NowUnix < 0
+				    || PlayerPrefs.GetString(PlayerPrefs.GetString("LastSpecialOffer", "No") + "Buyed", "NO") == "Yes")
 				{
 					MenuSpecialOffer.SetNewSpecialOffer();
 				}
@@ -64,9 +64,9 @@ public class OfferManager : MonoBehaviour
 			else
 			{
 				PlayerPrefs.SetString("LastMenuOffer", "CardOffer");
-				// 259200 seconds is three days, so a card offer stays the same for three days
-				// before it is replaced.
-				if (PlayerPrefs.GetInt("CardOfferSetTime", 0) + 259200 - LocalDataCtrl.ins.NowUnix < 0)
+				// The stored time is the card offer's end, three days after it was set, so a card offer
+				// stays the same for three days before it is replaced.
+				if (PlayerPrefs.GetInt("CardOfferSetTime", 0) - LocalDataCtrl.ins.NowUnix < 0)
 				{
 					MenuCardOffer.SetNewCardOffer();
 				}
@@ -153,7 +153,7 @@ public class OfferManager : MonoBehaviour
 		{
 			AllShopOffer[i].SetActive(false);
 		}
-		ShopSpecialOffer.ShowOfferWin(PlayerPrefs.GetString("LastOffer", "Starter"));
+		ShopSpecialOffer.ShowOfferWin(PlayerPrefs.GetString("LastSpecialOffer", "Starter"));
 		// The result is negative once seven days have passed since LastOfferSetTime.
 		remaintime = LastOfferSetTime + 604800 - LocalDataCtrl.ins.NowUnix;
 	}
@@ -170,8 +170,8 @@ public class OfferManager : MonoBehaviour
 
 	public void CheckAdsOfferTime()
 	{
-		// 300 seconds is five minutes. After that the button hides and ad progress returns to 0.
-		if (PlayerPrefs.GetInt("AdsOfferStartTime", 0) + 300 - LocalDataCtrl.ins.NowUnix > 0)
+		// The ads offer runs for twelve hours, as in AdsOffer. After that the button hides and ad progress returns to 0.
+		if (PlayerPrefs.GetInt("AdsOfferStartTime", 0) + (12 * (60 * 60)) - LocalDataCtrl.ins.NowUnix > 0)
 		{
 			MenuAdBtn.SetActive(true);
 		}

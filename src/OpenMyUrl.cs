@@ -38,9 +38,9 @@ public class OpenMyUrl : MonoBehaviour
             chanse = Random.Range(0, 100);
             if (chanse < 20)
             {
-                // "VoteClicked" defaults to 1, so the prompt shows only when a stored value below
-                // 1 exists.
-                if (PlayerPrefs.GetInt("VoteClicked", 1) < 1)
+                // GoUrl stores "ClickVote1" once the Vote object is clicked, so the prompt shows
+                // until then.
+                if (PlayerPrefs.GetInt("ClickVote1", 0) < 1)
                 {
                     GameAnalytics.NewDesignEvent("Vote:Show");
                     this.gameObject.SetActive(true);

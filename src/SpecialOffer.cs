@@ -37,11 +37,6 @@ public class SpecialOffer : MonoBehaviour
     private void Start()
     {
         AS = GetComponent<AudioSource>();
-        // These durations are in seconds, measured against LocalDataCtrl.ins.NowUnix. 604800 is
-        // seven days for special offers, and 259200 is three days for the card offer. Start sets
-        // them, so a SetNew call made before Start would add zero.
-        EndOffertime = 604800;
-        EndCardtime = 259200;
     }
     /// <summary>
     /// For popups, the buy and exit buttons appear 3 s after enabling, which gives the card reveal
@@ -100,13 +95,15 @@ public class SpecialOffer : MonoBehaviour
         // This reads back the value just written, so LegendName matches what SetData will load.
         LegendName = PlayerPrefs.GetString("NowLegendName", "khadem");
 
-        // This stores the stamp as an absolute end time. SetTime adds EndCardtime to it again.
+        // This stores the stamp as an absolute end time.
         PlayerPrefs.SetInt("CardOfferSetTime", LocalDataCtrl.ins.NowUnix + EndCardtime);
         gameObject.SetActive(true);
         StartCoroutine(SetData("CardOffer"));
     }
 
-    int EndOffertime, EndCardtime;
+    // These durations are in seconds, measured against LocalDataCtrl.ins.NowUnix. 604800 is
+    // seven days for special offers, and 259200 is three days for the card offer.
+    int EndOffertime = 604800, EndCardtime = 259200;
     /// <summary>
     /// This advances the persisted offer chain by one step, keyed on LastSpecialOffer. An offer
     /// that was not bought leads to a cheaper Welcome or UL offer. A bought one moves up the chain.
@@ -575,7 +572,7 @@ public class SpecialOffer : MonoBehaviour
             Coin = 500;
             energy = 500;
             yield return new WaitForSeconds(0.4f);
-            P1Id = PlayerPrefs.GetString("Welcome1_card", "l8‎");
+            P1Id = PlayerPrefs.GetString("Welcome1_card", "l8");
 
             Wrestler tp = LocalDataCtrl.ins.AllWrestler.Find(a => a.Id == P1Id);
             SO_temp = Instantiate(LocalDataCtrl.ins.CardsPrefabFA[3], OneCardRoot);
@@ -614,8 +611,8 @@ public class SpecialOffer : MonoBehaviour
             Gem = 500;
             Coin = 2000;
             energy = 2000;
-            P1Id = PlayerPrefs.GetString("UL_offer2_card0", "ul9‎");
-            P2Id = PlayerPrefs.GetString("UL_offer2_card1", "l9‎");
+            P1Id = PlayerPrefs.GetString("UL_offer2_card0", "ul9");
+            P2Id = PlayerPrefs.GetString("UL_offer2_card1", "l9");
             yield return new WaitForSeconds(0.4f);
 
             Wrestler tp = LocalDataCtrl.ins.AllWrestler.Find(a => a.Id == P1Id);
@@ -644,7 +641,7 @@ public class SpecialOffer : MonoBehaviour
             energy = 1000;
             yield return new WaitForSeconds(0.4f);
             As.PlayOneShot(CardSfx);
-            P1Id = PlayerPrefs.GetString("UL_offer1_card", "ul9‎");
+            P1Id = PlayerPrefs.GetString("UL_offer1_card", "ul9");
             Wrestler tp = LocalDataCtrl.ins.AllWrestler.Find(a => a.Id == P1Id);
             SO_temp = Instantiate(LocalDataCtrl.ins.CardsPrefabFA[4], OneCardRoot);
             SO_temp.SetData(tp);
@@ -661,7 +658,7 @@ public class SpecialOffer : MonoBehaviour
             Gem = 650;
             Coin = 2000;
             energy = 2500;
-            P1Id = PlayerPrefs.GetString("UL_offer3_card0", "ul9‎");
+            P1Id = PlayerPrefs.GetString("UL_offer3_card0", "ul9");
             P2Id = PlayerPrefs.GetString("UL_offer3_card1", "ul2");
             yield return new WaitForSeconds(0.4f);
 
@@ -682,7 +679,7 @@ public class SpecialOffer : MonoBehaviour
             DisountTxt.text = "%50";
             TimeObj.SetActive(true);
         }
-        else if (Sku == "M_Offer1‎‎")
+        else if (Sku == "M_Offer1")
         {
             EncryptDecrypt.ins.AllSpecialOfferWrestler.Clear();
             WinCaption.text = "بسته ویژه فقط برای شما!";
@@ -1094,18 +1091,14 @@ public class SpecialOffer : MonoBehaviour
             CancelInvoke("StartOfferTimer");
             if (mySku == "CardOffer")
             {
-                // The card window expires at CardOfferSetTime + EndCardtime. CardOfferSetTime
-                // already holds NowUnix + 259200, so a fresh card offer starts at about 518400
-                // seconds, which is six days.
-                remaintime = PlayerPrefs.GetInt("CardOfferSetTime", 0) + EndCardtime - LocalDataCtrl.ins.NowUnix;
+                // CardOfferSetTime already holds the end time, NowUnix + 259200 (three days).
+                remaintime = PlayerPrefs.GetInt("CardOfferSetTime", 0) - LocalDataCtrl.ins.NowUnix;
                 StartOfferTimer();
             }
             else
             {
-                // SpecialOfferSetTime already holds NowUnix + 604800, and EndOffertime is added
-                // again here. A fresh special offer therefore starts at about 1209600 seconds,
-                // which is fourteen days. Changing either addition changes every countdown shown.
-                remaintime = PlayerPrefs.GetInt("SpecialOfferSetTime", 0) + EndOffertime - LocalDataCtrl.ins.NowUnix;
+                // SpecialOfferSetTime already holds the end time, NowUnix + 604800 (seven days).
+                remaintime = PlayerPrefs.GetInt("SpecialOfferSetTime", 0) - LocalDataCtrl.ins.NowUnix;
                 StartOfferTimer();
             }
         }
