@@ -12,7 +12,7 @@
 //   hidden T1 T2 ...       windows that start hidden (their object is inactive when the scene loads)
 //   with C T1 T2 ...       objects of these types carry component C too (an engine or game type)
 //   object "Name" C1 C2    an object the scripts find by its name, with components C1, C2
-//   T.Field = @U           the scene's object of type U (its GameObject or Transform for such a field)
+//   T.Field = @U           the scene's object of type U (its GameObject, Transform or sibling component for such a field)
 //   T.Field.Sub = …        a rule for the part made for T.Field only (T.Field's own type's rules apply too)
 //   T.Field = @U.Field     what U's field holds
 //   T.Field = [N] rule     an array or list of N elements named 0 … N-1, each made by the rule (or by default)
@@ -285,6 +285,7 @@ public class Scene
         }
         if (type == typeof(GameObject)) return value is Component vc ? vc.gameObject : value;
         if (type == typeof(Transform)) return value is GameObject vg ? vg.transform : ((Component)value).transform;
+        if (typeof(Component).IsAssignableFrom(type) && value is Component vs && !type.IsInstanceOfType(vs)) return vs.GetComponent(type);
         return value;
     }
 

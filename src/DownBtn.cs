@@ -20,6 +20,8 @@ public class DownBtn : MonoBehaviour
     }
     public void ChangeToEn()
     {
+        IsEn = true;
+        ChangeBtn(CurId);
     }
     /// <summary>
     /// Picks the sprite for index id from the English or the default array; id must be a valid

@@ -49,6 +49,7 @@ public class LanguegaManager : MonoBehaviour {
 
     public void ChangeToEn()
     {
+        LocalDataCtrl.ins.NowLanguage = LocalDataCtrl.Lang.EN;
 
         // AllMainMenuTxt must not be longer than the JSON array, or indexing AllENText throws.
         for (int i = 0; i < AllMainMenuTxt.Length; i++)
