@@ -65,7 +65,7 @@ public class SettingsTests
     }
 
     [Fact]
-    public void AddLogFillsTheFirstPanelThenTheSecond()
+    public void AddLogFillsTheFirstPanelThenTheSecondAndAddMsgAddsAMessage()
     {
         using (var game = new Game())
         {
@@ -75,6 +75,8 @@ public class SettingsTests
             Assert.StartsWith("_line0", log.ErrorText1.text);
             Assert.DoesNotContain("line49", log.ErrorText1.text);
             Assert.Contains("_line49", log.ErrorText2.text);
+            Assert.Contains("Root: \"Hello\"", game.Do("open MessageContrlloer", "MessageContrlloer.AddMsg Hello", "show MessageContrlloer"));
+            Assert.True(game.Get<MessageContrlloer>().AlarmObj.activeSelf);
         }
     }
 
