@@ -45,7 +45,8 @@ public class OffersTests
         using (var game = new Game())
         {
             game.Do("wait 10", "OfferManager.ShowMainMenuOffer", "OfferManager.ShowMainMenuOffer", "wait 5");
-            string said = game.Do("OfferManager.BuyOffer Starter", "wait 5");
+            Assert.Same(MenuOffer(game), game.Player.Find("SpecialOffer#0"));
+            string said = game.Do("SpecialOffer#0.BuyOffer", "wait 5");
             Assert.Contains("[store] purchase of Starter: not paid", said);
             Assert.Contains("Caption: \"خرید انجام نشد\"", game.Do("show msgctrl"));
             Assert.Equal(50, game.Data.Profile.gem.GetInt());
@@ -63,7 +64,7 @@ public class OffersTests
             Store.AnswerPaid(true);
             try
             {
-                Assert.Contains("[store] purchase of Starter: paid", game.Do("OfferManager.BuyOffer Starter", "wait 5"));
+                Assert.Contains("[store] purchase of Starter: paid", game.Do("SpecialOffer#0.BuyOffer", "wait 5"));
             }
             finally
             {
