@@ -55,8 +55,6 @@ public class SettingsTests
     [Fact]
     public void AnalyticsReportsAndMetrixCallbacksReachTheirSdks()
     {
-        // A new process starts with no manager kept from an earlier game (tests share one process).
-        GameAnalyticsManager.Instance = null;
         using (var game = new Game())
         {
             Assert.Contains("[analytics] design Purchase:EnterShop", game.Do("wait 10", "GameAnalyticsManager.PurchaseEnterShop"));

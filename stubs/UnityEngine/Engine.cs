@@ -39,10 +39,17 @@ namespace UnityEngine
             public long seq;
         }
 
-        /// <summary>Clears the scene and the clock, flushing the old PlayerPrefs first.</summary>
+        /// <summary>Ends the old scene as a quit app does (its objects compare equal to null from now on), clears the
+        /// clock and flushes the old PlayerPrefs, then reads them from the new data folder.</summary>
         public static void Reset(string persistentDataPath)
         {
             PlayerPrefs.Flush();
+            foreach (GameObject g in objects)
+            {
+                g.destroyed = true;
+                foreach (Component c in g.components) c.destroyed = true;
+            }
+            foreach (MonoBehaviour b in behaviours) b.destroyed = true;
             objects = new List<GameObject>();
             behaviours = new List<MonoBehaviour>();
             invokes = new List<Invocation>();
