@@ -138,6 +138,8 @@ public class OffersTests
             string win = game.Do("show AdsOffer");
             Assert.Contains("AllLockPanel[2]\n", win);
             Assert.Contains("AllShowBtn[3]\n", win);
+            game.Do("ADSCtrl.ShowOfferAd", "wait 6");
+            Assert.Contains("PackName: \"بسته معمولی\"", game.Do("show PackOpenController"));
         }
     }
 
