@@ -296,6 +296,7 @@ public class AwayDeck : MonoBehaviour
     /// </summary>
     public void Setidnex()
     {
+        r = selecindex[selectcount - 1];
         if (!IsGardanDeck)
         {
             Invoke("PlayCardAnim", Random.Range(2f, 3.5f));

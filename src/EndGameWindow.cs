@@ -174,9 +174,6 @@ public class EndGameWindow : MonoBehaviour {
 				PackPanel.gameObject.SetActive(true);
 				p1Logo.sprite = gamecontroller.AllLogoSp[LocalDataCtrl.ins.Profile.LogoId.GetInt()];
 				p2Logo.sprite = gamecontroller.AllLogoSp[SquenceControler.ins.OpponentProfile.Profile.LogoId.GetInt()];
-				DoubleEnergyObj.SetActive(true);
-				DoublePointObj.SetActive(true);
-				DoubleCoinObj.SetActive(true);
 			}
 		}
 		else if (GuiManager.ins.gameMode == GuiManager.GameMode.GrandPrize)
@@ -191,28 +188,28 @@ public class EndGameWindow : MonoBehaviour {
 	/// <summary>
 	/// Works out and shows the rewards for the outcome. In Exhibition it hands them to
 	/// GamerDatapanel.AddEndMatchCur with the GoldenTime multiplier applied. It also advances the
-	/// daily challenge that matches the stored LastChalleng type.
+	/// daily challenge that matches the stored LastChalenge type.
 	/// </summary>
 	public void Result(int P1Point, int P2Point)
 	{
 		// The "match" type counts every match, "win" counts only wins, and "tecpoint" adds the
 		// player's points. Any other stored value leaves the challenge unchanged.
-		if (PlayerPrefs.GetString("LastChalleng", "match") == "match")
+		if (PlayerPrefs.GetString("LastChalenge", "match") == "match")
 		{
 			ChallegeManager.ins.UpdateChallenge(1);
 		}
-		else if (PlayerPrefs.GetString("LastChalleng", "match") == "win")
+		else if (PlayerPrefs.GetString("LastChalenge", "match") == "win")
 		{
 			if (P1Point > P2Point)
 				ChallegeManager.ins.UpdateChallenge(1);
 		}
-		else if (PlayerPrefs.GetString("LastChalleng", "match") == "tecpoint")
+		else if (PlayerPrefs.GetString("LastChalenge", "match") == "tecpoint")
 		{
 			ChallegeManager.ins.UpdateChallenge(P1Point);
 		}
 		// All totals are cleared before the branches set them, so an outcome that leaves one
-		// untouched reports 0 instead of the previous match's value.
-		finalpointCount = 0;
+		// untouched reports 0 instead of the previous match's value. finalpointCount was set by
+		// SquenceControler.EndMatch for this match.
 		CoachPoint = 0;
 		CoachEnergy = 0;
 		CoachCoin = 0;
@@ -307,22 +304,21 @@ public class EndGameWindow : MonoBehaviour {
 						GetPoint = 15;
 					}
 					AS.PlayOneShot(DrawSfx);
+					GetEnergy = 2;
 					EnergyTxt.text = "+2";
 					EnergyTxt.transform.parent.gameObject.SetActive(true);
 					GuiManager.ins.CanAddPoint = true;
 					CoinTxt.transform.parent.gameObject.SetActive(true);
 					CoinTxt.text = "+" + GetCoin.ToString();
-					// win = -1 marks a draw for AddEndMatchCur. It is neither a win (1) nor a loss
-					// (0).
-					win = -1;
+					// A draw is neither a win nor a loss.
+					win = 0;
 					gamecontroller.WinLastGame = false;
 				}
 				else if (P1Point > P2Point)
 				{
 					gamecontroller.WinLastGame = true;
 					// Outside GoldenTime, one of the three double offers is picked at random with
-					// equal odds: 0–9 energy, 10–19 points, 20–29 coin. OnEnable may already have
-					// switched all three on for normal exhibition matches.
+					// equal odds: 0–9 energy, 10–19 points, 20–29 coin.
 					if (PlayerPrefs.GetInt("GoldenTime", 1) <= 1)
 					{
 						int rnd = UnityEngine.Random.Range(0, 30);

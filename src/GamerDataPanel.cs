@@ -141,10 +141,11 @@ public class GamerDataPanel : MonoBehaviour
     public void AddEndMatchCur(int coin, int cup, int win, int lose, int givenxp, int Energy, int point)
     {
         Debug.Log(coin + "_" + cup + "_" + win + "_" + lose + "_" + givenxp + "_" + Energy + "_" + point);
-        // Coin and energy are reread from the stored profile, so rewards add to the saved value,
+        // Coin, energy and XP are reread from the stored profile, so rewards add to the saved value,
         // not to the field.
         mycoin = LocalDataCtrl.ins.Profile.coin.GetLong();
         myenergy = LocalDataCtrl.ins.Profile.Energy.GetInt();
+        myxp = LocalDataCtrl.ins.Profile.xp.GetInt();
         // Only positive coin and energy rewards are applied. Zero or negative amounts only show
         // the red change text.
         if (coin > 0)
@@ -183,6 +184,7 @@ public class GamerDataPanel : MonoBehaviour
         // The threshold is recomputed from the current level before XP is added, so it belongs to
         // the level being left.
         levelfactor = (mylevel - 1) * 5 + (mylevel) * 30;
+        mycup += cup;
         if (mycup < 0)
             mycup = 0;
 

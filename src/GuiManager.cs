@@ -219,7 +219,7 @@ public class GuiManager : MonoBehaviour {
 			ExhibionBtn.gameObject.SetActive(false);
 			OnBoarding.Ins.ShowHelpTrainMatch();
 		}
-		if (PlayerPrefs.GetInt("OnBoardingLevel", -1) == 7)
+		else if (PlayerPrefs.GetInt("OnBoardingLevel", -1) == 7)
 		{
 			OnBoarding.Ins.TrainEnd();
 		}

@@ -194,6 +194,7 @@ public class SquenceControler : MonoBehaviour
         // falls in the level 1 (pro) tier, so the higher tiers below are not reached from this
         // method.
         targetPower = 100;
+        TrainProfile.MyCards.Clear();
         if (IsTrainMatch)
         {
             targetPower = 25;
@@ -210,34 +211,34 @@ public class SquenceControler : MonoBehaviour
             {
                 newtemp.Level = 0;
                 int myind = UnityEngine.Random.Range(0, LocalDataCtrl.ins.CommonSprite.Length);
-                newtemp.Id = LocalDataCtrl.ins.CommonSprite[UnityEngine.Random.Range(0, myind)].name;
+                newtemp.Id = LocalDataCtrl.ins.CommonSprite[myind].name;
             }
             else
             if (targetPower < 300)
             {
                 newtemp.Level = 1;
                 int myind = UnityEngine.Random.Range(0, LocalDataCtrl.ins.ProSprite.Length);
-                newtemp.Id = LocalDataCtrl.ins.ProSprite[UnityEngine.Random.Range(0, myind)].name;
+                newtemp.Id = LocalDataCtrl.ins.ProSprite[myind].name;
             }
             else
               if (targetPower < 600)
             {
                 newtemp.Level = 2;
                 int myind = UnityEngine.Random.Range(0, LocalDataCtrl.ins.UltraProSprite.Length);
-                newtemp.Id = LocalDataCtrl.ins.UltraProSprite[UnityEngine.Random.Range(0, myind)].name;
+                newtemp.Id = LocalDataCtrl.ins.UltraProSprite[myind].name;
             }
             else
             if (targetPower < 1000)
             {
                 newtemp.Level = 3;
                 int myind = UnityEngine.Random.Range(0, LocalDataCtrl.ins.LegendSprite.Length);
-                newtemp.Id = LocalDataCtrl.ins.LegendSprite[UnityEngine.Random.Range(0, myind)].name;
+                newtemp.Id = LocalDataCtrl.ins.LegendSprite[myind].name;
             }
             else
             {
                 newtemp.Level = 4;
                 int myind = UnityEngine.Random.Range(0, LocalDataCtrl.ins.UltraLegendSprite.Length);
-                newtemp.Id = LocalDataCtrl.ins.UltraLegendSprite[UnityEngine.Random.Range(0, myind)].name;
+                newtemp.Id = LocalDataCtrl.ins.UltraLegendSprite[myind].name;
             }
             // Find returns null when no wrestler has this Id, and reading MyName would then throw.
             // Every sprite name in the pools must exist in AllWrestler.
@@ -678,6 +679,7 @@ public class SquenceControler : MonoBehaviour
             if (IsTrainMatch || IsTrainMatch2)
             {
                 P2NameTxt.text = TrainProfile.name.GetString();
+                awaydeck.MyWrestler.Clear();
                 awaydeck.MyWrestler.AddRange(TrainProfile.MyCards);
                 if (IsEn)
                     MathcCaption.text = "TRAIN MATCH";
@@ -697,8 +699,6 @@ public class SquenceControler : MonoBehaviour
             else
             {
                 P2NameTxt.text = OpponentProfile.Profile.name.GetString();
-                // The list is cleared here but not in the practice branch above. In that branch,
-                // AddRange appends to whatever the away deck already holds.
                 awaydeck.MyWrestler.Clear();
                 if (IsEn)
                     MathcCaption.text = "EXHIBITION MATCH";
@@ -978,9 +978,9 @@ public class SquenceControler : MonoBehaviour
     public bool IsEn;
     public void P1SelectPower(Power p)
     {
-        // When a power is already shown, only the deck button whose Id matches p keeps it. The
+        // When no power is shown yet, only the deck button whose Id matches p keeps it. The
         // other three buttons are unselected.
-        if (P1MatchPower.Mydata != null)
+        if (P1MatchPower.Mydata == null)
         {
             for (int i = 0; i < 3; i++)
             {
@@ -1068,8 +1068,6 @@ public class SquenceControler : MonoBehaviour
             else if (P2MatchPower.Mydata.Id == "p1")
             {
                 P2PowerRoot.Play("To Me");
-                // This sets the same mydeck flag as the player's p1 power.
-                mydeck.P1PowerUsed = true;
             }
             else if (P2MatchPower.Mydata.Id == "p2")
             {

@@ -43,7 +43,8 @@ public class TutorialPanel : MonoBehaviour
     public void HideMessage()
     {
         // Must run before the Invoke below, because Invoke uses scaled time and never fires while
-        // timeScale is 0.
+        // timeScale is 0. A stop still pending from ShowMessage is dropped.
+        CancelInvoke();
         Time.timeScale = 1;
         MessageAnim.Play("Hide");
         Invoke("HideHelper", 0.3f);
