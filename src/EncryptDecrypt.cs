@@ -471,6 +471,10 @@ public class EncryptDecrypt : MonoBehaviour
             u.MyDeck.Add(w);
             u.MyCards.Add(w);
         }
+        // The rival plays the three starting techniques when it wins a bout.
+        u.MyTec.Add(new Tecnique("Tec0", 1, 3, "سالتو"));
+        u.MyTec.Add(new Tecnique("Tec1", 1, 3, "کول انداز"));
+        u.MyTec.Add(new Tecnique("Tec2", 1, 3, "کنده فرنگی"));
         OppProfile = u;
         SquenceControler.ins.OpponentProfile.SetData();
     }

@@ -390,6 +390,7 @@ public class EndGameWindow : MonoBehaviour {
 
 					GetCup = P1Point * 9;
 					CupTxt.text = "+" + GetCup.ToString();
+					CupTxt.transform.parent.gameObject.SetActive(true);
 					EncryptDecrypt.ins.LastGameWin = "WinMatch";
 					GuiManager.ins.CanAddPoint = true;
 					CoinTxt.transform.parent.gameObject.SetActive(true);
@@ -452,6 +453,7 @@ public class EndGameWindow : MonoBehaviour {
 					gamecontroller.WinLastGame = false;
 					EncryptDecrypt.ins.LastGameWin = "LoseMatch";
 					CupTxt.text = GetCup.ToString();
+					CupTxt.transform.parent.gameObject.SetActive(true);
 					CoinTxt.transform.parent.gameObject.SetActive(false);
 					PackPanel.gameObject.SetActive(false);
 					win = 0;

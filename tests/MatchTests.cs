@@ -1,0 +1,83 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Prematch, exhibition and training matches, onboarding and the end-of-match rewards (issue 9).</summary>
+public class MatchTests
+{
+    // The tap on a card or technique button: the i-th active object of its type.
+    static string Tap<T>(T part, string call) where T : Component =>
+        call.Replace("#", "#" + Array.IndexOf(UnityEngine.Object.FindObjectsOfType<T>(), part));
+
+    static void WaitFor(Game game, Func<bool> done)
+    {
+        for (int i = 0; i < 120 && !done(); i++) game.Do("wait 1");
+        Assert.True(done());
+    }
+
+    // Five cards chosen in the prematch window, in the order it lists them.
+    static void ChooseFive(Game game, int count = 5)
+    {
+        foreach (WrestlerCard c in game.Get<PrematchWindow>().CreatRootP1.GetComponentsInChildren<WrestlerCard>().Take(count))
+            game.Do(Tap(c, "WrestlerCard#.ISelectInCards"));
+    }
+
+    // The search panel's button and animation: the rival is asked for, found, and the match starts.
+    static void FindOpponent(Game game) =>
+        game.Do("open PrematchWindow.SelectOppPanel", "EncryptDecrypt.FindOneTeam", "wait 2", "PrematchWindow.PlayFindSound", "PrematchWindow.OpponentFinded");
+
+    static long Stat(Wrestler w, int target) => target == 0 ? w.TEC : target == 1 ? w.SPD : target == 2 ? w.STA : w.GEN;
+
+    // One bout: the best (or weakest) card for the round's stat is picked; a won bout plays technique tec.
+    static void Bout(Game game, bool best, int tec = 0)
+    {
+        SquenceControler sc = SquenceControler.ins;
+        int played = sc.matchCount;
+        WaitFor(game, () => sc.mydeck.CanSel);
+        int target = sc.TargetWin.target;
+        var cards = Enumerable.Range(0, 5).Where(i => sc.mydeck.AllSlotObj[i].activeSelf).Select(i => sc.mydeck.AllSlot[i]);
+        WrestlerCard card = best ? cards.OrderByDescending(c => Stat(c.mydata, target)).First() : cards.OrderBy(c => Stat(c.mydata, target)).First();
+        game.Do(Tap(card, "MyDeck.CardSelected WrestlerCard#"));
+        WaitFor(game, () => sc.TecPanel.activeSelf || sc.matchCount > played);
+        if (sc.TecPanel.activeSelf) game.Do(Tap(sc.AllTecButtons[tec], "WrestlerController.tec TecBtn#"));
+        WaitFor(game, () => sc.matchCount > played);
+    }
+
+    static void WaitEndScreen(Game game) => WaitFor(game, () => game.Get<EndGameWindow>().gameObject.activeSelf);
+
+    static int Shown(Text t) => t.gameObject.activeInHierarchy ? int.Parse(t.text.TrimStart('+')) : 0;
+
+    [Fact]
+    public void AnExhibitionMatchIsWonByTapsAndTheProfileGetsTheRewardsShown()
+    {
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            UnityEngine.Random.InitState(1);
+            game.Do("wait 10", "GuiManager.ShowPrematchMenu 0", "wait 1");
+            User me = game.Data.Profile;
+            long coin = me.coin.GetLong();
+            int energy = me.Energy.GetInt(), cup = me.Cup.GetInt(), point = me.Point.GetInt(), win = me.win.GetInt();
+            ChooseFive(game);
+            int start = game.Data.NowUnix;
+            FindOpponent(game);
+            Assert.Equal("Tabriz Lions", game.Get<OpponentProfile>().nameTxt.text);
+            for (int i = 0; i < 3; i++) Bout(game, true, i);
+            WaitEndScreen(game);
+            EndGameWindow end = game.Get<EndGameWindow>();
+            Assert.Equal("پیروزی", end.CaptionTxt.text);
+            Assert.Equal("9", end.P1ResultTxt.text);
+            Assert.Equal(coin + Shown(end.CoinTxt) + Shown(end.CoachCoinTxt), me.coin.GetLong());
+            Assert.Equal(energy + Shown(end.EnergyTxt) + Shown(end.CoachEnergyTxt), me.Energy.GetInt());
+            Assert.Equal(cup + Shown(end.CupTxt), me.Cup.GetInt());
+            Assert.Equal(81, me.Cup.GetInt());
+            Assert.Equal(point + Shown(end.PointTxt), me.Point.GetInt());
+            Assert.Equal(win + 1, me.win.GetInt());
+            Assert.Equal(1, me.Mypack.Count);
+            // The five cards played were put to rest; one of the three double-reward offers is shown.
+            Assert.Equal(5, me.MyCards.Count(c => c.GetResetTime() > start));
+            Assert.Equal(1, new[] { end.DoubleCoinObj, end.DoubleEnergyObj, end.DoublePointObj }.Count(o => o.activeSelf));
+        }
+    }
+}
