@@ -80,4 +80,75 @@ public class MatchTests
             Assert.Equal(1, new[] { end.DoubleCoinObj, end.DoubleEnergyObj, end.DoublePointObj }.Count(o => o.activeSelf));
         }
     }
+
+    [Fact]
+    public void ADrawGivesWhatItsEndScreenShowsAndTakesNoWinAway()
+    {
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            game.Do("wait 10");
+            User me = game.Data.Profile;
+            // A level-2 player meets the Caspian Bears; a trained first technique scores 6.
+            me.level.Set(2);
+            me.win.Set(4);
+            me.Cup.Set(100);
+            EncryptDecrypt.ins.UpdateTec(new Tecnique("Tec0", 2, 6, "سالتو"), 0);
+            game.Restart();
+            UnityEngine.Random.InitState(3);
+            game.Do("wait 10");
+            me = game.Data.Profile;
+            long coin = me.coin.GetLong();
+            int energy = me.Energy.GetInt(), point = me.Point.GetInt();
+            game.Do("GuiManager.ShowPrematchMenu 0", "wait 1");
+            ChooseFive(game);
+            FindOpponent(game);
+            Bout(game, true, 0);
+            Bout(game, false);
+            Bout(game, false);
+            WaitEndScreen(game);
+            EndGameWindow end = game.Get<EndGameWindow>();
+            Assert.True(end.CaptionTxt.text == "مساوی!", end.P1ResultTxt.text + ":" + end.P2ResultTxt.text);
+            Assert.Equal(coin + Shown(end.CoinTxt), me.coin.GetLong());
+            Assert.Equal(energy + 2, me.Energy.GetInt());
+            Assert.Equal(point + Shown(end.PointTxt), me.Point.GetInt());
+            Assert.Equal(4, me.win.GetInt());
+            Assert.Equal(0, me.loss.GetInt());
+            Assert.Equal(100, me.Cup.GetInt());
+            Assert.Equal(0, me.Mypack.Count);
+            Assert.False(end.DoubleCoinObj.activeSelf || end.DoubleEnergyObj.activeSelf || end.DoublePointObj.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void ALossCostsTheCupsShownAndCountsALoss()
+    {
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            game.Do("wait 10");
+            User me = game.Data.Profile;
+            // A level-6 player meets the Alborz Wolves, stronger on every stat.
+            me.level.Set(6);
+            me.Cup.Set(100);
+            game.Restart();
+            game.Do("wait 10");
+            me = game.Data.Profile;
+            long coin = me.coin.GetLong();
+            int energy = me.Energy.GetInt(), point = me.Point.GetInt();
+            game.Do("GuiManager.ShowPrematchMenu 0", "wait 1");
+            ChooseFive(game);
+            FindOpponent(game);
+            for (int i = 0; i < 3; i++) Bout(game, true);
+            WaitEndScreen(game);
+            EndGameWindow end = game.Get<EndGameWindow>();
+            Assert.Equal("شکست", end.CaptionTxt.text);
+            Assert.Equal("-81", end.CupTxt.text);
+            Assert.Equal(19, me.Cup.GetInt());
+            Assert.Equal(1, me.loss.GetInt());
+            Assert.Equal(0, me.win.GetInt());
+            Assert.Equal(coin, me.coin.GetLong());
+            Assert.Equal(energy, me.Energy.GetInt());
+            Assert.Equal(point, me.Point.GetInt());
+            Assert.False(end.CoinTxt.gameObject.activeInHierarchy || end.EnergyTxt.gameObject.activeInHierarchy || end.PackPanel.activeSelf);
+        }
+    }
 }
