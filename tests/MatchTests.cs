@@ -151,4 +151,52 @@ public class MatchTests
             Assert.False(end.CoinTxt.gameObject.activeInHierarchy || end.EnergyTxt.gameObject.activeInHierarchy || end.PackPanel.activeSelf);
         }
     }
+
+    static int Level => PlayerPrefs.GetInt("OnBoardingLevel", -1);
+
+    [Fact]
+    public void ANewPlayersOnboardingRunsThroughBothTrainingMatchesAndUnlocksTheMenus()
+    {
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            game.Do("wait 10", "set RegWin.NameTxt Rostam", "RegWin.Sel 2", "RegWin.Submit", "wait 3");
+            Assert.Equal(1, Level);
+            Assert.False(game.Get<PrematchWindow>().BackBtn.activeSelf);
+            ChooseFive(game);
+            game.Do("open PrematchWindow.SelectOppPanel", "PrematchWindow.OpponentFinded");
+            Assert.Equal(5, SquenceControler.ins.awaydeck.MyWrestler.Count);
+            for (int i = 0; i < 3; i++) Bout(game, true, i);
+            WaitEndScreen(game);
+            Assert.Equal(3, Level);
+            Assert.Equal(1500, game.Data.Profile.coin.GetLong());
+            game.Do("hide EndGameWindow", "GuiManager.StartMenu", "wait 2");
+            Assert.True(game.Get<OnBoarding>().PackHelp1.activeSelf);
+            // The training pack is opened (its cards are the packs' part).
+            game.Do("OnBoarding.ShowPackHelpNext", "Pack.ShowWin", "PackInfoWin.OpenPack", "wait 2", "hide PackOpenController", "GuiManager.StartMenu");
+            Assert.Equal(4, Level);
+            Assert.True(game.Get<OnBoarding>().TrainHelp1.activeSelf);
+            // A card is trained (the training is the cards' part), then a coach is hired through the game's save.
+            game.Do("OnBoarding.TrainHelpCompelet", "GuiManager.StartMenu");
+            Assert.True(game.Get<OnBoarding>().CoachHelp1.activeSelf);
+            foreach (string id in new[] { "c0", "p0", "p1", "p2" }) EncryptDecrypt.ins.UpdatePower(new Power(id, 1, 5));
+            game.Do("GuiManager.StartMenu");
+            Assert.Equal(6, Level);
+            Assert.True(game.Get<OnBoarding>().TrainMatchHelp.activeSelf);
+            game.Do("SquenceControler.GotoTrainMatch", "wait 1");
+            Assert.True(game.Get<OnBoarding>().Match2SelectHelp.activeSelf);
+            ChooseFive(game);
+            Assert.True(game.Get<OnBoarding>().SelectPowerHelp1.activeSelf);
+            game.Do("open PrematchWindow.SelectOppPanel", "PrematchWindow.OpponentFinded");
+            Assert.Equal(5, SquenceControler.ins.awaydeck.MyWrestler.Count);
+            for (int i = 0; i < 3; i++) Bout(game, true, i);
+            WaitEndScreen(game);
+            Assert.Equal(7, Level);
+            game.Do("hide EndGameWindow", "GuiManager.StartMenu");
+            Assert.Equal(8, Level);
+            GuiManager gui = game.Get<GuiManager>();
+            Assert.False(game.Get<OnBoarding>().TrainCampObj.activeSelf);
+            Assert.True(gui.GrandBtn.enabled && gui.ExhibionBtn.enabled && gui.ExhibionBtn.gameObject.activeSelf);
+            Assert.Equal(2, game.Data.Profile.Mypack.Count);
+        }
+    }
 }
