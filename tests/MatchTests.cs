@@ -18,9 +18,9 @@ public class MatchTests
     }
 
     // Five cards chosen in the prematch window, in the order it lists them.
-    static void ChooseFive(Game game, int count = 5)
+    static void ChooseFive(Game game, int from = 0, int count = 5)
     {
-        foreach (WrestlerCard c in game.Get<PrematchWindow>().CreatRootP1.GetComponentsInChildren<WrestlerCard>().Take(count))
+        foreach (WrestlerCard c in game.Get<PrematchWindow>().CreatRootP1.GetComponentsInChildren<WrestlerCard>().Skip(from).Take(count))
             game.Do(Tap(c, "WrestlerCard#.ISelectInCards"));
     }
 
@@ -197,6 +197,64 @@ public class MatchTests
             Assert.False(game.Get<OnBoarding>().TrainCampObj.activeSelf);
             Assert.True(gui.GrandBtn.enabled && gui.ExhibionBtn.enabled && gui.ExhibionBtn.gameObject.activeSelf);
             Assert.Equal(2, game.Data.Profile.Mypack.Count);
+        }
+    }
+
+    // A player past onboarding whose coach (of the level given) has the three powers, at percent.
+    static void HireCoach(Game game, int coachLevel, int percent)
+    {
+        EncryptDecrypt.ins.UpdatePower(new Power("c0", coachLevel, 5));
+        foreach (string id in new[] { "p0", "p1", "p2" }) EncryptDecrypt.ins.UpdatePower(new Power(id, 1, percent));
+    }
+
+    [Fact]
+    public void ThePrematchListsCardsByRatingStartsOnlyWithFiveAndTakesPowersUpToTheCoachsCount()
+    {
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            game.Do("wait 10");
+            HireCoach(game, 2, 5);
+            game.Do("GuiManager.ShowPrematchMenu 0", "wait 1");
+            PrematchWindow pre = game.Get<PrematchWindow>();
+            long[] rates = pre.CreatRootP1.GetComponentsInChildren<WrestlerCard>().Select(c => c.mydata.GetRate()).ToArray();
+            Assert.Equal(5, rates.Length);
+            Assert.Equal(rates.OrderByDescending(r => r), rates);
+            ChooseFive(game, 0, 4);
+            Assert.False(pre.DownPanel.activeSelf);
+            ChooseFive(game, 4, 1);
+            Assert.True(pre.DownPanel.activeSelf);
+            // A level-2 coach takes two powers: the first two are chosen, a third is refused until one is let go.
+            Assert.Equal(new[] { "p0", "p1" }, pre.SelectedPower.Select(p => p.Id));
+            game.Do(Tap(pre.SelectablePower[2], "PowerBtn#.Iselected"));
+            Assert.Equal(2, pre.SelectedPower.Count);
+            game.Do(Tap(pre.SelectablePower[0], "PowerBtn#.Iselected"), Tap(pre.SelectablePower[2], "PowerBtn#.Iselected"));
+            Assert.Equal(new[] { "p1", "p2" }, pre.SelectedPower.Select(p => p.Id));
+        }
+    }
+
+    [Fact]
+    public void APowerTakenInABoutRaisesThatBoutsCardOnlyAndCanBeLetGo()
+    {
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            game.Do("wait 10");
+            HireCoach(game, 1, 50);
+            game.Do("GuiManager.ShowPrematchMenu 0", "wait 1");
+            ChooseFive(game);
+            FindOpponent(game);
+            SquenceControler sc = SquenceControler.ins;
+            WaitFor(game, () => sc.mydeck.CanSel);
+            string power = Tap(sc.mydeck.AllPower[0], "PowerBtn#.Iselected");
+            game.Do(power, power);
+            Assert.False(sc.IsSelectPower);
+            game.Do(power);
+            Assert.True(sc.IsSelectPower);
+            WrestlerCard card = sc.mydeck.AllSlot[0];
+            long tec = card.mydata.TEC, up = (long)Mathf.RoundToInt(card.mydata.GetRate() * 0.5f);
+            game.Do(Tap(card, "MyDeck.CardSelected WrestlerCard#"));
+            WaitFor(game, () => sc.TecPanel.activeSelf || sc.matchCount > 0);
+            Assert.Equal(tec + up, sc.p1.TEC);
+            Assert.Equal(tec, card.mydata.TEC);
         }
     }
 }
