@@ -73,6 +73,7 @@ public class MatchTests
             Assert.Equal(cup + Shown(end.CupTxt), me.Cup.GetInt());
             Assert.Equal(81, me.Cup.GetInt());
             Assert.Equal(point + Shown(end.PointTxt), me.Point.GetInt());
+            Assert.Equal(Shown(end.PointTxt), end.finalpointCount);
             Assert.Equal(win + 1, me.win.GetInt());
             Assert.Equal(1, me.Mypack.Count);
             // The five cards played were put to rest; one of the three double-reward offers is shown.
@@ -255,6 +256,23 @@ public class MatchTests
             WaitFor(game, () => sc.TecPanel.activeSelf || sc.matchCount > 0);
             Assert.Equal(tec + up, sc.p1.TEC);
             Assert.Equal(tec, card.mydata.TEC);
+        }
+    }
+
+    [Fact]
+    public void TheSecondTrainingStepKeepsItsMenuLocksAndAHelpClosedEarlyLeavesTimeRunning()
+    {
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            game.Do("wait 10");
+            PlayerPrefs.SetInt("OnBoardingLevel", 6);
+            game.Do("set RegWin.NameTxt Rostam", "RegWin.Sel 2", "RegWin.Submit", "wait 3");
+            GuiManager gui = game.Get<GuiManager>();
+            Assert.False(gui.GrandBtn.enabled);
+            Assert.False(gui.ExhibionBtn.gameObject.activeSelf);
+            game.Do("set TutorialPanel.IsForUp true", "open TutorialPanel", "wait 0.5", "TutorialPanel.HideMessage", "wait 3");
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(game.Get<TutorialPanel>().gameObject.activeSelf);
         }
     }
 }
