@@ -16,7 +16,7 @@
 //   T.Field.Sub = …        a rule for the part made for T.Field only (T.Field's own type's rules apply too)
 //   T.Field = @U.Field     what U's field holds
 //   T.Field = [N] rule     an array or list of N elements named 0 … N-1, each made by the rule (or by default)
-//   T.Field = children N   a fresh part with N blank children named 0 … N-1
+//   T.Field = children N   a fresh part with N blank children named 0 … N-1 (children N C1 C2: each with components C1, C2)
 //   T.Field = named a b-5  art placeholders with these names (an array or list); "c1-55" stands for c1 … c55
 //   T.Field = prefab U V   a prefab (an asset outside the scene) with components U, V
 //   T.Field = new U V      a fresh part with components U, V (the field gets the first)
@@ -222,7 +222,12 @@ public class Scene
             case "children":
             {
                 GameObject go = Part(owner, name);
-                for (int i = 0; i < int.Parse(words[1]); i++) new GameObject(i.ToString()).transform.SetParent(go.transform);
+                for (int i = 0; i < int.Parse(words[1]); i++)
+                {
+                    GameObject child = new GameObject(i.ToString());
+                    child.transform.SetParent(go.transform);
+                    foreach (string t in words.Skip(2)) NewPart(child, TypeNamed(t), path);
+                }
                 return type == typeof(GameObject) ? go : (object)go.transform;
             }
             case "prefab":

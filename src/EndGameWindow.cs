@@ -565,11 +565,9 @@ public class EndGameWindow : MonoBehaviour {
 				CoinTxt.text = "+" + SquenceControler.ins.grandPrize.NowReward.ToString();
 				PackPanel.gameObject.SetActive(false);
 				EnergyTxt.transform.parent.gameObject.SetActive(true);
-				// The reward shown is read before NextLevel. AddEndMatchCur below reads NowReward
-				// again after NextLevel, so it may report a different amount from the one shown.
-				SquenceControler.ins.grandPrize.NextLevel();
-
+				// The reward shown is paid before NextLevel moves NowReward to the next stage.
 				GuiManager.ins.GamerDatapanel.AddEndMatchCur(SquenceControler.ins.grandPrize.NowReward * PlayerPrefs.GetInt("GoldenTime", 1), 0, 1, 0, P1Point, GetEnergy, 30);
+				SquenceControler.ins.grandPrize.NextLevel();
 			}
 			else
 			{

@@ -285,41 +285,39 @@ public class GrandPrize : MonoBehaviour
             {
                 temp.Level = (int)WrestlerLabel.Common;
                 // Random.Range with int arguments excludes the maximum, so maxIndex falls in [0,
-                // Length-1] and the second draw falls in [0, maxIndex-1]; the last sprite of a
-                // tier is never picked, and with maxIndex 0 the call returns 0, so a tier needs at
-                // least one sprite.
+                // Length-1].
                 int maxIndex = Random.Range(0, LocalDataCtrl.ins.CommonSprite.Length);
-                temp.Id = LocalDataCtrl.ins.CommonSprite[Random.Range(0, maxIndex)].name;
+                temp.Id = LocalDataCtrl.ins.CommonSprite[maxIndex].name;
             }
             else if(targetPower < 300)
             {
                 temp.Level = (int)WrestlerLabel.Pro;
                 int maxIndex = Random.Range(0, LocalDataCtrl.ins.ProSprite.Length);
-                temp.Id = LocalDataCtrl.ins.ProSprite[Random.Range(0, maxIndex)].name;
+                temp.Id = LocalDataCtrl.ins.ProSprite[maxIndex].name;
             }
             else if (targetPower < 600)
             {
                 temp.Level = (int)WrestlerLabel.UltraPro;
                 int maxIndex = Random.Range(0, LocalDataCtrl.ins.UltraProSprite.Length);
-                temp.Id = LocalDataCtrl.ins.UltraProSprite[Random.Range(0, maxIndex)].name;
+                temp.Id = LocalDataCtrl.ins.UltraProSprite[maxIndex].name;
             }
             else if (targetPower < 1000)
             {
                 temp.Level = (int)WrestlerLabel.Legend;
                 int maxIndex = Random.Range(0, LocalDataCtrl.ins.LegendSprite.Length);
-                temp.Id = LocalDataCtrl.ins.LegendSprite[Random.Range(0, maxIndex)].name;
+                temp.Id = LocalDataCtrl.ins.LegendSprite[maxIndex].name;
             }
             else if (targetPower < 5000)
             {
                 temp.Level = (int)WrestlerLabel.UltraLegend;
                 int maxIndex = Random.Range(0, LocalDataCtrl.ins.UltraLegendSprite.Length);
-                temp.Id = LocalDataCtrl.ins.UltraLegendSprite[Random.Range(0, maxIndex)].name;
+                temp.Id = LocalDataCtrl.ins.UltraLegendSprite[maxIndex].name;
             }
             else
             {
                 temp.Level = (int)WrestlerLabel.Myth;
                 int maxIndex = Random.Range(0, LocalDataCtrl.ins.MythSprite.Length);
-                temp.Id = LocalDataCtrl.ins.MythSprite[Random.Range(0, maxIndex)].name;
+                temp.Id = LocalDataCtrl.ins.MythSprite[maxIndex].name;
             }
             // Find returns null when no entry in AllWrestler has this Id, and reading MyName would
             // then throw, so every sprite name in the tier arrays needs a matching wrestler entry.

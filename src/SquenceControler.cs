@@ -727,7 +727,6 @@ public class SquenceControler : MonoBehaviour
         {
             if (LocalDataCtrl.ins.Profile.coin.GetLong() >= grandPrize.MatchPrice)
             {
-                GuiManager.ins.GamerDatapanel.AddCoinToServer(grandPrize.MatchPrice * -1);
                 StartGrandPrize();
             }
             else

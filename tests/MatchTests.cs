@@ -8,30 +8,30 @@ using Xunit;
 public class MatchTests
 {
     // The tap on a card or technique button: the i-th active object of its type.
-    static string Tap<T>(T part, string call) where T : Component =>
+    internal static string Tap<T>(T part, string call) where T : Component =>
         call.Replace("#", "#" + Array.IndexOf(UnityEngine.Object.FindObjectsOfType<T>(), part));
 
-    static void WaitFor(Game game, Func<bool> done)
+    internal static void WaitFor(Game game, Func<bool> done)
     {
         for (int i = 0; i < 120 && !done(); i++) game.Do("wait 1");
         Assert.True(done());
     }
 
     // Five cards chosen in the prematch window, in the order it lists them.
-    static void ChooseFive(Game game, int from = 0, int count = 5)
+    internal static void ChooseFive(Game game, int from = 0, int count = 5)
     {
         foreach (WrestlerCard c in game.Get<PrematchWindow>().CreatRootP1.GetComponentsInChildren<WrestlerCard>().Skip(from).Take(count))
             game.Do(Tap(c, "WrestlerCard#.ISelectInCards"));
     }
 
     // The search panel's button and animation: the rival is asked for, found, and the match starts.
-    static void FindOpponent(Game game) =>
+    internal static void FindOpponent(Game game) =>
         game.Do("open PrematchWindow.SelectOppPanel", "EncryptDecrypt.FindOneTeam", "wait 2", "PrematchWindow.PlayFindSound", "PrematchWindow.OpponentFinded");
 
     static long Stat(Wrestler w, int target) => target == 0 ? w.TEC : target == 1 ? w.SPD : target == 2 ? w.STA : w.GEN;
 
     // One bout: the best (or weakest) card for the round's stat is picked; a won bout plays technique tec.
-    static void Bout(Game game, bool best, int tec = 0)
+    internal static void Bout(Game game, bool best, int tec = 0)
     {
         SquenceControler sc = SquenceControler.ins;
         int played = sc.matchCount;
@@ -45,9 +45,9 @@ public class MatchTests
         WaitFor(game, () => sc.matchCount > played);
     }
 
-    static void WaitEndScreen(Game game) => WaitFor(game, () => game.Get<EndGameWindow>().gameObject.activeSelf);
+    internal static void WaitEndScreen(Game game) => WaitFor(game, () => game.Get<EndGameWindow>().gameObject.activeSelf);
 
-    static int Shown(Text t) => t.gameObject.activeInHierarchy ? int.Parse(t.text.TrimStart('+')) : 0;
+    internal static int Shown(Text t) => t.gameObject.activeInHierarchy ? int.Parse(t.text.TrimStart('+')) : 0;
 
     [Fact]
     public void AnExhibitionMatchIsWonByTapsAndTheProfileGetsTheRewardsShown()

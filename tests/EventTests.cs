@@ -1,0 +1,61 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Grand Prize, the Gardan Shekanan event and its duel board, the timed challenge and the league (issue 10).</summary>
+public class EventTests
+{
+    // Five strong cards, as the shop or a pack gives them.
+    static void AddStrongCards(Game game)
+    {
+        for (int i = 0; i < 5; i++) EncryptDecrypt.ins.AddCard(game.Data.AllWrestler.Find(w => w.Id == "up1"), 0, -1);
+    }
+
+    [Fact]
+    public void AGrandPrizeStageIsPaidForWonAndTheNextStageAndItsRewardShow()
+    {
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            game.Do("wait 10");
+            AddStrongCards(game);
+            User me = game.Data.Profile;
+            long coin = me.coin.GetLong();
+            game.Do("GuiManager.ShowGrandMenu", "wait 2");
+            GrandPrize gp = game.Get<GrandPrize>();
+            Assert.Equal("100", gp.Pricetxt.text);
+            Assert.Equal("200", gp.NowRewardtxt.text);
+            Assert.Equal(5, gp.AwayDeck.Count);
+            game.Do("GrandPrize.GetCard", "wait 1");
+            MatchTests.ChooseFive(game);
+            game.Do("SquenceControler.StartExibitionMatch", "wait 1");
+            Assert.Equal(coin - 100, me.coin.GetLong());
+            for (int i = 0; i < 3; i++) MatchTests.Bout(game, true, i);
+            MatchTests.WaitEndScreen(game);
+            EndGameWindow end = game.Get<EndGameWindow>();
+            Assert.Equal("+200", end.CoinTxt.text);
+            Assert.Equal(coin - 100 + 200, me.coin.GetLong());
+            Assert.Equal(1, me.CityLevel.GetInt());
+            Assert.Equal("200", gp.Pricetxt.text);
+            Assert.Equal("400", gp.NowRewardtxt.text);
+            Assert.Contains("CoinTXT: \"" + (coin + 100).ToString("N0") + "\"", game.Do("hide EndGameWindow", "GuiManager.StartMenu", "show GamerDataPanel"));
+        }
+    }
+
+    [Fact]
+    public void AGrandPrizeEntryShortOfCoinsIsRefusedAndOffersTheGemConversion()
+    {
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            game.Do("wait 10");
+            game.Data.Profile.coin.Set(60);
+            game.Do("GuiManager.ShowGrandMenu", "wait 2", "GrandPrize.GetCard", "wait 1");
+            MatchTests.ChooseFive(game);
+            game.Do("SquenceControler.StartExibitionMatch", "wait 2");
+            Assert.Equal(60, game.Data.Profile.coin.GetLong());
+            Assert.Equal(MsgBoxType.GrandPrize, game.Get<msgctrl>().MyType);
+            Assert.True(game.Get<msgctrl>().gameObject.activeSelf);
+            Assert.Empty(SquenceControler.ins.awaydeck.MyWrestler);
+        }
+    }
+}
