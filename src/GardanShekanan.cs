@@ -431,8 +431,8 @@ public class GardanShekanan : MonoBehaviour
                 d = "2 Days Later";
             else
                 d = "2 روز دیگر";
-            // Monday does not call GardanEnded, unlike Saturday, Sunday and Tuesday.
             remaintime = 1;
+            GardanEnded();
         }
         else
            if (T.DayOfWeek == DayOfWeek.Tuesday)

@@ -73,6 +73,7 @@ public class TopTenPanel : MonoBehaviour
         // This second assignment wins, so the shown text is the one from GamerDatapanel.
         PointTxt.text = GuiManager.ins.GamerDatapanel.PointTxt.text;
         StartCoroutine(SetData());
+        EnablePanel();
     }
     /// <summary>
     /// Shows one entry every 0.1 s. Entry i gets rank i+1 and reward i, so TopTen must not

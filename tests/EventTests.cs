@@ -58,4 +58,19 @@ public class EventTests
             Assert.Empty(SquenceControler.ins.awaydeck.MyWrestler);
         }
     }
+
+    [Fact]
+    public void TheLeagueBoardShowsLastWeeksTopTenFromTheServerAndTheCurrentRows()
+    {
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            string board = game.Do("wait 10", "open TopTenPanel", "wait 2", "show TopTenPanel");
+            TopTenPanel top = game.Get<TopTenPanel>();
+            Assert.Equal("لیگ مبتدی", top.LeagueNameTxt.text);
+            Assert.True(EncryptDecrypt.ins.TopTen.Count > 0);
+            Assert.Contains(EncryptDecrypt.ins.TopTen[0].name.GetString(), top.AllRankPanelOld[0].NameTxt.text);
+            Assert.Contains("Tabriz Lions", board);
+            Assert.All(top.AllRankPanel, r => Assert.True(r.gameObject.activeSelf));
+        }
+    }
 }
