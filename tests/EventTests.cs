@@ -73,4 +73,55 @@ public class EventTests
             Assert.All(top.AllRankPanel, r => Assert.True(r.gameObject.activeSelf));
         }
     }
+
+    [Fact]
+    public void TheEventIsLockedOnMondayAndOpenOnWednesday()
+    {
+        using (var game = new Game("2024-05-13T10:00"))
+        {
+            game.Do("wait 10");
+            GardanShekanan g = game.Get<GardanShekanan>();
+            Assert.False(g.FreeStartBtn.activeSelf || g.matchBtn.activeSelf);
+            Assert.True(g.LockPanel.activeSelf);
+            Assert.Equal("شروع در 2 روز دیگر", g.TimeCaption.text);
+        }
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            game.Do("wait 10");
+            GardanShekanan g = game.Get<GardanShekanan>();
+            Assert.True(g.FreeStartBtn.activeSelf && g.matchBtn.activeSelf);
+            Assert.Equal("پایان در سه روز دیگر", g.TimeCaption.text);
+        }
+    }
+
+    [Fact]
+    public void OnWednesdayAFoundTeamIsBeatenTheStageMovesAndItsRewardIsClaimedOnce()
+    {
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            game.Do("wait 10");
+            AddStrongCards(game);
+            game.Do("GuiManager.ShowGardanShekanan", "wait 2");
+            GardanShekanan g = game.Get<GardanShekanan>();
+            Assert.True(g.gameObject.activeSelf);
+            Assert.Equal("Tabriz Lions", EncryptDecrypt.ins.OppProfile.name.GetString());
+            game.Do("GuiManager.ShowPrematchMenu 1", "wait 1");
+            MatchTests.ChooseFive(game);
+            game.Do("SquenceControler.StartExibitionMatch");
+            SquenceControler sc = SquenceControler.ins;
+            MatchTests.WaitFor(game, () => sc.awaydeck.CanDel);
+            // The strike on a rival card plays on the card's art layers, which this scene does not build; the rounds start as after it.
+            game.Do("SquenceControler.ShowGardanTaget");
+            for (int i = 0; i < 3; i++) MatchTests.Bout(game, true, i);
+            MatchTests.WaitFor(game, () => g.gameObject.activeSelf);
+            Assert.Equal(1, g.level);
+            Assert.Equal("1/15", g.ProgressTxt.text);
+            long coin = game.Data.Profile.coin.GetLong();
+            string claim = MatchTests.Tap(g.AllRewardpanel[0], "GRewardElement#.givereward");
+            game.Do(claim, claim);
+            Assert.Equal(coin + 1000, game.Data.Profile.coin.GetLong());
+            Assert.True(g.AllRewardpanel[0].Gived);
+            Assert.Equal(0, PlayerPrefs.GetInt("GardanMustGive"));
+        }
+    }
 }
