@@ -243,13 +243,12 @@ public class ChallegeManager : MonoBehaviour
             }
 
             
-            // Labels use multipliers 2, 8, 17, 20, 25 while Targets below use 2, 5, 10, 15, 20, so
-            // shown and checked values differ from the second tier on.
+            // Labels use the multipliers 2, 5, 10, 15, 20 of Targets below.
             AllTarget[0].text = (2*(PointAvrage*3)).ToString()+ " امتیاز";
-            AllTarget[1].text = (8 * (PointAvrage * 3)).ToString() + " امتیاز";
-            AllTarget[2].text = (17* (PointAvrage * 3)).ToString() + " امتیاز";
-            AllTarget[3].text = (20* (PointAvrage * 3)).ToString() + " امتیاز";
-            AllTarget[4].text = (25 * (PointAvrage * 3)).ToString() + " امتیاز";
+            AllTarget[1].text = (5 * (PointAvrage * 3)).ToString() + " امتیاز";
+            AllTarget[2].text = (10* (PointAvrage * 3)).ToString() + " امتیاز";
+            AllTarget[3].text = (15* (PointAvrage * 3)).ToString() + " امتیاز";
+            AllTarget[4].text = (20 * (PointAvrage * 3)).ToString() + " امتیاز";
 
             // With PointAvrage 10 the targets are 60, 150, 300, 450, 600.
             Targets = new List<int>() { (2*(PointAvrage*3)), (5 * (PointAvrage * 3)), (10 * (PointAvrage * 3)), (15 * (PointAvrage * 3)), (20 * (PointAvrage * 3)) };
@@ -461,8 +460,8 @@ public class ChallegeManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds to stored progress and sets bar, scroll and collect buttons; the exact-match branches
-    /// decide which tier becomes collectable.
+    /// Adds to stored progress and sets bar, scroll and collect buttons; the band between a target
+    /// and the next decides which tier becomes collectable.
     /// </summary>
     public void UpdateChallenge(int AddProgress)
     {
@@ -489,7 +488,7 @@ public class ChallegeManager : MonoBehaviour
                 }
             }
         }
-        else if(NowIndex == Targets[0])
+        else if(NowIndex >= Targets[0] && NowIndex < Targets[1])
         {
             PlayerPrefs.SetInt("ChallengNowTarget",1);
             NowTarget = 1;
@@ -504,7 +503,7 @@ public class ChallegeManager : MonoBehaviour
             if (PlayerPrefs.GetInt("ChallMustGive" + 0.ToString(), 0) != -1)
             ReadyToCollect(0);
         }
-        else if (NowIndex == Targets[1])
+        else if (NowIndex >= Targets[1] && NowIndex < Targets[2])
         {
             PlayerPrefs.SetInt("ChallengNowTarget", 2);
             NowTarget = 2;
@@ -519,7 +518,7 @@ public class ChallegeManager : MonoBehaviour
                 ReadyToCollect(1);
 
         }
-        else if (NowIndex == Targets[2])
+        else if (NowIndex >= Targets[2] && NowIndex < Targets[3])
         {
             PlayerPrefs.SetInt("ChallengNowTarget", 3);
             NowTarget = 3;
@@ -533,7 +532,7 @@ public class ChallegeManager : MonoBehaviour
             if (PlayerPrefs.GetInt("ChallMustGive" + 2.ToString(),0) != -1)
                 ReadyToCollect(2);
         }
-        else if (NowIndex == Targets[3])
+        else if (NowIndex >= Targets[3] && NowIndex < Targets[4])
         {
             PlayerPrefs.SetInt("ChallengNowTarget", 4);
             NowTarget = 4;
@@ -547,7 +546,7 @@ public class ChallegeManager : MonoBehaviour
             if (PlayerPrefs.GetInt("ChallMustGive" + 3.ToString(),0) != -1)
                 ReadyToCollect(3);
         }
-        else if (NowIndex == Targets[4])
+        else if (NowIndex >= Targets[4])
         {
             ScrolBar.value = 1;
             lastscroll = 1;

@@ -124,4 +124,34 @@ public class EventTests
             Assert.Equal(0, PlayerPrefs.GetInt("GardanMustGive"));
         }
     }
+
+    [Fact]
+    public void AChallengeTierReachedByPlayingIsCollectedOnceAndANewChallengeFollowsItsTime()
+    {
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            game.Do("wait 10");
+            ChallegeManager ch = game.Get<ChallegeManager>();
+            Assert.Equal("match", PlayerPrefs.GetString("LastChalenge"));
+            Assert.False(ch.AllCollectBtn[0].activeSelf);
+            game.Do("GuiManager.ShowPrematchMenu 0", "wait 1");
+            MatchTests.ChooseFive(game);
+            MatchTests.FindOpponent(game);
+            for (int i = 0; i < 3; i++) MatchTests.Bout(game, true, i);
+            MatchTests.WaitEndScreen(game);
+            Assert.Equal("1", ch.NowIndexTxt.text);
+            Assert.True(ch.AllCollectBtn[0].activeSelf);
+            long coin = game.Data.Profile.coin.GetLong();
+            game.Do("ChallegeManager.CollectReward 0");
+            Assert.Equal(coin + 520, game.Data.Profile.coin.GetLong());
+            Assert.False(ch.AllCollectBtn[0].activeSelf);
+            ch.UpdateChallenge(0);
+            Assert.False(ch.AllCollectBtn[0].activeSelf);
+            // Its day is over (a day's wait takes long here): the next challenge of the server's cycle starts from nothing.
+            PlayerPrefs.SetInt("ChalengeEndTime", game.Data.NowUnix);
+            game.Do("wait 1", "hide ChallegeManager", "open ChallegeManager");
+            Assert.Equal("win", PlayerPrefs.GetString("LastChalenge"));
+            Assert.Equal("0", ch.NowIndexTxt.text);
+        }
+    }
 }
