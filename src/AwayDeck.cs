@@ -336,8 +336,8 @@ public class AwayDeck : MonoBehaviour
     public void Setp2ChalCard(WrestlerCard w)
     {
 
-        MyWrestler.Remove(tempW);
-        SquenceControler.ins.p2 = P2Ctemp.mydata;
+        MyWrestler.Remove(w.mydata);
+        SquenceControler.ins.p2 = w.mydata;
     }
     /// <summary>
     /// Gardan board: lays one of the remaining cards on the first free square; the board then looks
