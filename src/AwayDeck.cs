@@ -296,6 +296,7 @@ public class AwayDeck : MonoBehaviour
     /// </summary>
     public void Setidnex()
     {
+        r = selecindex[selectcount - 1];
         if (!IsGardanDeck)
         {
             Invoke("PlayCardAnim", Random.Range(2f, 3.5f));
@@ -335,8 +336,8 @@ public class AwayDeck : MonoBehaviour
     public void Setp2ChalCard(WrestlerCard w)
     {
 
-        MyWrestler.Remove(tempW);
-        SquenceControler.ins.p2 = P2Ctemp.mydata;
+        MyWrestler.Remove(w.mydata);
+        SquenceControler.ins.p2 = w.mydata;
     }
     /// <summary>
     /// Gardan board: lays one of the remaining cards on the first free square; the board then looks

@@ -1,0 +1,157 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Grand Prize, the Gardan Shekanan event and its duel board, the timed challenge and the league (issue 10).</summary>
+public class EventTests
+{
+    // Five strong cards, as the shop or a pack gives them.
+    static void AddStrongCards(Game game)
+    {
+        for (int i = 0; i < 5; i++) EncryptDecrypt.ins.AddCard(game.Data.AllWrestler.Find(w => w.Id == "up1"), 0, -1);
+    }
+
+    [Fact]
+    public void AGrandPrizeStageIsPaidForWonAndTheNextStageAndItsRewardShow()
+    {
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            game.Do("wait 10");
+            AddStrongCards(game);
+            User me = game.Data.Profile;
+            long coin = me.coin.GetLong();
+            game.Do("GuiManager.ShowGrandMenu", "wait 2");
+            GrandPrize gp = game.Get<GrandPrize>();
+            Assert.Equal("100", gp.Pricetxt.text);
+            Assert.Equal("200", gp.NowRewardtxt.text);
+            Assert.Equal(5, gp.AwayDeck.Count);
+            game.Do("GrandPrize.GetCard", "wait 1");
+            MatchTests.ChooseFive(game);
+            game.Do("SquenceControler.StartExibitionMatch", "wait 1");
+            Assert.Equal(coin - 100, me.coin.GetLong());
+            for (int i = 0; i < 3; i++) MatchTests.Bout(game, true, i);
+            MatchTests.WaitEndScreen(game);
+            EndGameWindow end = game.Get<EndGameWindow>();
+            Assert.Equal("+200", end.CoinTxt.text);
+            Assert.Equal(coin - 100 + 200, me.coin.GetLong());
+            Assert.Equal(1, me.CityLevel.GetInt());
+            Assert.Equal("200", gp.Pricetxt.text);
+            Assert.Equal("400", gp.NowRewardtxt.text);
+            Assert.Contains("CoinTXT: \"" + (coin + 100).ToString("N0") + "\"", game.Do("hide EndGameWindow", "GuiManager.StartMenu", "show GamerDataPanel"));
+        }
+    }
+
+    [Fact]
+    public void AGrandPrizeEntryShortOfCoinsIsRefusedAndOffersTheGemConversion()
+    {
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            game.Do("wait 10");
+            game.Data.Profile.coin.Set(60);
+            game.Do("GuiManager.ShowGrandMenu", "wait 2", "GrandPrize.GetCard", "wait 1");
+            MatchTests.ChooseFive(game);
+            game.Do("SquenceControler.StartExibitionMatch", "wait 2");
+            Assert.Equal(60, game.Data.Profile.coin.GetLong());
+            Assert.Equal(MsgBoxType.GrandPrize, game.Get<msgctrl>().MyType);
+            Assert.True(game.Get<msgctrl>().gameObject.activeSelf);
+            Assert.Empty(SquenceControler.ins.awaydeck.MyWrestler);
+        }
+    }
+
+    [Fact]
+    public void TheLeagueBoardShowsLastWeeksTopTenFromTheServerAndTheCurrentRows()
+    {
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            string board = game.Do("wait 10", "open TopTenPanel", "wait 2", "show TopTenPanel");
+            TopTenPanel top = game.Get<TopTenPanel>();
+            Assert.Equal("لیگ مبتدی", top.LeagueNameTxt.text);
+            Assert.True(EncryptDecrypt.ins.TopTen.Count > 0);
+            Assert.Contains(EncryptDecrypt.ins.TopTen[0].name.GetString(), top.AllRankPanelOld[0].NameTxt.text);
+            Assert.Contains("Tabriz Lions", board);
+            Assert.All(top.AllRankPanel, r => Assert.True(r.gameObject.activeSelf));
+        }
+    }
+
+    [Fact]
+    public void TheEventIsLockedOnMondayAndOpenOnWednesday()
+    {
+        using (var game = new Game("2024-05-13T10:00"))
+        {
+            game.Do("wait 10");
+            GardanShekanan g = game.Get<GardanShekanan>();
+            Assert.False(g.FreeStartBtn.activeSelf || g.matchBtn.activeSelf);
+            Assert.True(g.LockPanel.activeSelf);
+            Assert.Equal("شروع در 2 روز دیگر", g.TimeCaption.text);
+        }
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            game.Do("wait 10");
+            GardanShekanan g = game.Get<GardanShekanan>();
+            Assert.True(g.FreeStartBtn.activeSelf && g.matchBtn.activeSelf);
+            Assert.Equal("پایان در سه روز دیگر", g.TimeCaption.text);
+        }
+    }
+
+    [Fact]
+    public void OnWednesdayAFoundTeamIsBeatenTheStageMovesAndItsRewardIsClaimedOnce()
+    {
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            game.Do("wait 10");
+            AddStrongCards(game);
+            game.Do("GuiManager.ShowGardanShekanan", "wait 2");
+            GardanShekanan g = game.Get<GardanShekanan>();
+            Assert.True(g.gameObject.activeSelf);
+            Assert.Equal("Tabriz Lions", EncryptDecrypt.ins.OppProfile.name.GetString());
+            game.Do("GuiManager.ShowPrematchMenu 1", "wait 1");
+            MatchTests.ChooseFive(game);
+            game.Do("SquenceControler.StartExibitionMatch");
+            SquenceControler sc = SquenceControler.ins;
+            MatchTests.WaitFor(game, () => sc.awaydeck.CanDel);
+            // The strike on a rival card plays on the card's art layers, which this scene does not build; the rounds start as after it.
+            game.Do("SquenceControler.ShowGardanTaget");
+            for (int i = 0; i < 3; i++) MatchTests.Bout(game, true, i);
+            MatchTests.WaitFor(game, () => g.gameObject.activeSelf);
+            Assert.Equal(1, g.level);
+            Assert.Equal("1/15", g.ProgressTxt.text);
+            long coin = game.Data.Profile.coin.GetLong();
+            string claim = MatchTests.Tap(g.AllRewardpanel[0], "GRewardElement#.givereward");
+            game.Do(claim, claim);
+            Assert.Equal(coin + 1000, game.Data.Profile.coin.GetLong());
+            Assert.True(g.AllRewardpanel[0].Gived);
+            Assert.Equal(0, PlayerPrefs.GetInt("GardanMustGive"));
+        }
+    }
+
+    [Fact]
+    public void AChallengeTierReachedByPlayingIsCollectedOnceAndANewChallengeFollowsItsTime()
+    {
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            game.Do("wait 10");
+            ChallegeManager ch = game.Get<ChallegeManager>();
+            Assert.Equal("match", PlayerPrefs.GetString("LastChalenge"));
+            Assert.False(ch.AllCollectBtn[0].activeSelf);
+            game.Do("GuiManager.ShowPrematchMenu 0", "wait 1");
+            MatchTests.ChooseFive(game);
+            MatchTests.FindOpponent(game);
+            for (int i = 0; i < 3; i++) MatchTests.Bout(game, true, i);
+            MatchTests.WaitEndScreen(game);
+            Assert.Equal("1", ch.NowIndexTxt.text);
+            Assert.True(ch.AllCollectBtn[0].activeSelf);
+            long coin = game.Data.Profile.coin.GetLong();
+            game.Do("ChallegeManager.CollectReward 0");
+            Assert.Equal(coin + 520, game.Data.Profile.coin.GetLong());
+            Assert.False(ch.AllCollectBtn[0].activeSelf);
+            ch.UpdateChallenge(0);
+            Assert.False(ch.AllCollectBtn[0].activeSelf);
+            // Its day is over (a day's wait takes long here): the next challenge of the server's cycle starts from nothing.
+            PlayerPrefs.SetInt("ChalengeEndTime", game.Data.NowUnix);
+            game.Do("wait 1", "hide ChallegeManager", "open ChallegeManager");
+            Assert.Equal("win", PlayerPrefs.GetString("LastChalenge"));
+            Assert.Equal("0", ch.NowIndexTxt.text);
+        }
+    }
+}
