@@ -29,10 +29,12 @@ public sealed class Game : IDisposable
 
     void Start() => Player = new Player(Path.Combine(folder, "device"), output);
 
-    /// <summary>Closes the game and starts it again on the same device and server.</summary>
+    /// <summary>Closes the game and starts it again on the same device and server, the clock going on from the
+    /// game time that passed.</summary>
     public void Restart()
     {
         PlayerPrefs.Save();
+        server.Advance((long)Engine.RealTime);
         Start();
     }
 
