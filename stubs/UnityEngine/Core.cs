@@ -15,7 +15,6 @@ namespace UnityEngine
         public static float time => (float)Engine.GameTime;
         public static float deltaTime => Engine.DeltaTime;
         public static float realtimeSinceStartup => (float)Engine.RealTime;
-        public static int frameCount => Engine.FrameCount;
     }
 
     /// <summary>Where a stand-in prints what a device would show: an address opened, an ad, an event.</summary>
@@ -29,9 +28,7 @@ namespace UnityEngine
     {
         static string dataPath;
         public static bool isEditor => false;
-        public static bool isPlaying => true;
         public static int targetFrameRate = -1;
-        public static RuntimePlatform platform => RuntimePlatform.Android;
         /// <summary>The folder in the environment variable UNITY_PERSISTENT_DATA_PATH, else ./userdata.</summary>
         public static string persistentDataPath
         {
@@ -49,8 +46,6 @@ namespace UnityEngine
         public static void OpenURL(string url) => Device.Show("url", url);
         public static void Quit() => Device.Show("quit", "the game asked to quit");
     }
-
-    public enum RuntimePlatform { Android = 11 }
 
     public static class Screen
     {
@@ -79,7 +74,6 @@ namespace UnityEngine
     {
         public static TextWriter Out = Console.Error;
         public static void Log(object message) => Out.WriteLine("[log] " + message);
-        public static void LogWarning(object message) => Out.WriteLine("[warning] " + message);
         public static void LogError(object message) => Out.WriteLine("[error] " + message);
     }
 
@@ -125,15 +119,9 @@ namespace UnityEngine
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) =>
             Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue;
-        public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void DeleteKey(string key)
         {
             if (Values.Remove(key)) dirty = true;
-        }
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            dirty = true;
         }
         public static void Save() => Flush();
         internal static void Flush()

@@ -280,9 +280,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour target, string method) =>
             invokes.RemoveAll(i => i.target == (object)target && (method == null || i.method == method));
 
-        internal static bool IsInvoking(MonoBehaviour target, string method) =>
-            invokes.Any(i => i.target == (object)target && (method == null || i.method == method));
-
         static void RunInvokes()
         {
             while (true)
