@@ -172,14 +172,28 @@ public class MatchTests
             Assert.Equal(1500, game.Data.Profile.coin.GetLong());
             game.Do("hide EndGameWindow", "GuiManager.StartMenu", "wait 2");
             Assert.True(game.Get<OnBoarding>().PackHelp1.activeSelf);
-            // The training pack is opened (its cards are the packs' part).
-            game.Do("OnBoarding.ShowPackHelpNext", "Pack.ShowWin", "PackInfoWin.OpenPack", "wait 2", "hide PackOpenController", "GuiManager.StartMenu");
+            // The training pack is opened and its gems, coins and three cards revealed one tap each.
+            game.Do("OnBoarding.ShowPackHelpNext", "Pack.ShowWin", "PackInfoWin.OpenPack", "wait 2");
+            for (int i = 0; i < 6; i++) game.Do("PackOpenController.GiveCard", "wait 1");
+            Assert.Equal(8, game.Data.Profile.MyCards.Count);
+            game.Do("PackOpenController.DesableWin");
             Assert.Equal(4, Level);
             Assert.True(game.Get<OnBoarding>().TrainHelp1.activeSelf);
-            // A card is trained (the training is the cards' part), then a coach is hired through the game's save.
-            game.Do("OnBoarding.TrainHelpCompelet", "GuiManager.StartMenu");
+            // A card is trained on another from the cards menu.
+            MyCardsMenu menu = game.Get<MyCardsMenu>();
+            Wrestler target = game.Data.Profile.MyCards[0], fed = game.Data.Profile.MyCards[5];
+            game.Do("GuiManager.ShowCardsMenu", "wait 1");
+            game.Do(Tap(menu.CreatRootP1.GetComponentsInChildren<WrestlerCard>().First(c => c.mydata.GenId == target.GenId), "WrestlerCard#.ISelectInCards"));
+            Assert.True(game.Get<OnBoarding>().TrainHelp3.activeSelf);
+            game.Do("MyCardsMenu.ShowImprovePanel", "wait 1");
+            game.Do(Tap(menu.trainPanel.CreatRoot.GetComponentsInChildren<WrestlerCard>().First(c => c.mydata.GenId == fed.GenId), "WrestlerCard#.ISelectInCards"));
+            game.Do("TrainPanel.GotoFinalTrain", "wait 5", "UpgradeController.SaveChange");
+            Assert.Equal(5, Level);
+            Assert.Equal(1, game.Data.Profile.MyCards.Find(w => w.GenId == target.GenId).UpgradeC);
             Assert.True(game.Get<OnBoarding>().CoachHelp1.activeSelf);
-            foreach (string id in new[] { "c0", "p0", "p1", "p2" }) EncryptDecrypt.ins.UpdatePower(new Power(id, 1, 5));
+            // A coach is hired from the technique menu's power tab.
+            game.Do("GuiManager.ShowTecMenu", "TecManger.Change 1", "PowerManager.CoachSelected c0");
+            Assert.Equal("c0", game.Data.Profile.Coach.Id);
             game.Do("GuiManager.StartMenu");
             Assert.Equal(6, Level);
             Assert.True(game.Get<OnBoarding>().TrainMatchHelp.activeSelf);
