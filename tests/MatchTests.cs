@@ -175,7 +175,7 @@ public class MatchTests
             // The training pack is opened and its gems, coins and three cards revealed one tap each.
             game.Do("OnBoarding.ShowPackHelpNext", "Pack.ShowWin", "PackInfoWin.OpenPack", "wait 2");
             for (int i = 0; i < 6; i++) game.Do("PackOpenController.GiveCard", "wait 1");
-            Assert.Equal(8, game.Data.Profile.MyCards.Count);
+            Assert.Equal(new[] { "c36", "c40", "c41" }, game.Data.Profile.MyCards.Skip(5).Select(w => w.Id).OrderBy(id => id));
             game.Do("PackOpenController.DesableWin");
             Assert.Equal(4, Level);
             Assert.True(game.Get<OnBoarding>().TrainHelp1.activeSelf);
