@@ -4,6 +4,7 @@
 //   wait S               lets S seconds of game time pass
 //   show Type            prints the object's texts and which of its parts are active
 //   open X / hide X      shows or hides X (Type or Type.Field), as a button wired to SetActive does
+//   drop A B             drags A's object onto B's (Type#i each), as Unity's event system calls the handlers
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -70,6 +71,9 @@ public class Player
             case "hide":
                 Part(rest).SetActive(words[0] == "open");
                 break;
+            case "drop":
+                Drop(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+                break;
             default:
                 Tap(words[0], rest);
                 break;
@@ -102,6 +106,17 @@ public class Player
         object[] converted = m.GetParameters().Select((p, i) => Value(values[i], p.ParameterType)).ToArray();
         object result = m.Invoke(c, converted);
         if (m.ReturnType != typeof(void) && !(result is IEnumerator)) output.WriteLine(result);
+    }
+
+    /// <summary>Begin drag on the dragged object, drop on the zone under it, end drag, in the event system's order.</summary>
+    void Drop(string[] names)
+    {
+        GameObject dragged = Find(names[0]).gameObject;
+        GameObject zone = Find(names[1]).gameObject;
+        var e = new UnityEngine.EventSystems.PointerEventData { pointerDrag = dragged };
+        foreach (var h in dragged.GetComponents<UnityEngine.EventSystems.IBeginDragHandler>()) h.OnBeginDrag(e);
+        foreach (var h in zone.GetComponents<UnityEngine.EventSystems.IDropHandler>()) h.OnDrop(e);
+        foreach (var h in dragged.GetComponents<UnityEngine.EventSystems.IEndDragHandler>()) h.OnEndDrag(e);
     }
 
     object Value(string text, Type type) =>

@@ -17,6 +17,7 @@
 //   T.Field = @U.Field     what U's field holds
 //   T.Field = [N] rule     an array or list of N elements named 0 … N-1, each made by the rule (or by default)
 //   T.Field = children N   a fresh part with N blank children named 0 … N-1 ("children N C1 C2": each with C1, C2)
+//   T.transform = children N C1 C2   the object itself gets these children first (child i's own rules: T.transform.i.Field)
 //   T.Field = named a b-5  art placeholders with these names (an array or list); "c1-55" stands for c1 … c55
 //   T.Field = prefab U V   a prefab (an asset outside the scene) with components U, V
 //   T.Field = new U V      a fresh part with components U, V (the field gets the first)
@@ -140,6 +141,13 @@ public class Scene
     {
         if (!filled.Add(target)) return;
         GameObject owner = target is Component c ? c.gameObject : root;
+        string[] kids = target is Component ? Rule(target.GetType(), path, "transform")?.Split(' ', StringSplitOptions.RemoveEmptyEntries) : null;
+        for (int i = 0; kids != null && i < int.Parse(kids[1]); i++)
+        {
+            var child = new GameObject(i.ToString());
+            child.transform.SetParent(owner.transform);
+            foreach (string t in kids.Skip(2)) NewPart(child, TypeNamed(t), path + ".transform." + i);
+        }
         foreach (FieldInfo f in Engine.Serialized(target.GetType()))
         {
             if (target is Component && f.DeclaringType.Assembly != Game) continue;

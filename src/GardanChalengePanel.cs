@@ -76,6 +76,7 @@ public class GardanChalengePanel : MonoBehaviour
     /// </summary>
     public void CheckForChalenge(int id, int player)
     {
+        p1Chal = player == 1;
         // Any turn value other than 1 becomes 1.
         if (turn == 1)
         {

@@ -110,8 +110,12 @@ public class EventTests
             game.Do("SquenceControler.StartExibitionMatch");
             SquenceControler sc = SquenceControler.ins;
             MatchTests.WaitFor(game, () => sc.awaydeck.CanDel);
-            // The strike on a rival card plays on the card's art layers, which this scene does not build; the rounds start as after it.
-            game.Do("SquenceControler.ShowGardanTaget");
+            // The player strikes a rival card out of the match; the rival strikes one of the player's, then the rounds start.
+            Wrestler struck = sc.awaydeck.MyWrestler[2];
+            game.Do("AwayDeck.Iselected 2", "wait 2");
+            Assert.DoesNotContain(struck, sc.awaydeck.MyWrestler);
+            Assert.Equal(sc.awaydeck.RemovedSP, sc.awaydeck.mydeck[2].transform.GetChild(2).GetComponent<Image>().sprite);
+            MatchTests.WaitFor(game, () => sc.mydeck.AllSlotObj.Count(o => !o.activeSelf) == 1);
             for (int i = 0; i < 3; i++) MatchTests.Bout(game, true, i);
             MatchTests.WaitFor(game, () => g.gameObject.activeSelf);
             Assert.Equal(1, g.level);
