@@ -129,6 +129,43 @@ public class EventTests
         }
     }
 
+    static string Drop(WrestlerCard card, Transform square) =>
+        "drop " + MatchTests.Tap(card, "WrestlerCard#") + " " + MatchTests.Tap(square.GetComponent<DropZone>(), "DropZone#");
+
+    [Fact]
+    public void OnTheDuelBoardTheRivalAnswersByThrowingACardAndADropNextToItIsADuelWonByRating()
+    {
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            game.Do("wait 10");
+            AddStrongCards(game);
+            game.Do("GuiManager.ShowGardanShekanan", "wait 2", "GuiManager.ShowPrematchMenu 1", "wait 1");
+            MatchTests.ChooseFive(game);
+            game.Do("SquenceControler.StartExibitionMatch");
+            SquenceControler sc = SquenceControler.ins;
+            MatchTests.WaitFor(game, () => sc.awaydeck.CanDel);
+            game.Do("AwayDeck.Iselected 0");
+            MatchTests.WaitFor(game, () => sc.mydeck.CanSel);
+            game.Do("open GardanChalengePanel", "wait 1");
+            GardanChalengePanel board = game.Get<GardanChalengePanel>();
+            WrestlerCard[] hand = sc.mydeck.AllSlot;
+            int left = sc.awaydeck.MyWrestler.Count;
+            // Two cards on squares with no rival beside them: the rival answers on its turn with a card on the first free square.
+            game.Do(Drop(hand[0], board.AllSlot[4]), "wait 1", Drop(hand[1], board.AllSlot[8]), "wait 5");
+            WrestlerCard rival = board.AllSlot[0].GetComponentInChildren<WrestlerCard>();
+            Assert.False(rival.IsP1);
+            Assert.Equal(left - 1, sc.awaydeck.MyWrestler.Count);
+            // A card dropped next to the rival's starts a duel: the higher rating takes the loser's card.
+            game.Do(Drop(hand[2], board.AllSlot[1]), "wait 4");
+            Assert.Same(hand[2], board.AllSlot[1].GetComponentInChildren<WrestlerCard>(true));
+            Assert.True(hand[2].mydata.GetRate() > rival.mydata.GetRate());
+            Assert.True(rival.IsP1);
+            Assert.Equal(new Color(0, 0.68f, 0.93f), rival.index.GetComponent<Image>().color);
+            Assert.Same(rival.mydata, sc.p2);
+            Assert.False(board.gameObject.activeSelf);
+        }
+    }
+
     [Fact]
     public void AChallengeTierReachedByPlayingIsCollectedOnceAndANewChallengeFollowsItsTime()
     {
