@@ -110,8 +110,12 @@ public class EventTests
             game.Do("SquenceControler.StartExibitionMatch");
             SquenceControler sc = SquenceControler.ins;
             MatchTests.WaitFor(game, () => sc.awaydeck.CanDel);
-            // The strike on a rival card plays on the card's art layers, which this scene does not build; the rounds start as after it.
-            game.Do("SquenceControler.ShowGardanTaget");
+            // The player strikes a rival card out of the match; the rival strikes one of the player's, then the rounds start.
+            Wrestler struck = sc.awaydeck.MyWrestler[2];
+            game.Do("AwayDeck.Iselected 2", "wait 2");
+            Assert.DoesNotContain(struck, sc.awaydeck.MyWrestler);
+            Assert.Equal(sc.awaydeck.RemovedSP, sc.awaydeck.mydeck[2].transform.GetChild(2).GetComponent<Image>().sprite);
+            MatchTests.WaitFor(game, () => sc.mydeck.AllSlotObj.Count(o => !o.activeSelf) == 1);
             for (int i = 0; i < 3; i++) MatchTests.Bout(game, true, i);
             MatchTests.WaitFor(game, () => g.gameObject.activeSelf);
             Assert.Equal(1, g.level);
@@ -122,6 +126,43 @@ public class EventTests
             Assert.Equal(coin + 1000, game.Data.Profile.coin.GetLong());
             Assert.True(g.AllRewardpanel[0].Gived);
             Assert.Equal(0, PlayerPrefs.GetInt("GardanMustGive"));
+        }
+    }
+
+    static string Drop(WrestlerCard card, Transform square) =>
+        "drop " + MatchTests.Tap(card, "WrestlerCard#") + " " + MatchTests.Tap(square.GetComponent<DropZone>(), "DropZone#");
+
+    [Fact]
+    public void OnTheDuelBoardTheRivalAnswersByThrowingACardAndADropNextToItIsADuelWonByRating()
+    {
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            game.Do("wait 10");
+            AddStrongCards(game);
+            game.Do("GuiManager.ShowGardanShekanan", "wait 2", "GuiManager.ShowPrematchMenu 1", "wait 1");
+            MatchTests.ChooseFive(game);
+            game.Do("SquenceControler.StartExibitionMatch");
+            SquenceControler sc = SquenceControler.ins;
+            MatchTests.WaitFor(game, () => sc.awaydeck.CanDel);
+            game.Do("AwayDeck.Iselected 0");
+            MatchTests.WaitFor(game, () => sc.mydeck.CanSel);
+            game.Do("open GardanChalengePanel", "wait 1");
+            GardanChalengePanel board = game.Get<GardanChalengePanel>();
+            WrestlerCard[] hand = sc.mydeck.AllSlot;
+            int left = sc.awaydeck.MyWrestler.Count;
+            // Two cards on squares with no rival beside them: the rival answers on its turn with a card on the first free square.
+            game.Do(Drop(hand[0], board.AllSlot[4]), "wait 1", Drop(hand[1], board.AllSlot[8]), "wait 5");
+            WrestlerCard rival = board.AllSlot[0].GetComponentInChildren<WrestlerCard>();
+            Assert.False(rival.IsP1);
+            Assert.Equal(left - 1, sc.awaydeck.MyWrestler.Count);
+            // A card dropped next to the rival's starts a duel: the higher rating takes the loser's card.
+            game.Do(Drop(hand[2], board.AllSlot[1]), "wait 4");
+            Assert.Same(hand[2], board.AllSlot[1].GetComponentInChildren<WrestlerCard>(true));
+            Assert.True(hand[2].mydata.GetRate() > rival.mydata.GetRate());
+            Assert.True(rival.IsP1);
+            Assert.Equal(new Color(0, 0.68f, 0.93f), rival.index.GetComponent<Image>().color);
+            Assert.Same(rival.mydata, sc.p2);
+            Assert.False(board.gameObject.activeSelf);
         }
     }
 
