@@ -168,6 +168,7 @@ public class SquenceControler : MonoBehaviour
             grandPrize.CountryName.Add("TURKEY");
             grandPrize.CountryName.Add("RUSSIA");
             grandPrize.CountryName.Add("USA");
+            grandPrize.CountryName.Add("IRAN");
 
             grandPrize.CityName.Add("KHANKENDI");
             grandPrize.CityName.Add("YEVLAKH");
@@ -175,6 +176,48 @@ public class SquenceControler : MonoBehaviour
             grandPrize.CityName.Add("NAKHCHIVAN");
             grandPrize.CityName.Add("GANJA");
             grandPrize.CityName.Add("BAKU");
+
+            grandPrize.CityName.Add("POTI");
+            grandPrize.CityName.Add("CHIATURA");
+            grandPrize.CityName.Add("GORI");
+            grandPrize.CityName.Add("TELAVI");
+            grandPrize.CityName.Add("BATUMI");
+            grandPrize.CityName.Add("TBILISI");
+
+            grandPrize.CityName.Add("VAYK");
+            grandPrize.CityName.Add("HRAZDAN");
+            grandPrize.CityName.Add("KAPAN");
+            grandPrize.CityName.Add("ALAVERDI");
+            grandPrize.CityName.Add("GYUMRI");
+            grandPrize.CityName.Add("YEREVAN");
+
+            grandPrize.CityName.Add("ADANA");
+            grandPrize.CityName.Add("SIVAS");
+            grandPrize.CityName.Add("VAN");
+            grandPrize.CityName.Add("IZMIR");
+            grandPrize.CityName.Add("ISTANBUL");
+            grandPrize.CityName.Add("ANKARA");
+
+            grandPrize.CityName.Add("TYUMEN");
+            grandPrize.CityName.Add("SAMARA");
+            grandPrize.CityName.Add("BARNAUL");
+            grandPrize.CityName.Add("ROSTOV");
+            grandPrize.CityName.Add("SAINT PETERSBURG");
+            grandPrize.CityName.Add("MOSCOW");
+
+            grandPrize.CityName.Add("SAN FRANCISCO");
+            grandPrize.CityName.Add("PHILADELPHIA");
+            grandPrize.CityName.Add("SEATTLE");
+            grandPrize.CityName.Add("CHICAGO");
+            grandPrize.CityName.Add("LOS ANGELES");
+            grandPrize.CityName.Add("NEW YORK");
+
+            grandPrize.CityName.Add("KERMANSHAH");
+            grandPrize.CityName.Add("LORESTAN");
+            grandPrize.CityName.Add("NORTH KHORASAN");
+            grandPrize.CityName.Add("GOLESTAN");
+            grandPrize.CityName.Add("MAZANDARAN");
+            grandPrize.CityName.Add("TEHRAN");
         }
     }
     /// <summary>
