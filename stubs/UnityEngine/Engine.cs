@@ -26,7 +26,6 @@ namespace UnityEngine
         /// <summary>Seconds of scaled game time since the start.</summary>
         public static double GameTime { get; private set; }
         public static float DeltaTime { get; private set; }
-        public static int FrameCount { get; private set; }
         /// <summary>Every exception thrown by a message, Invoke or coroutine, as Unity logs them.</summary>
         public static List<Exception> Errors { get; } = new List<Exception>();
 
@@ -58,7 +57,6 @@ namespace UnityEngine
             loadingDepth = 0;
             RealTime = GameTime = 0;
             DeltaTime = 0;
-            FrameCount = 0;
             Errors.Clear();
             Time.timeScale = 1f;
             Application.SetDataPath(persistentDataPath);
@@ -212,7 +210,6 @@ namespace UnityEngine
         /// <summary>Runs one frame of dt unscaled seconds.</summary>
         public static void Frame(float dt)
         {
-            FrameCount++;
             RealTime += dt;
             DeltaTime = dt * Time.timeScale;
             GameTime += DeltaTime;
