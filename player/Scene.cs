@@ -11,9 +11,11 @@
 //   many T1 T2 ...         types never shared: each field of such a type gets its own object
 //   hidden T1 T2 ...       windows that start hidden (their object is inactive when the scene loads)
 //   with C T1 T2 ...       objects of these types carry component C too (an engine or game type)
+//   inside T U             T's object sits in U's object, one part between (its parent's parent is U's object)
 //   object "Name" C1 C2    an object the scripts find by its name, with components C1, C2
 //   T.Field = @U           the scene's object of type U (its GameObject, Transform or sibling component for such a field)
-//   T.Field.Sub = …        a rule for the part made for T.Field only (T.Field's own type's rules apply too)
+//   T.Field.Sub = …        a rule for the part made for T.Field only (T.Field's own type's rules apply too;
+//                          on an engine part, e.g. an Image's fillAmount, only such a rule sets a field)
 //   T.Field = @U.Field     what U's field holds
 //   T.Field = [N] rule     an array or list of N elements named 0 … N-1, each made by the rule (or by default)
 //   T.Field = children N   a fresh part with N blank children named 0 … N-1 ("children N C1 C2": each with C1, C2)
@@ -44,6 +46,7 @@ public class Scene
     readonly HashSet<Type> many = new HashSet<Type>();
     readonly HashSet<Type> hidden = new HashSet<Type>();
     readonly Dictionary<Type, List<Type>> with = new Dictionary<Type, List<Type>>();
+    readonly List<(Type part, Type owner)> inside = new List<(Type, Type)>();
     readonly Dictionary<Type, Component> singletons = new Dictionary<Type, Component>();
     readonly List<(string name, Type[] types)> named = new List<(string, Type[])>();
     readonly HashSet<object> filled = new HashSet<object>(ReferenceEqualityComparer.Instance);
@@ -72,6 +75,7 @@ public class Scene
             if (words[0] == "scene") order.AddRange(types);
             else if (words[0] == "many") many.UnionWith(types);
             else if (words[0] == "hidden") hidden.UnionWith(types);
+            else if (words[0] == "inside") inside.Add((TypeNamed(words[1]), TypeNamed(words[2])));
             else if (words[0] == "with")
                 foreach (Type t in types)
                 {
@@ -103,6 +107,7 @@ public class Scene
         {
             root = new GameObject("Canvas");
             foreach (Type t in order.Concat(all.Except(order))) singletons[t] = Add(Part(root, t.Name), t);
+            foreach ((Type part, Type owner) in inside) singletons[part].transform.parent.SetParent(singletons[owner].transform);
             foreach (KeyValuePair<Type, Component> s in singletons.ToList()) Fill(s.Value, s.Key.Name);
             foreach ((string name, Type[] types) in named)
             {
@@ -150,8 +155,8 @@ public class Scene
         }
         foreach (FieldInfo f in Engine.Serialized(target.GetType()))
         {
-            if (target is Component && f.DeclaringType.Assembly != Game) continue;
             string rule = Rule(target.GetType(), path, f.Name);
+            if (target is Component && f.DeclaringType.Assembly != Game && rule == null) continue;
             object value = f.GetValue(target);
             string at = path + "." + f.Name;
             if (rule != null) f.SetValue(target, Make(rule, f.FieldType, owner, f.Name, at));
@@ -205,7 +210,7 @@ public class Scene
     Component NewPart(GameObject go, Type type, string path)
     {
         Component c = Add(go, type);
-        if (type.Assembly == Game) Fill(c, path);
+        Fill(c, path);
         return c;
     }
 

@@ -238,21 +238,29 @@ public class CardsTests
         Object.FindObjectsOfType<WrestlerCard>().First(c => c.PrematchCard && c.mydata.GenId == w.GenId);
 
     [Fact]
-    public void EndingARestWithGemsMakesTheCardPlayableAtOnce()
+    public void EndingRestsWithGemsMakesEachCardPlayableAtOnceThroughItsOwnOffer()
     {
         using (var game = WithCards())
         {
-            Wrestler tired = Resting(game);
-            WrestlerCard card = Shown(game, tired);
-            Assert.True(card.InRestPanel.activeSelf);
-            int i = Object.FindObjectsOfType<WrestlerCard>().ToList().IndexOf(card);
-            string offer = game.Do("WrestlerCard#" + i + ".FinishNowRest", "show EndRestMsg");
-            int gems = game.Get<EndRestMsg>().GemPrice;
-            Assert.Contains("GemTxt: \"" + gems + "\"", offer);
-            game.Do("EndRestMsg.RestWithGem", "wait 2");
-            Assert.True(tired.GetResetTime() <= game.Data.NowUnix);
-            Assert.False(card.InRestPanel.activeSelf);
-            Assert.Equal(50 - gems, game.Data.Profile.gem.GetInt());
+            game.Data.Profile.MyCards[1].SetResetTime(7200);
+            Resting(game);
+            int gemsLeft = 50;
+            foreach (Wrestler tired in game.Data.Profile.MyCards.Take(2).ToList())
+            {
+                WrestlerCard card = Shown(game, tired);
+                Assert.True(card.InRestPanel.activeSelf);
+                int i = Object.FindObjectsOfType<WrestlerCard>().ToList().IndexOf(card);
+                string offer = game.Do("WrestlerCard#" + i + ".FinishNowRest", "show EndRestMsg");
+                int gems = game.Get<EndRestMsg>().GemPrice;
+                Assert.Contains("EndRestMsg (active)", offer);
+                Assert.Contains("GemTxt: \"" + gems + "\"", offer);
+                game.Do("EndRestMsg.RestWithGem", "wait 2");
+                Assert.True(tired.GetResetTime() <= game.Data.NowUnix);
+                Assert.False(card.InRestPanel.activeSelf);
+                Assert.False(game.Get<msgctrl>().gameObject.activeSelf);
+                gemsLeft -= gems;
+                Assert.Equal(gemsLeft, game.Data.Profile.gem.GetInt());
+            }
         }
     }
 

@@ -90,6 +90,7 @@ public class EventTests
             game.Do("wait 10");
             GardanShekanan g = game.Get<GardanShekanan>();
             Assert.True(g.FreeStartBtn.activeSelf && g.matchBtn.activeSelf);
+            Assert.False(g.LockPanel.activeSelf);
             Assert.Equal("پایان در سه روز دیگر", g.TimeCaption.text);
         }
     }

@@ -24,7 +24,8 @@ public class ProfileTests
     {
         using (var game = new Game())
         {
-            game.Do("wait 10", "set RegWin.NameTxt Ali", "RegWin.CheckName");
+            Assert.Contains("SumbitBtn (inactive)", game.Do("wait 10", "show RegWin"));
+            game.Do("set RegWin.NameTxt Ali", "RegWin.CheckName");
             Assert.Contains("SumbitBtn (inactive)", game.Do("show RegWin"));
             game.Do("set RegWin.NameTxt Rostam", "RegWin.Sel 2", "RegWin.CheckName");
             Assert.DoesNotContain("SumbitBtn (inactive)", game.Do("show RegWin"));
