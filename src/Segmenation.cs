@@ -187,7 +187,7 @@ public class Segmenation : MonoBehaviour
                     PurchaseValue += 49900;
                 } else if (s[i] == "M_Offer2")
                 {
-                    PurchaseValue += 69900;
+                    PurchaseValue += 99900;
                 } else
                 if (s[i] == "Welcome1")
                 {

@@ -88,6 +88,27 @@ public class OffersTests
     }
 
     [Fact]
+    public void TheSegmentCountsEachPurchaseAtThePriceItsOfferShows()
+    {
+        using (var game = new Game())
+        {
+            game.Do("wait 10");
+            Store.AnswerPaid(true);
+            try
+            {
+                game.Do("InAppStore.purchaseProduct M_Offer2", "InAppStore.purchaseProduct M_Offer2", "InAppStore.purchaseProduct GEM1500", "wait 3");
+            }
+            finally
+            {
+                Store.AnswerPaid(false);
+            }
+            game.Do("Segmenation.SegmentAction", "wait 3");
+            Assert.Equal(239700, Segmenation.ins.PurchaseValue);
+            Assert.Equal(Segmenation.MyType.BigFish, Segmenation.ins.MySegment);
+        }
+    }
+
+    [Fact]
     public void AShopCoinAdAddsItsCoinsAndAtTheLimitLocksWithItsCountdown()
     {
         using (var game = new Game())
