@@ -182,11 +182,12 @@ public class GamerDataPanel : MonoBehaviour
             CoinChangeText.color = Color.red;
         }
         // The threshold is recomputed from the current level before XP is added, so it belongs to
-        // the level being left.
+        // the level being left; after a level-up the bar fills against the new level's.
         levelfactor = (mylevel - 1) * 5 + (mylevel) * 30;
         mycup += cup;
         if (mycup < 0)
             mycup = 0;
+        CupTxt.text = mycup.ToString();
 
         // XP is tripled and then multiplied by the "GoldenTime" pref, which defaults to 1. For
         // example, givenxp 10 with GoldenTime 2 gives 60 XP.
@@ -197,6 +198,7 @@ public class GamerDataPanel : MonoBehaviour
         {
             mylevel++;
             myxp = myxp - levelfactor;
+            levelfactor = (mylevel - 1) * 5 + (mylevel) * 30;
 
         }
 

@@ -72,6 +72,7 @@ public class MatchTests
             Assert.Equal(energy + Shown(end.EnergyTxt) + Shown(end.CoachEnergyTxt), me.Energy.GetInt());
             Assert.Equal(cup + Shown(end.CupTxt), me.Cup.GetInt());
             Assert.Equal(81, me.Cup.GetInt());
+            Assert.Equal("81", game.Get<GamerDataPanel>().CupTxt.text);
             Assert.Equal(point + Shown(end.PointTxt), me.Point.GetInt());
             Assert.Equal(Shown(end.PointTxt), end.finalpointCount);
             Assert.Equal(win + 1, me.win.GetInt());
@@ -170,6 +171,8 @@ public class MatchTests
             WaitEndScreen(game);
             Assert.Equal(3, Level);
             Assert.Equal(1500, game.Data.Profile.coin.GetLong());
+            // Level 2 reached, the bar fills against level 2's 65 XP.
+            Assert.Equal(7f / 65, game.Get<GamerDataPanel>().FillIm.fillAmount, 3);
             game.Do("hide EndGameWindow", "GuiManager.StartMenu", "wait 2");
             Assert.True(game.Get<OnBoarding>().PackHelp1.activeSelf);
             // The training pack is opened and its gems, coins and three cards revealed one tap each.
