@@ -120,7 +120,7 @@ public class msgctrl : MonoBehaviour {
 		txt.text =t;
 		PriceBtn.SetActive(true);
 
-		Price =Mathf.RoundToInt( NeedCoin/14.28f) - 1;
+		Price =Mathf.CeilToInt( NeedCoin/16f) - 1;
 		if (Price <= 0)
 			Price = 1;
 		PriceTxt.text = Price.ToString();
@@ -152,7 +152,7 @@ public class msgctrl : MonoBehaviour {
 		txt.text =t;
 		PriceBtn.SetActive(true);
 
-		Price =Mathf.RoundToInt( NeedCoin/14.28f) - 1;
+		Price =Mathf.CeilToInt( NeedCoin/16f) - 1;
 		if (Price <= 0)
 			Price = 1;
 		PriceTxt.text = Price.ToString();

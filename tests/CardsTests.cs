@@ -97,16 +97,14 @@ public class CardsTests
         {
             var cards = game.Data.Profile.MyCards;
             Wrestler target = cards[0], fed = cards[5];
-            EncryptDecrypt.ins.AddCoinToServer(-995);
             Train(game, target.GenId, fed.GenId);
             long price = game.Get<TrainPanel>().price;
-            string offer = game.Do("TrainPanel.GotoFinalTrain", "show msgctrl");
-            int gems = System.Math.Max(1, Mathf.RoundToInt((price - 5) / 14.28f) - 1);
-            Assert.Contains("PriceTxt: \"" + gems + "\"", offer);
-            Assert.Equal(5, Coins(game));
+            // 33 coins short: two gems, which OK turns into 48 coins.
+            EncryptDecrypt.ins.AddCoinToServer(price - 33 - 1000);
+            Assert.Contains("PriceTxt: \"2\"", game.Do("TrainPanel.GotoFinalTrain", "show msgctrl"));
             game.Do("msgctrl.OK", "wait 5");
-            Assert.Equal(50 - gems, game.Data.Profile.gem.GetInt());
-            Assert.Equal(5 + (gems + 1) * 16 - price, Coins(game));
+            Assert.Equal(48, game.Data.Profile.gem.GetInt());
+            Assert.Equal(15, Coins(game));
             Assert.Equal(1, game.Data.Profile.MyCards.Find(w => w.GenId == target.GenId).UpgradeC);
             Assert.DoesNotContain(game.Data.Profile.MyCards, w => w.GenId == fed.GenId);
         }
