@@ -122,6 +122,7 @@ public class RewardSystem : MonoBehaviour
         if (MyReward == Reward.CommonPack)
         {
             GuiManager.ins.MenuPackOpener.BuyPack(-1);
+            SetReward();
         }
         else if (MyReward == Reward.Gem)
         {

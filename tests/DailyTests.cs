@@ -78,6 +78,19 @@ public class DailyTests
     }
 
     [Fact]
+    public void TheTwelveHourPackIsGivenOnceAndTheNextTwelveHoursStart()
+    {
+        using (var game = Player())
+        {
+            PlayerPrefs.SetInt("RewardType", 3);
+            game.Do("hide DailyLogin", "GuiManager.ShowShopMenu", "wait 44000", "RewardSystem.OpenReward", "wait 3");
+            Assert.Equal(8, game.Data.Profile.MyCards.Count);
+            Assert.Contains("RewardSystem (inactive)", game.Do("show RewardSystem"));
+            Assert.Contains("TimeTxt: \"11:59:5", game.Do("show LockReward"));
+        }
+    }
+
+    [Fact]
     public void TheLastMinuteCountsDownFromOneMinuteNotSixtySeconds()
     {
         using (var game = Player())
