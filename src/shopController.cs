@@ -205,10 +205,10 @@ public class ShopController : MonoBehaviour
                 GiftCountTxt.text=PlayerPrefs.GetInt("giftCounts",10).ToString();
                 giftCount=PlayerPrefs.GetInt("giftCounts",10);
                 // The gift and the daily cards are rolled once a day, not on every open.
-                if(PlayerPrefs.GetInt("LastDayRewardSet",-1)!=LocalDataCtrl.ins.NowDate.Day)
+                if(PlayerPrefs.GetInt("LastDayRewardSet",-1)!=NowDate.Day)
                 {
                 SetNewWrestler();
-                PlayerPrefs.SetInt("LastDayRewardSet",LocalDataCtrl.ins.NowDate.Day);
+                PlayerPrefs.SetInt("LastDayRewardSet",NowDate.Day);
 
 
                 GiftType=Random.Range(0,4);

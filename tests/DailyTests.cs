@@ -128,6 +128,19 @@ public class DailyTests
     }
 
     [Fact]
+    public void TheShopsCardsAndGiftTurnWithItsCountdownAnHourBeforeMidnight()
+    {
+        using (var game = Player("2024-05-15T22:50"))
+        {
+            ShopController shop = game.Get<ShopController>();
+            game.Do("hide DailyLogin", "GuiManager.ShowShopMenu");
+            string cards = string.Join(",", System.Array.ConvertAll(shop.WrestlerShopelement, e => e.w.Id));
+            game.Do("GuiManager.ShowMainMenu", "wait 2400", "GuiManager.ShowShopMenu");
+            Assert.NotEqual(cards, string.Join(",", System.Array.ConvertAll(shop.WrestlerShopelement, e => e.w.Id)));
+        }
+    }
+
+    [Fact]
     public void TheFreePackGiftOpensWithoutCharging()
     {
         using (var game = Player())
