@@ -38,9 +38,9 @@ public class OpenMyUrl : MonoBehaviour
             chanse = Random.Range(0, 100);
             if (chanse < 20)
             {
-                // GoUrl stores "ClickVote1" once the Vote object is clicked, so the prompt shows
-                // until then.
-                if (PlayerPrefs.GetInt("ClickVote1", 0) < 1)
+                // GoUrl stores "ClickVote1" once the Vote object is clicked and GamerGiveRate
+                // "RateSystem_IsLike" once the player rated, so the prompt shows until either.
+                if (PlayerPrefs.GetInt("ClickVote1", 0) < 1 && CheckForRate() < 1)
                 {
                     GameAnalytics.NewDesignEvent("Vote:Show");
                     this.gameObject.SetActive(true);

@@ -202,6 +202,10 @@ public class OffersTests
             Assert.True(game.Get<OpenMyUrl>().GoodVotePanel.activeSelf);
             Assert.Contains("[url] https://cafebazaar.ir/app/com.draroren.Wrestling2019", game.Do("OpenMyUrl.GamerGiveRate"));
             Assert.Equal(1, game.Get<OpenMyUrl>().CheckForRate());
+            // Rated, the player is not asked again.
+            game.Do("hide OpenMyUrl");
+            Random.InitState(14);
+            Assert.DoesNotContain("Vote:Show", game.Do("OpenMyUrl.ShowRate"));
         }
     }
 
