@@ -128,7 +128,7 @@ public class DailyTests
     }
 
     [Fact]
-    public void TheShopsCardsAndGiftTurnWithItsCountdownAnHourBeforeMidnight()
+    public void TheShopsDailyRollTurnsWithItsCountdownAnHourBeforeMidnight()
     {
         using (var game = Player("2024-05-15T22:50"))
         {
