@@ -78,6 +78,19 @@ public class DailyTests
     }
 
     [Fact]
+    public void TheTwelveHourPackIsGivenOnceAndTheNextTwelveHoursStart()
+    {
+        using (var game = Player())
+        {
+            PlayerPrefs.SetInt("RewardType", 3);
+            game.Do("hide DailyLogin", "GuiManager.ShowShopMenu", "wait 44000", "RewardSystem.OpenReward", "wait 3");
+            Assert.Equal(8, game.Data.Profile.MyCards.Count);
+            Assert.Contains("RewardSystem (inactive)", game.Do("show RewardSystem"));
+            Assert.Contains("TimeTxt: \"11:59:5", game.Do("show LockReward"));
+        }
+    }
+
+    [Fact]
     public void TheLastMinuteCountsDownFromOneMinuteNotSixtySeconds()
     {
         using (var game = Player())
@@ -111,6 +124,19 @@ public class DailyTests
             game.Do("wait 10", "hide DailyLogin", "GuiManager.ShowShopMenu");
             Assert.False(game.Get<ShopController>().GiftBtn.enabled);
             Assert.Equal("خریداری شده", game.Get<ShopController>().GiftPriceCapTxt.text);
+        }
+    }
+
+    [Fact]
+    public void TheShopsDailyRollTurnsWithItsCountdownAnHourBeforeMidnight()
+    {
+        using (var game = Player("2024-05-15T22:50"))
+        {
+            ShopController shop = game.Get<ShopController>();
+            game.Do("hide DailyLogin", "GuiManager.ShowShopMenu");
+            string cards = string.Join(",", System.Array.ConvertAll(shop.WrestlerShopelement, e => e.w.Id));
+            game.Do("GuiManager.ShowMainMenu", "wait 2400", "GuiManager.ShowShopMenu");
+            Assert.NotEqual(cards, string.Join(",", System.Array.ConvertAll(shop.WrestlerShopelement, e => e.w.Id)));
         }
     }
 
