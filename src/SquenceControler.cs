@@ -571,9 +571,9 @@ public class SquenceControler : MonoBehaviour
     }
     void StartNowGrand()
     {
-        // The coin balance must be strictly greater than the price. A balance equal to the price
-        // goes to the coin-purchase prompt.
-        if (LocalDataCtrl.ins.Profile.coin.GetLong() > grandPrize.MatchPrice)
+        // The coin balance must be at least the price. A smaller balance goes to the
+        // coin-purchase prompt.
+        if (LocalDataCtrl.ins.Profile.coin.GetLong() >= grandPrize.MatchPrice)
         {
             GuiManager.ins.GamerDatapanel.AddCoinToServer(grandPrize.MatchPrice * -1);
 

@@ -20,6 +20,8 @@ public class EventTests
             game.Do("wait 10");
             AddStrongCards(game);
             User me = game.Data.Profile;
+            // Coins equal to the fee are enough.
+            me.coin.Set(100);
             long coin = me.coin.GetLong();
             game.Do("GuiManager.ShowGrandMenu", "wait 2");
             GrandPrize gp = game.Get<GrandPrize>();
