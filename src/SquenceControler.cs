@@ -789,6 +789,7 @@ public class SquenceControler : MonoBehaviour
             EncryptDecrypt.ins.UpdateGardan(0, -1);
             delmessage.SetActive(true);
             SetAwayRandWrestler();
+            CreatOppPower();
             GuiManager.ins.PrematchMenu.SetActive(false);
             StartGardanShekanan();
         }

@@ -131,6 +131,29 @@ public class EventTests
         }
     }
 
+    [Fact]
+    public void AGardanMatchAfterAnExhibitionMatchPlaysItsBouts()
+    {
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            game.Do("wait 10", "GuiManager.ShowPrematchMenu 0", "wait 1");
+            MatchTests.ChooseFive(game);
+            MatchTests.FindOpponent(game);
+            for (int i = 0; i < 3; i++) MatchTests.Bout(game, true, i);
+            MatchTests.WaitEndScreen(game);
+            AddStrongCards(game);
+            game.Do("hide EndGameWindow", "GuiManager.StartMenu", "GuiManager.ShowGardanShekanan", "wait 2", "GuiManager.ShowPrematchMenu 1", "wait 1");
+            MatchTests.ChooseFive(game);
+            game.Do("SquenceControler.StartExibitionMatch");
+            SquenceControler sc = SquenceControler.ins;
+            MatchTests.WaitFor(game, () => sc.awaydeck.CanDel);
+            game.Do("AwayDeck.Iselected 0");
+            for (int i = 0; i < 3; i++) MatchTests.Bout(game, true, i);
+            MatchTests.WaitFor(game, () => game.Get<GardanShekanan>().gameObject.activeSelf);
+            Assert.Equal(1, game.Get<GardanShekanan>().level);
+        }
+    }
+
     static string Drop(WrestlerCard card, Transform square) =>
         "drop " + MatchTests.Tap(card, "WrestlerCard#") + " " + MatchTests.Tap(square.GetComponent<DropZone>(), "DropZone#");
 
