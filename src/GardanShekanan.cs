@@ -73,6 +73,12 @@ public class GardanShekanan : MonoBehaviour
         SetData(false);
         EncryptDecrypt.ins.EventNotif.SetActive(false);
     }
+    void Start()
+    {
+        // A stage won before a restart still waits for its reward; the elements are awake only now.
+        if (mustgivecard)
+            AllRewardpanel[level - 1].ActiveReward();
+    }
     public void startGardanshekanan()
     {
 

@@ -154,6 +154,26 @@ public class EventTests
         }
     }
 
+    [Fact]
+    public void AWonGardanStagesRewardIsClaimedOnceAfterARestart()
+    {
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            game.Do("wait 10");
+            // What a win of the first stage leaves, its reward not yet taken.
+            PlayerPrefs.SetInt("GardanLevel", 1);
+            PlayerPrefs.SetInt("GardanMustGive", 1);
+            game.Restart();
+            game.Do("wait 10", "GuiManager.ShowGardanShekanan", "wait 2");
+            GardanShekanan g = game.Get<GardanShekanan>();
+            long coin = game.Data.Profile.coin.GetLong();
+            string claim = MatchTests.Tap(g.AllRewardpanel[0], "GRewardElement#.givereward");
+            game.Do(claim, claim);
+            Assert.Equal(coin + 1000, game.Data.Profile.coin.GetLong());
+            Assert.Equal(0, PlayerPrefs.GetInt("GardanMustGive"));
+        }
+    }
+
     static string Drop(WrestlerCard card, Transform square) =>
         "drop " + MatchTests.Tap(card, "WrestlerCard#") + " " + MatchTests.Tap(square.GetComponent<DropZone>(), "DropZone#");
 
