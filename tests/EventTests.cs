@@ -20,6 +20,8 @@ public class EventTests
             game.Do("wait 10");
             AddStrongCards(game);
             User me = game.Data.Profile;
+            // Coins equal to the fee are enough.
+            me.coin.Set(100);
             long coin = me.coin.GetLong();
             game.Do("GuiManager.ShowGrandMenu", "wait 2");
             GrandPrize gp = game.Get<GrandPrize>();
@@ -126,6 +128,49 @@ public class EventTests
             game.Do(claim, claim);
             Assert.Equal(coin + 1000, game.Data.Profile.coin.GetLong());
             Assert.True(g.AllRewardpanel[0].Gived);
+            Assert.Equal(0, PlayerPrefs.GetInt("GardanMustGive"));
+        }
+    }
+
+    [Fact]
+    public void AGardanMatchAfterAnExhibitionMatchPlaysItsBouts()
+    {
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            game.Do("wait 10", "GuiManager.ShowPrematchMenu 0", "wait 1");
+            MatchTests.ChooseFive(game);
+            MatchTests.FindOpponent(game);
+            for (int i = 0; i < 3; i++) MatchTests.Bout(game, true, i);
+            MatchTests.WaitEndScreen(game);
+            AddStrongCards(game);
+            game.Do("hide EndGameWindow", "GuiManager.StartMenu", "GuiManager.ShowGardanShekanan", "wait 2", "GuiManager.ShowPrematchMenu 1", "wait 1");
+            MatchTests.ChooseFive(game);
+            game.Do("SquenceControler.StartExibitionMatch");
+            SquenceControler sc = SquenceControler.ins;
+            MatchTests.WaitFor(game, () => sc.awaydeck.CanDel);
+            game.Do("AwayDeck.Iselected 0");
+            for (int i = 0; i < 3; i++) MatchTests.Bout(game, true, i);
+            MatchTests.WaitFor(game, () => game.Get<GardanShekanan>().gameObject.activeSelf);
+            Assert.Equal(1, game.Get<GardanShekanan>().level);
+        }
+    }
+
+    [Fact]
+    public void AWonGardanStagesRewardIsClaimedOnceAfterARestart()
+    {
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            game.Do("wait 10");
+            // What a win of the first stage leaves, its reward not yet taken.
+            PlayerPrefs.SetInt("GardanLevel", 1);
+            PlayerPrefs.SetInt("GardanMustGive", 1);
+            game.Restart();
+            game.Do("wait 10", "GuiManager.ShowGardanShekanan", "wait 2");
+            GardanShekanan g = game.Get<GardanShekanan>();
+            long coin = game.Data.Profile.coin.GetLong();
+            string claim = MatchTests.Tap(g.AllRewardpanel[0], "GRewardElement#.givereward");
+            game.Do(claim, claim);
+            Assert.Equal(coin + 1000, game.Data.Profile.coin.GetLong());
             Assert.Equal(0, PlayerPrefs.GetInt("GardanMustGive"));
         }
     }
