@@ -46,6 +46,10 @@ public class InAppStore : MonoBehaviour
             energy = int.Parse(named.Groups[2].Value);
         }
         EncryptDecrypt.ins.BuySpecailOffer(gem, coin, energy, sku);
+        if (sku == "CardOffer")
+        {
+            om.CardOfferBuyed();
+        }
         om.BuySuccesfull(sku);
     }
 

@@ -88,6 +88,28 @@ public class OffersTests
     }
 
     [Fact]
+    public void APaidCardOfferIsReplacedByANewOne()
+    {
+        using (var game = new Game())
+        {
+            game.Do("wait 10", "OfferManager.ShowMainMenuOffer", "wait 5");
+            string bought = game.Get<OfferManager>().MenuCardOffer.WinCaption.text;
+            Store.AnswerPaid(true);
+            try
+            {
+                Assert.Contains("[store] purchase of CardOffer: paid", game.Do("SpecialOffer#0.BuyOffer", "wait 5"));
+            }
+            finally
+            {
+                Store.AnswerPaid(false);
+            }
+            Assert.Equal(11, game.Data.Profile.MyCards.Count);
+            game.Do("OfferManager.ShowMainMenuOffer", "OfferManager.ShowMainMenuOffer", "wait 5");
+            Assert.NotEqual(bought, game.Get<OfferManager>().MenuCardOffer.WinCaption.text);
+        }
+    }
+
+    [Fact]
     public void AShopCoinAdAddsItsCoinsAndAtTheLimitLocksWithItsCountdown()
     {
         using (var game = new Game())
