@@ -111,7 +111,7 @@ public class VideoLocker : MonoBehaviour
         else
         {
             LockPanel.SetActive(false);
-
+            MyBtn.enabled = true;
         }
             
     }

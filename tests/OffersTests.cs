@@ -123,6 +123,10 @@ public class OffersTests
             Assert.False(ADSCtrl.ins.CoinPanel.MyBtn.enabled);
             Assert.Equal("3 ساعت دیگر ", ADSCtrl.ins.CoinPanel.TimeTxt.text);
             Assert.False(ADSCtrl.ins.EnergyPanel.LockPanel.activeSelf);
+            // After the cooldown, in the same session, the panel opens unlocked and its button works again.
+            game.Do("hide ADSCtrl.CoinPanel", "wait 11000", "open ADSCtrl.CoinPanel");
+            Assert.False(ADSCtrl.ins.CoinPanel.LockPanel.activeSelf);
+            Assert.True(ADSCtrl.ins.CoinPanel.MyBtn.enabled);
         }
     }
 
