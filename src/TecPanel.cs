@@ -51,8 +51,8 @@ public class TecPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Resets only the sprite, the buttons, lockpanel and BuyBtn. MaxLevelIm, UpgradeBar and Ismax
-    /// keep whatever an earlier call on this panel set. The Id branches below may then switch the
+    /// Resets the sprite, the buttons, lockpanel, BuyBtn, UpgradeBar and MaxLevelIm, and shows this
+    /// technique's XP against NeedEnergy. The Id branches below may then switch the
     /// panel to locked or max.
     /// </summary>
     public void SetData(Tecnique T)
@@ -62,6 +62,8 @@ public class TecPanel : MonoBehaviour
         AllBtn[1].SetActive(true);
         lockpanel.SetActive(false);
         BuyBtn.SetActive(false);
+        UpgradeBar.SetActive(true);
+        MaxLevelIm.SetActive(false);
         MyData = T;
         // Each branch maps Level to three values: NeedEnergy (XP to finish this level), NowPoint
         // (points at this level) and NextPoint (points after the next upgrade). NextPoint at level
@@ -704,6 +706,8 @@ public class TecPanel : MonoBehaviour
         // TecXp.
         FullNeedCount = NeedEnergy - T.TecXp;
         FullNeedTxt.text = FullNeedCount.ToString();
+        ProgressTxt.text = T.TecXp.ToString() + "/" + NeedEnergy.ToString();
+        FillBar.fillAmount = ((float)T.TecXp) / ((float)NeedEnergy);
         NowPointTxt.text = NowPoint.ToString();
 
         if (en)

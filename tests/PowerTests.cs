@@ -54,6 +54,24 @@ public class PowerTests
     }
 
     [Fact]
+    public void AfterABuyAndTheReSortEachTechniquePanelShowsItsOwnXpAndBar()
+    {
+        using (var game = new Game())
+        {
+            game.Do("wait 10", "GuiManager.ShowTecMenu");
+            string tec0 = "TecPanel#" + TecIndex("Tec0") + ".Upgrade 1", bought = "TecPanel#" + TecIndex("Tec4");
+            game.Do(tec0, tec0, tec0);
+            EncryptDecrypt.ins.AddEnergyToServer(2000);
+            game.Do(bought + ".BuyTec");
+            Assert.Contains("ProgressTxt: \"30/120\"", game.Do("show TecPanel#" + TecIndex("Tec0")));
+            Assert.Contains("ProgressTxt: \"0/1000\"", game.Do("show TecPanel#" + TecIndex("Tec4")));
+            string other = game.Do("show " + bought);
+            Assert.Contains("ProgressTxt: \"0/120\"", other);
+            Assert.Contains("UpgradeBar\n", other);
+        }
+    }
+
+    [Fact]
     public void TooLittleEnergyForATechniqueShowsTheMessageAndChangesNothing()
     {
         using (var game = new Game())
