@@ -100,7 +100,6 @@ public class Tecnique
 public class Power
 {
 	public string Id;
-	public string Name;
 	public int Level;
 	public int Percent;
 	public int endtime;
@@ -114,6 +113,13 @@ public class Power
 	static readonly int[] CoachRest = { 0, 10, 20, 25, 30, 35, 40, 45, 50, 60, 70 };
 	static readonly int[] CoachTrain = { 10, 20, 25, 30, 35, 40, 50, 55, 60, 65, 70 };
 
+	// The names PowerPanel gives the powers, and the coaches its upgrade captions name.
+	static readonly Dictionary<string, string> Names = new Dictionary<string, string>
+	{
+		{ "p0", "فریاد مربی" }, { "p1", "بمب روحیه" }, { "p2", "شاه کش" },
+		{ "c0", "محمد بنا" }, { "c1", "غلامرضا محمدی" }, { "c2", "جامبولانت تدیف" }, { "c3", "کوین جکسون" }
+	};
+
 	Power() { }
 
 	public Power(string id, int level, int percent)
@@ -121,6 +127,11 @@ public class Power
 		Id = id;
 		Level = level;
 		Percent = percent;
+	}
+
+	public string Name
+	{
+		get { return Names.ContainsKey(Id) ? Names[Id] : ""; }
 	}
 
 	public int Coach_NowMatchCount

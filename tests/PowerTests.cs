@@ -95,6 +95,8 @@ public class PowerTests
             game.Restart();
             game.Do("wait 10", "GuiManager.ShowTecMenu", "TecManger.Change 1");
             Assert.Contains("SelectCoachPanel (inactive)", game.Do("show PowerManager"));
+            Assert.Contains("MyName: \"جامبولانت تدیف\"", game.Do("show PowerPanel#0"));
+            Assert.Contains("UpgradeName: \"بمب روحیه\"", game.Do("show PowerPanel#2"));
             Power coach = game.Data.Profile.Coach;
             Assert.Equal("c2", coach.Id);
             Assert.Equal(1, coach.Level);
