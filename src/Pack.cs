@@ -169,11 +169,10 @@ public class Pack : MonoBehaviour
                     EncryptDecrypt.ins.startpack(0,5);
                     
                 }
-                // The notification gets the remaining seconds and the localized pack name before
-                // it is scheduled.
+                // startpack's Init has already scheduled the notification from the saved end time and
+                // type, with these same seconds and localized pack name.
                 LocalNotification.Ins.RemainPackOpen=t;
                 LocalNotification.Ins.PackName = packname;
-                LocalNotification.Ins.InitNotification();
                 PackAnimator.Play("StartOpen",0,0f);
                 As.Play();
             }

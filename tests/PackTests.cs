@@ -26,7 +26,7 @@ public class PackTests
         using (var game = Player())
         {
             game.Do("PackManager.AddPack 0", "Pack.ShowWin");
-            Assert.Contains("in 7190 s", game.Do("PackInfoWin.OpenPack"));
+            Assert.Single(Regex.Matches(game.Do("PackInfoWin.OpenPack"), @"\[notification\] .* \(in 7190 s\)"));
             game.Do("wait 7200");
             string opened = game.Do("Pack.ShowWin");
             Assert.Empty(game.Data.Profile.Mypack);
@@ -47,7 +47,8 @@ public class PackTests
         {
             game.Do("PackManager.AddPack 0", "Pack.OpenPack");
             game.Restart();
-            game.Do("wait 100", "Pack.ShowWin");
+            Assert.Single(Regex.Matches(game.Do("wait 100"), @"\[notification\]"));
+            game.Do("Pack.ShowWin");
             Assert.Contains("msgctrl (active)", game.Do("show msgctrl"));
             Assert.Contains("PackInfoWin (inactive)", game.Do("show PackInfoWin"));
             game.Do("wait 7200", "Pack.ShowWin");
