@@ -109,6 +109,28 @@ public class OffersTests
     }
 
     [Fact]
+    public void APaidCardOfferIsReplacedByANewOne()
+    {
+        using (var game = new Game())
+        {
+            game.Do("wait 10", "OfferManager.ShowMainMenuOffer", "wait 5");
+            string bought = game.Get<OfferManager>().MenuCardOffer.WinCaption.text;
+            Store.AnswerPaid(true);
+            try
+            {
+                Assert.Contains("[store] purchase of CardOffer: paid", game.Do("SpecialOffer#0.BuyOffer", "wait 5"));
+            }
+            finally
+            {
+                Store.AnswerPaid(false);
+            }
+            Assert.Equal(11, game.Data.Profile.MyCards.Count);
+            game.Do("OfferManager.ShowMainMenuOffer", "OfferManager.ShowMainMenuOffer", "wait 5");
+            Assert.NotEqual(bought, game.Get<OfferManager>().MenuCardOffer.WinCaption.text);
+        }
+    }
+
+    [Fact]
     public void AShopCoinAdAddsItsCoinsAndAtTheLimitLocksWithItsCountdown()
     {
         using (var game = new Game())
@@ -122,6 +144,10 @@ public class OffersTests
             Assert.False(ADSCtrl.ins.CoinPanel.MyBtn.enabled);
             Assert.Equal("3 ساعت دیگر ", ADSCtrl.ins.CoinPanel.TimeTxt.text);
             Assert.False(ADSCtrl.ins.EnergyPanel.LockPanel.activeSelf);
+            // After the cooldown, in the same session, the panel opens unlocked and its button works again.
+            game.Do("hide ADSCtrl.CoinPanel", "wait 11000", "open ADSCtrl.CoinPanel");
+            Assert.False(ADSCtrl.ins.CoinPanel.LockPanel.activeSelf);
+            Assert.True(ADSCtrl.ins.CoinPanel.MyBtn.enabled);
         }
     }
 
