@@ -170,7 +170,7 @@ public class Pack : MonoBehaviour
                     
                 }
                 // startpack's Init has already scheduled the notification from the saved end time and
-                // type, with these same seconds and localized pack name.
+                // type; these values are what a later reschedule (EndGameWindow) announces.
                 LocalNotification.Ins.RemainPackOpen=t;
                 LocalNotification.Ins.PackName = packname;
                 PackAnimator.Play("StartOpen",0,0f);
