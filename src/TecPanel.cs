@@ -52,8 +52,8 @@ public class TecPanel : MonoBehaviour
 
     /// <summary>
     /// Resets the sprite, the buttons, lockpanel, BuyBtn, UpgradeBar and MaxLevelIm, and shows this
-    /// technique's XP against NeedEnergy. The Id branches below may then switch the
-    /// panel to locked or max.
+    /// technique's XP against NeedEnergy, with NowUpgradeBtn only while that XP is full. The Id
+    /// branches below may then switch the panel to locked or max.
     /// </summary>
     public void SetData(Tecnique T)
     {
@@ -708,6 +708,8 @@ public class TecPanel : MonoBehaviour
         FullNeedTxt.text = FullNeedCount.ToString();
         ProgressTxt.text = T.TecXp.ToString() + "/" + NeedEnergy.ToString();
         FillBar.fillAmount = ((float)T.TecXp) / ((float)NeedEnergy);
+        // Shown only while this level's XP is full; a max or locked panel has no XP.
+        NowUpgradeBtn.SetActive(T.TecXp > 0 && T.TecXp >= NeedEnergy);
         NowPointTxt.text = NowPoint.ToString();
 
         if (en)

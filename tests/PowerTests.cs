@@ -32,6 +32,9 @@ public class PowerTests
             Assert.Equal(2, t0.Level);
             Assert.Equal(4, t0.Point);
             Assert.Equal(30, game.Data.Profile.Energy.GetInt());
+            string shown = game.Do("show TecPanel#" + TecIndex("Tec0"));
+            Assert.Contains("ProgressTxt: \"0/180\"", shown);
+            Assert.Contains("NowUpgradeBtn (inactive)", shown);
         }
     }
 
