@@ -487,6 +487,10 @@ public class ChallegeManager : MonoBehaviour
                     IsShowEndChalMsg = true;
                 }
             }
+
+            // Progress that stepped over the last target reaches its tier too.
+            if (PlayerPrefs.GetInt("ChallMustGive" + 4.ToString(), 0) != -1)
+                ReadyToCollect(4);
         }
         else if(NowIndex >= Targets[0] && NowIndex < Targets[1])
         {

@@ -241,4 +241,28 @@ public class EventTests
             Assert.Equal("0", ch.NowIndexTxt.text);
         }
     }
+
+    [Fact]
+    public void APointsChallengesLastTierSteppedOverByAMatchsPointsCanBeCollected()
+    {
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            game.Do("wait 10");
+            PlayerPrefs.SetString("LastChalenge", "tecpoint");
+            PlayerPrefs.SetInt("ChalengeEndTime", game.Data.NowUnix + 3600);
+            game.Do("hide ChallegeManager", "open ChallegeManager");
+            ChallegeManager ch = game.Get<ChallegeManager>();
+            // The tier labels show the targets checked.
+            Assert.Equal(PlayerPrefs.GetString("ChallTarget"), string.Concat(ch.AllTarget.Select(t => t.text.Replace(" امتیاز", ","))));
+            // One point short of the last target: a won match's points step over it.
+            PlayerPrefs.SetInt("ChallengProgress", ch.Targets[4] - 1);
+            game.Do("GuiManager.ShowPrematchMenu 0", "wait 1");
+            MatchTests.ChooseFive(game);
+            MatchTests.FindOpponent(game);
+            for (int i = 0; i < 3; i++) MatchTests.Bout(game, true, i);
+            MatchTests.WaitEndScreen(game);
+            Assert.True(int.Parse(ch.NowIndexTxt.text) > ch.Targets[4]);
+            Assert.True(ch.AllCollectBtn[4].activeSelf);
+        }
+    }
 }
