@@ -437,8 +437,7 @@ public class ChallegeManager : MonoBehaviour
 
                 s = (remaintime % 3600) % 60;
 
-                // Shows h - 1 hours, so 2h30m remaining reads as 1 hour and 30 minutes.
-                OfferTimeTxt.text = (h - 1).ToString() + "  ساعت و  " + (m).ToString() + " دقیقه دیگر ";
+                OfferTimeTxt.text = (h).ToString() + "  ساعت و  " + (m).ToString() + " دقیقه دیگر ";
 
 
 
@@ -564,7 +563,7 @@ public class ChallegeManager : MonoBehaviour
         else
         {
             // Between targets the bar rests at the last reached step plus a partial ScrollStep.
-            if(NowIndex == 0)
+            if(NowIndex < Targets[0])
             {
                 lastscroll = 0;
                 lastfill = 0;
@@ -654,6 +653,7 @@ public class ChallegeManager : MonoBehaviour
             PlayerPrefs.SetInt("ChallMustGive" + i.ToString(), 0);
         }
         NowTarget =0;
+        PlayerPrefs.SetInt("ChallengNowTarget", 0);
 
         PlayerPrefs.SetInt("ChallengProgress",0);
         NowIndex = PlayerPrefs.GetInt("ChallengProgress", 0);
