@@ -140,7 +140,7 @@ public class RewardSystem : MonoBehaviour
         {
             GuiManager.ins.GamerDatapanel.AddEnergyToServer(30);
             SetReward();
-            GameAnalyticsSDK.GameAnalytics.NewResourceEvent(GameAnalyticsSDK.GAResourceFlowType.Source, "Energy", (float)50, "DailyReward", "EnergyReward");
+            GameAnalyticsSDK.GameAnalytics.NewResourceEvent(GameAnalyticsSDK.GAResourceFlowType.Source, "Energy", (float)30, "DailyReward", "EnergyReward");
         }
         PlayerPrefs.SetInt("LastReward", LocalDataCtrl.ins.NowUnix);
     }
