@@ -104,7 +104,7 @@ public class VideoLocker : MonoBehaviour
         }
         else if (RemainTime > 0)
         {
-            MyBtn.enabled = true;
+            MyBtn.enabled = false;
             LockPanel.SetActive(true);
             TimeTxt.text = "دقیقه دیگر 1 ";
         }
