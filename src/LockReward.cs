@@ -54,7 +54,7 @@ public class LockReward : MonoBehaviour
             {
                 h_str = "";
             }
-            if (m > 0)
+            if (m > 0 || h > 0)
             {
                 if (m < 10)
                 {
