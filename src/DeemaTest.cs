@@ -33,7 +33,8 @@ public class DeemaTest : MonoBehaviour
            (
               (isSuccessful) =>
               {
-                  GiveReward();
+                  if (isSuccessful)
+                      GiveReward();
 
 
               },
