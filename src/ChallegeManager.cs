@@ -437,8 +437,7 @@ public class ChallegeManager : MonoBehaviour
 
                 s = (remaintime % 3600) % 60;
 
-                // Shows h - 1 hours, so 2h30m remaining reads as 1 hour and 30 minutes.
-                OfferTimeTxt.text = (h - 1).ToString() + "  ساعت و  " + (m).ToString() + " دقیقه دیگر ";
+                OfferTimeTxt.text = (h).ToString() + "  ساعت و  " + (m).ToString() + " دقیقه دیگر ";
 
 
 
@@ -487,6 +486,10 @@ public class ChallegeManager : MonoBehaviour
                     IsShowEndChalMsg = true;
                 }
             }
+
+            // Progress that stepped over the last target reaches its tier too.
+            if (PlayerPrefs.GetInt("ChallMustGive" + 4.ToString(), 0) != -1)
+                ReadyToCollect(4);
         }
         else if(NowIndex >= Targets[0] && NowIndex < Targets[1])
         {
@@ -560,7 +563,7 @@ public class ChallegeManager : MonoBehaviour
         else
         {
             // Between targets the bar rests at the last reached step plus a partial ScrollStep.
-            if(NowIndex == 0)
+            if(NowIndex < Targets[0])
             {
                 lastscroll = 0;
                 lastfill = 0;
@@ -650,6 +653,7 @@ public class ChallegeManager : MonoBehaviour
             PlayerPrefs.SetInt("ChallMustGive" + i.ToString(), 0);
         }
         NowTarget =0;
+        PlayerPrefs.SetInt("ChallengNowTarget", 0);
 
         PlayerPrefs.SetInt("ChallengProgress",0);
         NowIndex = PlayerPrefs.GetInt("ChallengProgress", 0);
