@@ -22,13 +22,13 @@ public class PackManager : MonoBehaviour
     public void AddPack(int type) {
             
 
-            // Type 10 is the training pack; it is always saved in slot 0 with stored type 0 and
+            // Type 10 is the training pack; it is always saved in slot 0 with its own type and
             // skips the search for a free slot.
             if (type==10)
             {
                 pack tempdata = new pack();
                 tempdata.place= 0;
-                tempdata.type =0;
+                tempdata.type =10;
                 EncryptDecrypt.ins.Addpack(tempdata);
                 return;
             }

@@ -170,7 +170,7 @@ public class PackOpenController : MonoBehaviour
                 Gr = 0;
                 if (IsEn)
                 {
-                    PackName.text = "COMMON PACK";
+                    PackName.text = "LEAGUE PACK";
                 }
                 else
                 {
@@ -521,10 +521,9 @@ public class PackOpenController : MonoBehaviour
             // same card list is kept in both.
             EncryptDecrypt.ins.AllPackWrestler.Clear();
             AllPackWrster.Clear();
-            // While the onboarding level is 4 or lower, every pack except league rewards gives the
-            // same three fixed cards. Only three entries are added, so a pack with a ChooseCount
-            // above 3 would index past the end of the list in GiveCard.
-            if (UnityEngine.PlayerPrefs.GetInt("OnBoardingLevel", 1) <= 4 && PackType != PType.LeaguePack)
+            // While the onboarding level is 4 or lower, every pack of three cards except league
+            // rewards gives the same three fixed cards; a larger pack draws its own cards below.
+            if (UnityEngine.PlayerPrefs.GetInt("OnBoardingLevel", 1) <= 4 && PackType != PType.LeaguePack && ChooseCount <= 3)
             {
                 cardid = "c36";
                 w = LocalData.AllWrestler.Find(a => a.Id == cardid);
@@ -997,13 +996,16 @@ public class PackOpenController : MonoBehaviour
         }
     }
     /// <summary>
-    /// Grants one more card. No pack setup runs and GiftCycle is not rewritten, so the next reveal
-    /// uses slot 0 again. CanShowVideo is set to false, so this extra grant is offered only once.
+    /// Grants one more card. No pack setup runs; slot 0 gets a new common card for the next
+    /// reveal. CanShowVideo is set to false, so this extra grant is offered only once.
     /// </summary>
     public void GetExtrachoos()
     {
         isExtraCard = true;
-        GiftCycle[20] = 0;
+        GiftCycle[0] = 0;
+        cardid = "c" + (UnityEngine.Random.Range(1, 49)).ToString();
+        AllPackWrster[0] = LocalData.AllWrestler.Find(a => a.Id == cardid);
+        EncryptDecrypt.ins.AddCard(AllPackWrster[0], 0, -1);
         ChooseCount = 1;
         for (int i = 0; i < AllCardRoot.childCount; i++)
         {

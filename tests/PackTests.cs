@@ -37,6 +37,23 @@ public class PackTests
             string header = game.Do("show GamerDataPanel");
             Assert.Contains("CoinTXT: \"1,0" + Given(opened, "Coin") + "\"", header);
             Assert.Contains("GemTXT: \"" + (50 + Given(opened)) + "\"", header);
+            // The extra card after a watched video is a new card, shown and added to the profile.
+            string extra = game.Do("PackOpenController.GetExtrachoos", "PackOpenController.GiveCard", "show PackOpenController");
+            Assert.Equal(9, game.Data.Profile.MyCards.Count);
+            Assert.Contains(game.Data.Profile.MyCards[8].MyName, Regex.Match(extra, "\n  CardRoot[^\n]*").Value);
+        }
+    }
+
+    [Fact]
+    public void APackOfMoreThanThreeCardsOpensWholeDuringOnboarding()
+    {
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            game.Do("wait 10");
+            PlayerPrefs.SetInt("OnBoardingLevel", 4);
+            game.Do("PackOpenController.BuyPack -2", "wait 1");
+            for (int i = 0; i < 6; i++) game.Do("PackOpenController.GiveCard");
+            Assert.Equal(9, game.Data.Profile.MyCards.Count);
         }
     }
 
@@ -101,6 +118,17 @@ public class PackTests
             Assert.Contains("\"x2\" \"کارت افسانه ای\"", win);
             Assert.Contains("\"x1\" \"کارت فوق حرفه ای\"", win);
             Assert.Contains("Timetxt: \"1 روز\"", win);
+        }
+    }
+
+    [Fact]
+    public void TheTrainingPackStaysATrainingPackInItsSlot()
+    {
+        using (var game = Player())
+        {
+            game.Do("PackManager.AddPack 10");
+            game.Restart();
+            Assert.Contains("Timetxt: \"5 ثانیه\"", game.Do("wait 10", "Pack.ShowWin", "show PackInfoWin"));
         }
     }
 
