@@ -98,6 +98,7 @@ public class SpecialOffer : MonoBehaviour
         // This stores the stamp as an absolute end time.
         PlayerPrefs.SetInt("CardOfferSetTime", LocalDataCtrl.ins.NowUnix + EndCardtime);
         gameObject.SetActive(true);
+        StopAllCoroutines();
         StartCoroutine(SetData("CardOffer"));
     }
 
@@ -500,6 +501,9 @@ public class SpecialOffer : MonoBehaviour
             {
                 gameObject.SetActive(true);
             }
+            // A reveal still waiting from an earlier open is stopped, so its cards are not added
+            // twice.
+            StopAllCoroutines();
             StartCoroutine(SetData(Sku));
         }
     }
@@ -562,7 +566,10 @@ public class SpecialOffer : MonoBehaviour
             NowPriceTxt.text = "14,900";
             OldPriceTxt.text = "41,000";
             DisountTxt.text = "%70";
-            TimeObj.SetActive(true);
+            if (TimeObj != null)
+            {
+                TimeObj.SetActive(true);
+            }
         }
         else if (Sku == "Welcome1")
         {
@@ -582,7 +589,10 @@ public class SpecialOffer : MonoBehaviour
             NowPriceTxt.text = "5,900";
             OldPriceTxt.text = "11,900";
             DisountTxt.text = "%50";
-            TimeObj.SetActive(true);
+            if (TimeObj != null)
+            {
+                TimeObj.SetActive(true);
+            }
         }
         else if (Sku == "Welcome2")
         {
@@ -602,7 +612,10 @@ public class SpecialOffer : MonoBehaviour
             NowPriceTxt.text = "9,900";
             OldPriceTxt.text = "19,800";
             DisountTxt.text = "%50";
-            TimeObj.SetActive(true);
+            if (TimeObj != null)
+            {
+                TimeObj.SetActive(true);
+            }
         }
         else if (Sku == "UL_offer2")
         {
@@ -630,7 +643,10 @@ public class SpecialOffer : MonoBehaviour
             NowPriceTxt.text = "29,900";
             OldPriceTxt.text = "60,000";
             DisountTxt.text = "%50";
-            TimeObj.SetActive(true);
+            if (TimeObj != null)
+            {
+                TimeObj.SetActive(true);
+            }
         }
         else if (Sku == "UL_offer1")
         {
@@ -649,7 +665,10 @@ public class SpecialOffer : MonoBehaviour
             NowPriceTxt.text = "12,900";
             OldPriceTxt.text = "34,500";
             DisountTxt.text = "%60";
-            TimeObj.SetActive(true);
+            if (TimeObj != null)
+            {
+                TimeObj.SetActive(true);
+            }
         }
         else if (Sku == "UL_offer3")
         {
@@ -677,7 +696,10 @@ public class SpecialOffer : MonoBehaviour
             NowPriceTxt.text = "39,900";
             OldPriceTxt.text = "80,000";
             DisountTxt.text = "%50";
-            TimeObj.SetActive(true);
+            if (TimeObj != null)
+            {
+                TimeObj.SetActive(true);
+            }
         }
         else if (Sku == "M_Offer1")
         {
@@ -704,7 +726,10 @@ public class SpecialOffer : MonoBehaviour
             NowPriceTxt.text = "69,900";
             OldPriceTxt.text = "119,000";
             DisountTxt.text = "%40";
-            TimeObj.SetActive(true);
+            if (TimeObj != null)
+            {
+                TimeObj.SetActive(true);
+            }
         }
         else if (Sku == "M_Offer2")
         {
@@ -729,7 +754,10 @@ public class SpecialOffer : MonoBehaviour
             NowPriceTxt.text = "99,900";
             OldPriceTxt.text = "166,000";
             DisountTxt.text = "%30";
-            TimeObj.SetActive(true);
+            if (TimeObj != null)
+            {
+                TimeObj.SetActive(true);
+            }
         }
         else if (Sku == "CardOffer")
         {
@@ -990,8 +1018,7 @@ public class SpecialOffer : MonoBehaviour
         EnergyTxt.text = energy.ToString();
         SetTime();
 
-        // Shop copies may have no TimeObj. Earlier branches call SetActive on it without this
-        // check.
+        // Shop copies may have no TimeObj.
         if (TimeObj != null)
         {
             TimeObj.SetActive(true);

@@ -24,6 +24,21 @@ public class OffersTests
     }
 
     [Fact]
+    public void TheShopsCopyOfTheStarterOfferWithoutATimerShowsItsAmounts()
+    {
+        using (var game = new Game())
+        {
+            game.Do("wait 10");
+            PlayerPrefs.SetInt("OnBoardingLevel", 8);
+            SpecialOffer shop = game.Get<OfferManager>().ShopSpecialOffer;
+            // The shop's copy of the window may have no timer object of its own.
+            shop.TimeObj = null;
+            game.Do("GuiManager.ShowShopMenu", "wait 2");
+            Assert.Equal("500", shop.GemTxt.text);
+        }
+    }
+
+    [Fact]
     public void ANewOfferAfterTheFirstLastsSevenDaysAndTheCardOfferThreeNotTwiceThat()
     {
         using (var game = new Game())
