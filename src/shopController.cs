@@ -205,10 +205,10 @@ public class ShopController : MonoBehaviour
                 GiftCountTxt.text=PlayerPrefs.GetInt("giftCounts",10).ToString();
                 giftCount=PlayerPrefs.GetInt("giftCounts",10);
                 // The gift and the daily cards are rolled once a day, not on every open.
-                if(PlayerPrefs.GetInt("LastDayRewardSet",-1)!=NowDate.Day)
+                if(PlayerPrefs.GetInt("LastDayRewardSet",-1)!=(NowDate-new System.DateTime(1970,1,1)).Days)
                 {
                 SetNewWrestler();
-                PlayerPrefs.SetInt("LastDayRewardSet",NowDate.Day);
+                PlayerPrefs.SetInt("LastDayRewardSet",(NowDate-new System.DateTime(1970,1,1)).Days);
 
 
                 GiftType=Random.Range(0,4);
