@@ -52,7 +52,10 @@ public class TutorialPanel : MonoBehaviour
     void HideHelper()
     {
         MessageAnim.gameObject.SetActive(false);
-        HelperAnim.Play("Hide");
+        if (HelperAnim!=null)
+        {
+            HelperAnim.Play("Hide");
+        }
         Invoke("DeactiveSelf", 1f);
     }
     void DeactiveSelf()

@@ -290,6 +290,9 @@ public class MatchTests
             game.Do("set TutorialPanel.IsForUp true", "open TutorialPanel", "wait 0.5", "TutorialPanel.HideMessage", "wait 3");
             Assert.Equal(1f, Time.timeScale);
             Assert.False(game.Get<TutorialPanel>().gameObject.activeSelf);
+            game.Get<TutorialPanel>().HelperAnim = null;
+            game.Do("open TutorialPanel", "wait 2", "TutorialPanel.HideMessage", "wait 3");
+            Assert.False(game.Get<TutorialPanel>().gameObject.activeSelf);
         }
     }
 }
