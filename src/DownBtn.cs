@@ -31,13 +31,11 @@ public class DownBtn : MonoBehaviour
     {
         if (IsEn)
         {
-            // The English path sets sprite while the other path sets overrideSprite, so a later
-            // change of IsEn can leave an override showing over the new sprite.
             MyIm.sprite = AllBtnSpEn[id];
         }
         else
         {
-            MyIm.overrideSprite = AllBtnSp[id];
+            MyIm.sprite = AllBtnSp[id];
         }
         CurId = id;
     }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -18,11 +19,12 @@ public class EFX_Explosion : MonoBehaviour
         if(Sounds.Length > 0){
         AudioSource.PlayClipAtPoint(Sounds [Random.Range(0, Sounds.Length)], transform.position);
         }
+        HashSet<Rigidbody> pushed = new HashSet<Rigidbody>();
         foreach(Collider hit in colliders)
         {
             // Only colliders with a Rigidbody on the same object are pushed. The force fades out
             // to zero at Radius, and 3.0 adds an upward lift.
-            if(hit.GetComponent<Rigidbody>()){
+            if(hit.GetComponent<Rigidbody>() && pushed.Add(hit.GetComponent<Rigidbody>())){
             hit.GetComponent<Rigidbody>().AddExplosionForce(Force,spawnexplosion,Radius,3.0F);
             }
         }

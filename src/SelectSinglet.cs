@@ -30,6 +30,7 @@ public class SelectSinglet : MonoBehaviour
         if (index >= MySingletsSp1.Count)
             index = 0;
         SingletIm.sprite = MySingletsSp1[index];
+        IsFirstSinglet = true;
         SelectedId = LocalDataCtrl.ins.Profile.MySinglets[index].Id;
 
     }
@@ -39,6 +40,7 @@ public class SelectSinglet : MonoBehaviour
         if (index < 0)
             index = MySingletsSp1.Count - 1;
         SingletIm.sprite = MySingletsSp1[index];
+        IsFirstSinglet = true;
         SelectedId = LocalDataCtrl.ins.Profile.MySinglets[index].Id;
     }
     /// <summary>
