@@ -72,6 +72,7 @@ public class PlayerEvents : MonoBehaviour
         Data.Caption = "سلام سلام";
         Data.Date = "199/12/9";
         Data.Time = "20:20:20";
+        AllData.Add(Data);
         JSONArray arr = new JSONArray();
         for (int i = 0; i < AllData.Count; i++)
         {

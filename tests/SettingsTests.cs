@@ -44,7 +44,7 @@ public class SettingsTests
         {
             game.Do("wait 10", "PlayerEvents.CreatEvent Victory 2024-05-15T10:20:30", "PlayerEvents.Save");
             Assert.Contains("Root: \"Victory\" \"10:20:30\" \"2024/5/15\"", game.Do("show PlayerEvents"));
-            Assert.Equal(2, game.Get<PlayerEvents>().AllData.Count);
+            Assert.Equal(3, game.Get<PlayerEvents>().AllData.Count);
             Assert.Contains("\"Caption\"", File.ReadAllText(Path.Combine(Application.persistentDataPath, "EventData.txt")));
             Assert.Contains("EventObj (inactive)", game.Do("open EventController", "show EventController"));
             PlayerPrefs.SetInt("OnBoardingLevel", 8);
