@@ -173,9 +173,9 @@ public class AwayDeck : MonoBehaviour
                     {
                         ShowMessage("عیب نداره!");
                     }
+                    Invoke("sendmessage", Random.Range(1.1f, 3.2f));
                 }
               
-                Invoke("sendmessage", Random.Range(1.1f, 3.2f));
             }
         }
         else if (SquenceControler.ins.matchCount == 2)
@@ -210,8 +210,8 @@ public class AwayDeck : MonoBehaviour
                     {
                         ShowMessage("عیب نداره!");
                     }
+                    Invoke("sendmessage", Random.Range(1.1f, 3.2f));
                 }
-                Invoke("sendmessage", Random.Range(1.1f, 3.2f));
             }
         }
         // TargetId maps 0 to TEC, 1 to SPD, 2 to STA, 3 to GEN. Strict > means ties keep the

@@ -90,8 +90,8 @@ public class EndRestMsg : MonoBehaviour
 
     }
     /// <summary>
-    /// If there aren't enough coins, the panel still closes and the analytics sink is still logged,
-    /// but no charge or rest happens.
+    /// If there aren't enough coins, the panel still closes, but no charge, rest or analytics sink
+    /// happens.
     /// </summary>
     public void RestWithCoin()
     {
@@ -103,9 +103,9 @@ public class EndRestMsg : MonoBehaviour
             GuiManager.ins.GamerDatapanel.AddCoinToServer(CoinPrice * -1);
             finishCount = PlayerPrefs.GetInt("RefreshTime");
             PlayerPrefs.SetInt("RefreshTime", finishCount + 1);
+            GameAnalytics.NewResourceEvent(GAResourceFlowType.Sink, "Coin", CoinPrice, "EndRest", "RestWithCoin");
         }
         transform.parent.parent.gameObject.SetActive(false);
-        GameAnalytics.NewResourceEvent(GAResourceFlowType.Sink, "Coin", CoinPrice, "EndRest", "RestWithCoin");
         GameAnalytics.NewDesignEvent("EndRest:Coin:"+ LocalDataCtrl.ins.Profile.level.GetString());
 
     }
@@ -117,9 +117,9 @@ public class EndRestMsg : MonoBehaviour
             GuiManager.ins.GamerDatapanel.AddGemToServer(GemPrice * -1);
             finishCount = PlayerPrefs.GetInt("RefreshTime");
             PlayerPrefs.SetInt("RefreshTime", finishCount + 1);
+            GameAnalytics.NewResourceEvent(GAResourceFlowType.Sink, "Gem", GemPrice, "EndRest", "RestWithGem");
         }
         transform.parent.parent.gameObject.SetActive(false);
-        GameAnalytics.NewResourceEvent(GAResourceFlowType.Sink, "Gem", GemPrice, "EndRest", "RestWithGem");
         GameAnalytics.NewDesignEvent("EndRest:Gem:" + LocalDataCtrl.ins.Profile.level.GetString());
     }
     /// <summary>

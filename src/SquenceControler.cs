@@ -481,7 +481,7 @@ public class SquenceControler : MonoBehaviour
 
         if ((GuiManager.ins.gameMode == GuiManager.GameMode.Exibition) || (GuiManager.ins.gameMode == GuiManager.GameMode.GardanShekanan))
         {
-            BanerLine_Mat.color = new Color(0.2f, 0.22f, 1);
+            BanerLine_Mat.color = GuiManager.ins.gameMode == GuiManager.GameMode.GardanShekanan ? new Color(1, 1, 0.2f) : new Color(0.2f, 0.22f, 1);
             // Practice matches use TrainProfile's logo, so CreatTrainProfile must have run before
             // this.
             if (IsTrainMatch || IsTrainMatch2)
@@ -492,7 +492,7 @@ public class SquenceControler : MonoBehaviour
                 P2EndFace.sprite = PrematchP2face.sprite;
             }
             PrematchP1face.sprite = GuiManager.ins.GamerDatapanel.ChampFaceIm.sprite;
-            awaydeck.IsGardanDeck = false;
+            awaydeck.IsGardanDeck = GuiManager.ins.gameMode == GuiManager.GameMode.GardanShekanan;
         }
         else if (GuiManager.ins.gameMode == GuiManager.GameMode.GrandPrize)
         {
@@ -898,12 +898,13 @@ public class SquenceControler : MonoBehaviour
         P2human.SetActive(true);
         P1Human.SetActive(false);
         AS.PlayOneShot(AllComeSound[p2.Level]);
-        // Grand prize opponents are introduced by their city name. Practice opponents keep the
-        // entrance data that was set last.
+        // Grand prize opponents are introduced by their city name, practice opponents by the
+        // practice team's name.
         if (IsgrandPrize)
             Comedata.SetData(p2, TempCityName);
+        else if (IsTrainMatch || IsTrainMatch2)
+            Comedata.SetData(p2, TrainProfile.name.GetString());
         else
-            if (!IsTrainMatch)
             Comedata.SetData(p2, OpponentProfile.Profile.name.GetString());
 
         ShowGamerPanel.SetActive(false);

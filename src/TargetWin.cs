@@ -29,7 +29,7 @@ public class TargetWin : MonoBehaviour {
     public void StartNewGame() {
         P1Name.text = LocalDataCtrl.ins.Profile.name.GetString();
         if (GuiManager.ins.gameMode == GuiManager.GameMode.Exibition || GuiManager.ins.gameMode == GuiManager.GameMode.GardanShekanan) {
-            if (SquenceControler.ins.IsTrainMatch) {
+            if (SquenceControler.ins.IsTrainMatch || SquenceControler.ins.IsTrainMatch2) {
                 P2Name.text = SquenceControler.ins.TrainProfile.name.GetString();
             }
             else {
@@ -131,11 +131,11 @@ public class TargetWin : MonoBehaviour {
             SquenceControler.ins.PrematchCardP2.SetWinReasen("نبوغ بیشتر");
         }
         // On the first round of a training match the roll is overridden to speed, so the text set
-        // above is replaced with the Persian label whatever the language.
+        // above is replaced with the speed label in the game's language.
         if (SquenceControler.ins.IsTrainMatch && SquenceControler.ins.matchCount == 0) {
             target = 1;
             MatchTarget = MatchT.SPD;
-            TargetTxt.text = "سرعت";
+            TargetTxt.text = LocalDataCtrl.ins.NowLanguage == LocalDataCtrl.Lang.EN ? "SPD" : "سرعت";
             SquenceControler.ins.PrematchCardP1.SetWinReasen("سرعت بیشتر");
             SquenceControler.ins.PrematchCardP2.SetWinReasen("سرعت بیشتر");
             GameAnalytics.NewDesignEvent("Train:ShowTarget");

@@ -201,7 +201,7 @@ public class msgctrl : MonoBehaviour {
 				GuiManager.ins.GamerDatapanel.AddGemToServer(Price*-1);
 				GuiManager.ins.GamerDatapanel.AddCoinToServer ((Price+1)*16);
 
-				GameAnalyticsSDK.GameAnalytics.NewResourceEvent (GameAnalyticsSDK.GAResourceFlowType.Source, "Coin", Price * 16, "Train", "ConvertedCoin");
+				GameAnalyticsSDK.GameAnalytics.NewResourceEvent (GameAnalyticsSDK.GAResourceFlowType.Source, "Coin", (Price+1)*16, "Train", "ConvertedCoin");
 				GameAnalyticsSDK.GameAnalytics.NewResourceEvent (GameAnalyticsSDK.GAResourceFlowType.Sink, "Gem", Price, "Train", "CoinConvert");
 
 				MyCardsMenu.ins.trainPanel.GotoFinalTrain();
@@ -219,7 +219,7 @@ public class msgctrl : MonoBehaviour {
 			{
 				GuiManager.ins.GamerDatapanel.AddGemToServer(Price*-1);
 				GuiManager.ins.GamerDatapanel.AddCoinToServer ((Price+1)*16);
-				GameAnalyticsSDK.GameAnalytics.NewResourceEvent (GameAnalyticsSDK.GAResourceFlowType.Source, "Coin", Price * 16, "Train", "RestCoinNeed");
+				GameAnalyticsSDK.GameAnalytics.NewResourceEvent (GameAnalyticsSDK.GAResourceFlowType.Source, "Coin", (Price+1)*16, "Train", "RestCoinNeed");
 				GameAnalyticsSDK.GameAnalytics.NewResourceEvent (GameAnalyticsSDK.GAResourceFlowType.Sink, "Gem", Price, "Train", "RestCoinNeed");
 
 				TempW.FinishNowRest();
@@ -259,7 +259,7 @@ public class msgctrl : MonoBehaviour {
 				GuiManager.ins.GamerDatapanel.AddGemToServer(Price*-1);
 				GuiManager.ins.GamerDatapanel.AddCoinToServer ((Price+1)*16);
 				GameAnalyticsSDK.GameAnalytics.NewResourceEvent (GameAnalyticsSDK.GAResourceFlowType.Sink, "Gem", Price, "Convert", "GrandPrize");
-				GameAnalyticsSDK.GameAnalytics.NewResourceEvent (GameAnalyticsSDK.GAResourceFlowType.Source, "Coin", Price * 16, "Convert", "GrandPrize");
+				GameAnalyticsSDK.GameAnalytics.NewResourceEvent (GameAnalyticsSDK.GAResourceFlowType.Source, "Coin", (Price+1)*16, "Convert", "GrandPrize");
 
 				SquenceControler.ins.StartGrandPrize();
 				gameObject.SetActive(false);

@@ -96,7 +96,7 @@ public class MatchTests
             me.Cup.Set(100);
             EncryptDecrypt.ins.UpdateTec(new Tecnique("Tec0", 2, 6, "سالتو"), 0);
             game.Restart();
-            UnityEngine.Random.InitState(3);
+            UnityEngine.Random.InitState(0);
             game.Do("wait 10");
             me = game.Data.Profile;
             long coin = me.coin.GetLong();
