@@ -56,14 +56,24 @@ public class WrestlerCard : MonoBehaviour
     }
     long TargetTEC, TargetSPD, TargetSTA, TargetGEN;
     int TargetUp;
+    // The data whose change is still stepping, until EndUpData puts its targets in place.
+    Wrestler ChangingData;
     /// <summary>
     /// Changes all four stats by the same amount: the rate times value, rounded. For example, rate
-    /// 1460 and value 0.5 gives 730. The final stats are written to mydata and the Target fields at
-    /// once. The coroutine then steps the display, and EndUpData puts the exact targets back at the
-    /// end.
+    /// 1460 and value 0.5 gives 730. The final stats are written to the Target fields at once. The
+    /// coroutine then steps mydata and the display toward them, and EndUpData puts the exact
+    /// targets in place at the end. A change still stepping on the same data is ended on its
+    /// targets first, so this one starts from them.
     /// </summary>
     public void AddExtraPower(bool Up, float value)
     {
+        if (ChangingData == mydata)
+        {
+            StopCoroutine("UpPower");
+            StopCoroutine("DownPower");
+            EndUpData();
+        }
+        ChangingData = mydata;
 
         TargetUp = Mathf.RoundToInt(mydata.GetRate() * value);
 
@@ -71,20 +81,20 @@ public class WrestlerCard : MonoBehaviour
         {
             StartCoroutine("UpPower");
             As.PlayOneShot(UpPowerSFX);
-            TargetTEC = mydata.TEC += TargetUp;
-            TargetSPD = mydata.SPD += TargetUp;
-            TargetSTA = mydata.STA += TargetUp;
-            TargetGEN = mydata.GEN += TargetUp;
+            TargetTEC = mydata.TEC + TargetUp;
+            TargetSPD = mydata.SPD + TargetUp;
+            TargetSTA = mydata.STA + TargetUp;
+            TargetGEN = mydata.GEN + TargetUp;
         }
         else
         {
             StartCoroutine("DownPower");
             As.PlayOneShot(DownPowerSFX);
 
-            TargetTEC = mydata.TEC -= TargetUp;
-            TargetSPD = mydata.SPD -= TargetUp;
-            TargetSTA = mydata.STA -= TargetUp;
-            TargetGEN = mydata.GEN -= TargetUp;
+            TargetTEC = mydata.TEC - TargetUp;
+            TargetSPD = mydata.SPD - TargetUp;
+            TargetSTA = mydata.STA - TargetUp;
+            TargetGEN = mydata.GEN - TargetUp;
         }
 
         // Integer division spreads the change over about 50 steps of 0.01 s. 730 gives 14 per step
@@ -130,6 +140,7 @@ public class WrestlerCard : MonoBehaviour
     void EndUpData()
     {
 
+        ChangingData = null;
         mydata.TEC = TargetTEC;
         mydata.SPD = TargetSPD;
         mydata.STA = TargetSTA;
