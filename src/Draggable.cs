@@ -78,6 +78,9 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
 
     public void OnEndDrag(PointerEventData eventData)
     {
+        // A drag begun while CanDrag was false made no placeholder and moved nothing.
+        if (placeHolder == null)
+            return;
 
         this.transform.SetParent(parentToReturnTo);
         // The card drops back into the placeholder's slot in whichever parent OnDrop set.
