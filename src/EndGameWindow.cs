@@ -513,11 +513,13 @@ public class EndGameWindow : MonoBehaviour {
 				AS.PlayOneShot(DrawSfx);
 
 				EncryptDecrypt.ins.LastGameWin = "DrawMatch";
+				GetEnergy = 2;
 				EnergyTxt.text = "+2";
 				EnergyTxt.transform.parent.gameObject.SetActive(true);
 				CupTxt.transform.parent.gameObject.SetActive(false);
 				CoinTxt.transform.parent.gameObject.SetActive(false);
 				gamecontroller.WinLastGame = false;
+				GuiManager.ins.GamerDatapanel.AddEndMatchCur(0, 0, 0, 0, P1Point, GetEnergy, GetPoint);
 			}
 			else if (P1Point > P2Point)
 			{

@@ -45,6 +45,29 @@ public class EventTests
     }
 
     [Fact]
+    public void AGrandPrizeDrawGivesTheEnergyItsEndScreenShows()
+    {
+        using (var game = new Game("2024-05-15T10:00"))
+        {
+            game.Do("wait 10");
+            // At the second country's first city a strong card wins the first bout with a technique worth 8; the weak
+            // cards lose the other two to rivals scoring 4 a bout.
+            EncryptDecrypt.ins.AddCard(game.Data.AllWrestler.Find(w => w.Id == "up1"), 0, -1);
+            EncryptDecrypt.ins.UpdateTec(new Tecnique("Tec0", 3, 8, "سالتو"), 0);
+            User me = game.Data.Profile;
+            me.CountryLevel.Set(1);
+            me.coin.Set(1200);
+            int energy = me.Energy.GetInt();
+            game.Do("GuiManager.ShowGrandMenu", "wait 2", "GrandPrize.GetCard", "wait 1");
+            MatchTests.ChooseFive(game);
+            game.Do("SquenceControler.StartExibitionMatch", "wait 1");
+            EndGameWindow end = MatchTests.WinTheFirstBoutOnly(game);
+            Assert.Equal("8:8 مساوی!", end.P1ResultTxt.text + ":" + end.P2ResultTxt.text + " " + end.CaptionTxt.text);
+            Assert.Equal(energy + MatchTests.Shown(end.EnergyTxt), me.Energy.GetInt());
+        }
+    }
+
+    [Fact]
     public void AGrandPrizeEntryShortOfCoinsIsRefusedAndOffersTheGemConversion()
     {
         using (var game = new Game("2024-05-15T10:00"))

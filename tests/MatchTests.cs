@@ -47,6 +47,16 @@ public class MatchTests
 
     internal static void WaitEndScreen(Game game) => WaitFor(game, () => game.Get<EndGameWindow>().gameObject.activeSelf);
 
+    // The first bout won by the best card with the first technique, the other two lost by the weakest cards.
+    internal static EndGameWindow WinTheFirstBoutOnly(Game game)
+    {
+        Bout(game, true, 0);
+        Bout(game, false);
+        Bout(game, false);
+        WaitEndScreen(game);
+        return game.Get<EndGameWindow>();
+    }
+
     internal static int Shown(Text t) => t.gameObject.activeInHierarchy ? int.Parse(t.text.TrimStart('+')) : 0;
 
     [Fact]
@@ -104,11 +114,7 @@ public class MatchTests
             game.Do("GuiManager.ShowPrematchMenu 0", "wait 1");
             ChooseFive(game);
             FindOpponent(game);
-            Bout(game, true, 0);
-            Bout(game, false);
-            Bout(game, false);
-            WaitEndScreen(game);
-            EndGameWindow end = game.Get<EndGameWindow>();
+            EndGameWindow end = WinTheFirstBoutOnly(game);
             Assert.True(end.CaptionTxt.text == "مساوی!", end.P1ResultTxt.text + ":" + end.P2ResultTxt.text);
             Assert.Equal(coin + Shown(end.CoinTxt), me.coin.GetLong());
             Assert.Equal(energy + 2, me.Energy.GetInt());
