@@ -90,6 +90,9 @@ public class MatchTests
             // The five cards played were put to rest; one of the three double-reward offers is shown.
             Assert.Equal(5, me.MyCards.Count(c => c.GetResetTime() > start));
             Assert.Equal(1, new[] { end.DoubleCoinObj, end.DoubleEnergyObj, end.DoublePointObj }.Count(o => o.activeSelf));
+            // Each bout turned up the rival's card it played.
+            AwayDeck away = SquenceControler.ins.awaydeck;
+            Assert.All(away.selecindex, i => Assert.Equal("sel " + i, away.AllCardAnim[i].state));
         }
     }
 
