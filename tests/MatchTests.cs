@@ -47,6 +47,16 @@ public class MatchTests
 
     internal static void WaitEndScreen(Game game) => WaitFor(game, () => game.Get<EndGameWindow>().gameObject.activeSelf);
 
+    // The first bout won by the best card with the first technique, the other two lost by the weakest cards.
+    internal static EndGameWindow WinTheFirstBoutOnly(Game game)
+    {
+        Bout(game, true, 0);
+        Bout(game, false);
+        Bout(game, false);
+        WaitEndScreen(game);
+        return game.Get<EndGameWindow>();
+    }
+
     internal static int Shown(Text t) => t.gameObject.activeInHierarchy ? int.Parse(t.text.TrimStart('+')) : 0;
 
     [Fact]
@@ -80,6 +90,9 @@ public class MatchTests
             // The five cards played were put to rest; one of the three double-reward offers is shown.
             Assert.Equal(5, me.MyCards.Count(c => c.GetResetTime() > start));
             Assert.Equal(1, new[] { end.DoubleCoinObj, end.DoubleEnergyObj, end.DoublePointObj }.Count(o => o.activeSelf));
+            // Each bout turned up the rival's card it played.
+            AwayDeck away = SquenceControler.ins.awaydeck;
+            Assert.All(away.selecindex, i => Assert.Equal("sel " + i, away.AllCardAnim[i].state));
         }
     }
 
@@ -96,7 +109,7 @@ public class MatchTests
             me.Cup.Set(100);
             EncryptDecrypt.ins.UpdateTec(new Tecnique("Tec0", 2, 6, "سالتو"), 0);
             game.Restart();
-            UnityEngine.Random.InitState(3);
+            UnityEngine.Random.InitState(0);
             game.Do("wait 10");
             me = game.Data.Profile;
             long coin = me.coin.GetLong();
@@ -104,11 +117,7 @@ public class MatchTests
             game.Do("GuiManager.ShowPrematchMenu 0", "wait 1");
             ChooseFive(game);
             FindOpponent(game);
-            Bout(game, true, 0);
-            Bout(game, false);
-            Bout(game, false);
-            WaitEndScreen(game);
-            EndGameWindow end = game.Get<EndGameWindow>();
+            EndGameWindow end = WinTheFirstBoutOnly(game);
             Assert.True(end.CaptionTxt.text == "مساوی!", end.P1ResultTxt.text + ":" + end.P2ResultTxt.text);
             Assert.Equal(coin + Shown(end.CoinTxt), me.coin.GetLong());
             Assert.Equal(energy + 2, me.Energy.GetInt());
