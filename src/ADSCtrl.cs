@@ -179,8 +179,8 @@ public class ADSCtrl : MonoBehaviour
 .SetVideoCallback(
     (bool completed) =>
     {
-        // The completed flag is not checked, so this callback rewards every time it fires.
-        GiveReward();
+        if (completed)
+            GiveReward();
 
     },
     (Exception ecallback) =>
@@ -211,7 +211,8 @@ public class ADSCtrl : MonoBehaviour
 .SetVideoCallback(
     (bool completed) =>
     {
-        GiveReward();
+        if (completed)
+            GiveReward();
 
     },
     (Exception ecallback) =>
@@ -243,7 +244,8 @@ public class ADSCtrl : MonoBehaviour
 .SetVideoCallback(
     (bool completed) =>
     {
-        GiveReward();
+        if (completed)
+            GiveReward();
 
     },
     (Exception ecallback) =>
@@ -278,7 +280,8 @@ public class ADSCtrl : MonoBehaviour
 .SetVideoCallback(
     (bool completed) =>
     {
-        GiveReward();
+        if (completed)
+            GiveReward();
 
     },
     (Exception ecallback) =>
@@ -333,7 +336,8 @@ public class ADSCtrl : MonoBehaviour
 .SetVideoCallback(
     (bool completed) =>
     {
-        GiveReward();
+        if (completed)
+            GiveReward();
 
 
     },
@@ -361,7 +365,8 @@ public class ADSCtrl : MonoBehaviour
 .SetVideoCallback(
     (bool completed) =>
     {
-        GiveReward();
+        if (completed)
+            GiveReward();
 
 
     },
@@ -389,7 +394,8 @@ public class ADSCtrl : MonoBehaviour
 .SetVideoCallback(
     (bool completed) =>
     {
-        GiveReward();
+        if (completed)
+            GiveReward();
 
 
     },
@@ -418,7 +424,8 @@ public class ADSCtrl : MonoBehaviour
 .SetVideoCallback(
     (bool completed) =>
     {
-        GiveReward();
+        if (completed)
+            GiveReward();
 
 
     },
