@@ -435,7 +435,7 @@ public class SquenceControler : MonoBehaviour
     /// </summary>
     public void StartNewGame()
     {
-        int mm = UnityEngine.Random.Range(0, AllMatTextures.Length);
+        int matIndex = UnityEngine.Random.Range(0, AllMatTextures.Length);
 
         // This counter is lifetime-wide and persists in PlayerPrefs. It is never reset here.
         PlayerPrefs.SetInt("MatchCount", PlayerPrefs.GetInt("MatchCount") + 1);
@@ -522,7 +522,7 @@ public class SquenceControler : MonoBehaviour
             }
         }
         GuiManager.ins.MainMenu.SetActive(false);
-        MatMaterial.mainTexture = AllMatTextures[mm];
+        MatMaterial.mainTexture = AllMatTextures[matIndex];
     }
     int resttime;
     int OpponentCoachLevel, OpponentMatchPower;
@@ -664,8 +664,8 @@ public class SquenceControler : MonoBehaviour
     {
         awaydeck.MyWrestler.Clear();
 
-        int gggg = UnityEngine.Random.Range(0, 4);
-        if (gggg == 0)
+        int order = UnityEngine.Random.Range(0, 4);
+        if (order == 0)
         {
             awaydeck.MyWrestler.Add(EncryptDecrypt.ins.OppProfile.MyDeck[0]);
             awaydeck.MyWrestler.Add(EncryptDecrypt.ins.OppProfile.MyDeck[2]);
@@ -674,7 +674,7 @@ public class SquenceControler : MonoBehaviour
             awaydeck.MyWrestler.Add(EncryptDecrypt.ins.OppProfile.MyDeck[1]);
             awaydeck.MyWrestler.Add(EncryptDecrypt.ins.OppProfile.MyDeck[3]);
         }
-        else if (gggg == 1)
+        else if (order == 1)
         {
             awaydeck.MyWrestler.Add(EncryptDecrypt.ins.OppProfile.MyDeck[1]);
             awaydeck.MyWrestler.Add(EncryptDecrypt.ins.OppProfile.MyDeck[3]);
@@ -683,7 +683,7 @@ public class SquenceControler : MonoBehaviour
             awaydeck.MyWrestler.Add(EncryptDecrypt.ins.OppProfile.MyDeck[0]);
             awaydeck.MyWrestler.Add(EncryptDecrypt.ins.OppProfile.MyDeck[2]);
         }
-        else if (gggg == 2)
+        else if (order == 2)
         {
             awaydeck.MyWrestler.Add(EncryptDecrypt.ins.OppProfile.MyDeck[4]);
             awaydeck.MyWrestler.Add(EncryptDecrypt.ins.OppProfile.MyDeck[3]);
@@ -692,7 +692,7 @@ public class SquenceControler : MonoBehaviour
             awaydeck.MyWrestler.Add(EncryptDecrypt.ins.OppProfile.MyDeck[0]);
             awaydeck.MyWrestler.Add(EncryptDecrypt.ins.OppProfile.MyDeck[2]);
         }
-        else if (gggg == 3)
+        else if (order == 3)
         {
             awaydeck.MyWrestler.Add(EncryptDecrypt.ins.OppProfile.MyDeck[3]);
             awaydeck.MyWrestler.Add(EncryptDecrypt.ins.OppProfile.MyDeck[1]);
