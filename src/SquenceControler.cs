@@ -252,34 +252,34 @@ public class SquenceControler : MonoBehaviour
             Wrestler newtemp = new Wrestler();
             if (targetPower < 100)
             {
-                newtemp.Level = 0;
+                newtemp.Level = (int)WrestlerLabel.Common;
                 int myind = UnityEngine.Random.Range(0, LocalDataCtrl.ins.CommonSprite.Length);
                 newtemp.Id = LocalDataCtrl.ins.CommonSprite[myind].name;
             }
             else
             if (targetPower < 300)
             {
-                newtemp.Level = 1;
+                newtemp.Level = (int)WrestlerLabel.Pro;
                 int myind = UnityEngine.Random.Range(0, LocalDataCtrl.ins.ProSprite.Length);
                 newtemp.Id = LocalDataCtrl.ins.ProSprite[myind].name;
             }
             else
               if (targetPower < 600)
             {
-                newtemp.Level = 2;
+                newtemp.Level = (int)WrestlerLabel.UltraPro;
                 int myind = UnityEngine.Random.Range(0, LocalDataCtrl.ins.UltraProSprite.Length);
                 newtemp.Id = LocalDataCtrl.ins.UltraProSprite[myind].name;
             }
             else
             if (targetPower < 1000)
             {
-                newtemp.Level = 3;
+                newtemp.Level = (int)WrestlerLabel.Legend;
                 int myind = UnityEngine.Random.Range(0, LocalDataCtrl.ins.LegendSprite.Length);
                 newtemp.Id = LocalDataCtrl.ins.LegendSprite[myind].name;
             }
             else
             {
-                newtemp.Level = 4;
+                newtemp.Level = (int)WrestlerLabel.UltraLegend;
                 int myind = UnityEngine.Random.Range(0, LocalDataCtrl.ins.UltraLegendSprite.Length);
                 newtemp.Id = LocalDataCtrl.ins.UltraLegendSprite[myind].name;
             }
