@@ -524,26 +524,26 @@ public class WrestlerCard : MonoBehaviour
                 // TEC alone picks the unit, and all four stats are divided by the same amount.
                 if (mydata.TEC > 1000000)
                 {
-                    long t1 = mydata.TEC / 1000000;
-                    long s1 = mydata.SPD / 1000000;
-                    long S1 = mydata.STA / 1000000;
-                    long g1 = mydata.GEN / 1000000;
-                    TecTxt.text = string.Format("{0:#,###0}", t1) + "m";
-                    SpdTxt.text = string.Format("{0:#,###0}", s1) + "m";
-                    StaTxt.text = string.Format("{0:#,###0}", S1) + "m";
-                    GenTxt.text = string.Format("{0:#,###0}", g1) + "m";
+                    long tec = mydata.TEC / 1000000;
+                    long spd = mydata.SPD / 1000000;
+                    long sta = mydata.STA / 1000000;
+                    long gen = mydata.GEN / 1000000;
+                    TecTxt.text = string.Format("{0:#,###0}", tec) + "m";
+                    SpdTxt.text = string.Format("{0:#,###0}", spd) + "m";
+                    StaTxt.text = string.Format("{0:#,###0}", sta) + "m";
+                    GenTxt.text = string.Format("{0:#,###0}", gen) + "m";
                     RateTxt.text = string.Format("{0:#,###0}", mydata.GetRate() / 1000000) + "m";
                 }
                 else if (mydata.TEC > 100000)
                 {
-                    long t1 = mydata.TEC / 1000;
-                    long s1 = mydata.SPD / 1000;
-                    long S1 = mydata.STA / 1000;
-                    long g1 = mydata.GEN / 1000;
-                    TecTxt.text = string.Format("{0:#,###0}", t1) + "k";
-                    SpdTxt.text = string.Format("{0:#,###0}", s1) + "k";
-                    StaTxt.text = string.Format("{0:#,###0}", S1) + "k";
-                    GenTxt.text = string.Format("{0:#,###0}", g1) + "k";
+                    long tec = mydata.TEC / 1000;
+                    long spd = mydata.SPD / 1000;
+                    long sta = mydata.STA / 1000;
+                    long gen = mydata.GEN / 1000;
+                    TecTxt.text = string.Format("{0:#,###0}", tec) + "k";
+                    SpdTxt.text = string.Format("{0:#,###0}", spd) + "k";
+                    StaTxt.text = string.Format("{0:#,###0}", sta) + "k";
+                    GenTxt.text = string.Format("{0:#,###0}", gen) + "k";
                     RateTxt.text = string.Format("{0:#,###0}", mydata.GetRate() / 1000) + "k";
                 }
                 else
