@@ -239,37 +239,37 @@ public class WrestlerCard : MonoBehaviour
         {
             r = Random.Range(0, LocalDataCtrl.ins.CommonSprite.Length);
             FaceIm.sprite = LocalDataCtrl.ins.CommonSprite[r];
-            s = LocalDataCtrl.ins.CommonSprite[r].name;
+            faceName = LocalDataCtrl.ins.CommonSprite[r].name;
         }
         else if (L == 1)
         {
             r = Random.Range(0, LocalDataCtrl.ins.ProSprite.Length);
             FaceIm.sprite = LocalDataCtrl.ins.ProSprite[r];
-            s = LocalDataCtrl.ins.ProSprite[r].name;
+            faceName = LocalDataCtrl.ins.ProSprite[r].name;
         }
         else if (L == 2)
         {
             r = Random.Range(0, LocalDataCtrl.ins.UltraProSprite.Length);
             FaceIm.sprite = LocalDataCtrl.ins.UltraProSprite[r];
-            s = LocalDataCtrl.ins.UltraProSprite[r].name;
+            faceName = LocalDataCtrl.ins.UltraProSprite[r].name;
         }
         else if (L == 3)
         {
             r = Random.Range(0, LocalDataCtrl.ins.LegendSprite.Length);
             FaceIm.sprite = LocalDataCtrl.ins.LegendSprite[r];
-            s = LocalDataCtrl.ins.LegendSprite[r].name;
+            faceName = LocalDataCtrl.ins.LegendSprite[r].name;
         }
         else if (L == 4)
         {
             r = Random.Range(0, LocalDataCtrl.ins.UltraLegendSprite.Length);
             FaceIm.sprite = LocalDataCtrl.ins.UltraLegendSprite[r];
-            s = LocalDataCtrl.ins.UltraLegendSprite[r].name;
+            faceName = LocalDataCtrl.ins.UltraLegendSprite[r].name;
         }
         else if (L == 5)
         {
             r = Random.Range(0, LocalDataCtrl.ins.MythSprite.Length);
             FaceIm.sprite = LocalDataCtrl.ins.MythSprite[r];
-            s = LocalDataCtrl.ins.MythSprite[r].name;
+            faceName = LocalDataCtrl.ins.MythSprite[r].name;
 
         }
         else if (L >= 100)
@@ -279,11 +279,11 @@ public class WrestlerCard : MonoBehaviour
             // four entries.
             r = Random.Range(0, 4);
             FaceIm.sprite = LocalDataCtrl.ins.SupportSprite[r];
-            s = LocalDataCtrl.ins.SupportSprite[r].name;
+            faceName = LocalDataCtrl.ins.SupportSprite[r].name;
             CardbackIm.sprite = gameController.AllsoupportCard[L - 100];
         }
         // A wrestler whose Id equals the sprite name must exist in AllWrestler.
-        Givewrestler = LocalDataCtrl.ins.AllWrestler.Find(a => a.Id == s);
+        Givewrestler = LocalDataCtrl.ins.AllWrestler.Find(a => a.Id == faceName);
         mydata = Givewrestler;
         mydata.Id = Givewrestler.Id;
         mydata.Level = Givewrestler.Level;
@@ -695,7 +695,7 @@ public class WrestlerCard : MonoBehaviour
     }
     int r;
     Wrestler Givewrestler;
-    string s;
+    string faceName;
     public bool intime;
     int ToEnd;
     public int EndUnix;
