@@ -107,14 +107,14 @@ public class WrestlerCard : MonoBehaviour
         }
 
         if (Up == true)
-            EPtemp = Instantiate(ExtraPowerUI, transform);
+            powerPopup = Instantiate(ExtraPowerUI, transform);
         else
-            EPtemp = Instantiate(DownPowerUI, transform);
+            powerPopup = Instantiate(DownPowerUI, transform);
 
         // The label puts the percent sign first: value 0.25 shows "%25". The popup is destroyed
         // after 1.5 s.
-        EPtemp.GetComponentInChildren<Text>().text = "%" + (value * 100).ToString();
-        Destroy(EPtemp, 1.5f);
+        powerPopup.GetComponentInChildren<Text>().text = "%" + (value * 100).ToString();
+        Destroy(powerPopup, 1.5f);
     }
 
     /// <summary>
@@ -717,7 +717,7 @@ public class WrestlerCard : MonoBehaviour
     float tec_, spd_, sta_, gen_;
     int Rate_;
     public GameObject ExtraPowerUI, DownPowerUI;
-    GameObject EPtemp;
+    GameObject powerPopup;
     int incfactor;
 
     public Sprite ParentNormal;
