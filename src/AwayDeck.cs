@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public class AwayDeck : MonoBehaviour
 {
     public List<Wrestler> MyWrestler = new List<Wrestler>();
-    int r;
+    int cardIndex;
     public int[] SelectedCard;
     int selectcount;
     public Animator[] AllCardAnim;
@@ -296,7 +296,7 @@ public class AwayDeck : MonoBehaviour
     /// </summary>
     public void Setidnex()
     {
-        r = selecindex[selectcount - 1];
+        cardIndex = selecindex[selectcount - 1];
         if (!IsGardanDeck)
         {
             Invoke("PlayCardAnim", Random.Range(2f, 3.5f));
@@ -327,11 +327,11 @@ public class AwayDeck : MonoBehaviour
         {
             SquenceControler.ins.mydeck.Invoke("StartMatch", 1f);
         }
-        AllCardAnim[r].Play("sel " + r);
+        AllCardAnim[cardIndex].Play("sel " + cardIndex);
     }
     public void AwayDesableCard()
     {
-        AllCardAnim[r].gameObject.SetActive(false);
+        AllCardAnim[cardIndex].gameObject.SetActive(false);
     }
     public void Setp2ChalCard(WrestlerCard w)
     {
