@@ -22,7 +22,7 @@ public class AwayDeck : MonoBehaviour
     public bool IsGardanDeck;
     AudioSource As;
     public MatchMessage MatchMesage;
-    MatchMessage temp;
+    MatchMessage chatMessage;
     Wrestler tempW;
     WrestlerCard tempcard;
     public WrestlerCard DeckCardPrefab;
@@ -33,8 +33,8 @@ public class AwayDeck : MonoBehaviour
     WrestlerCard wct;
     public void ShowMessage(string Message)
     {
-        temp = Instantiate(MatchMesage, SquenceControler.ins.TargetMenu.transform.parent);
-        temp.ShowMessage(Message);
+        chatMessage = Instantiate(MatchMesage, SquenceControler.ins.TargetMenu.transform.parent);
+        chatMessage.ShowMessage(Message);
     }
     void SendMessgaAgain()
     {
@@ -370,8 +370,8 @@ public class AwayDeck : MonoBehaviour
         if (CanDel)
         {
             Cardback = mydeck[id].transform.GetChild(2).GetComponent<Image>();
-            WTemp = Instantiate(CardsPrefab, mydeck[id].transform.GetChild(1));
-            WTemp.SetData(MyWrestler[id]);
+            revealedCard = Instantiate(CardsPrefab, mydeck[id].transform.GetChild(1));
+            revealedCard.SetData(MyWrestler[id]);
             Cardback.enabled = false;
             MyWrestler.Remove(MyWrestler[id]);
             CanDel = false;
@@ -395,10 +395,10 @@ public class AwayDeck : MonoBehaviour
         // Random.Range with ints returns 2 or 3 here, never 4.
         SquenceControler.ins.mydeck.Invoke("RemoveMyCard", Random.Range(2, 4));
         SquenceControler.ins.delmessage.SetActive(false);
-        Destroy(WTemp.gameObject, 3f);
+        Destroy(revealedCard.gameObject, 3f);
     }
     Image Cardback;
-    WrestlerCard WTemp;
+    WrestlerCard revealedCard;
     public WrestlerCard CardsPrefab;
    
 }
