@@ -5,7 +5,7 @@ public class BarZone : MonoBehaviour
 {
     public GameObject IndexBar;
     Rigidbody2D Myrig;
-    Text SingleText1;
+    Text setText;
     Animator IndexAnim;
     // Start is called before the first frame update
     void Start()
@@ -19,8 +19,8 @@ public class BarZone : MonoBehaviour
     /// </summary>
     public void OnEnable()
     {
-        SingleText1 = GameObject.Find("Set Text").GetComponent<Text>();
-        SingleText1.text = GameObject.Find("text 2").GetComponent<Text>().text;
+        setText = GameObject.Find("Set Text").GetComponent<Text>();
+        setText.text = GameObject.Find("text 2").GetComponent<Text>().text;
         // The parent is destroyed 2 seconds after enabling unless Check shortens that to half a
         // second.
         Destroy(transform.parent.gameObject, 2);
@@ -33,12 +33,12 @@ public class BarZone : MonoBehaviour
         Destroy(transform.parent.gameObject, .5f);
 
     }
-    private void OnTriggerEnter2D(Collider2D A)
+    private void OnTriggerEnter2D(Collider2D other)
     {
-        if (A.tag == "Index")
+        if (other.tag == "Index")
         {
             Debug.Log("in zone");
-            A.GetComponent<Image>().color = Color.yellow;
+            other.GetComponent<Image>().color = Color.yellow;
         }
     }
 
