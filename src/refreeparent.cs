@@ -11,8 +11,7 @@ public class refreeparent : MonoBehaviour
     void Update()
     {
         // Keeping this object's own height stops the look direction from tilting up or down.
-        Vector3 t=new Vector3(target.position.x,transform.position.y,target.position.z);
-        transform.LookAt(t);
+        transform.LookAt(new Vector3(target.position.x,transform.position.y,target.position.z));
     }
     void Start()
     {
