@@ -15,7 +15,7 @@ public class MyDeck : MonoBehaviour
     public bool ISelectedCard;
     public bool P1PowerUsed;
     WrestlerCard SelectedCard;
-    Wrestler w;
+    Wrestler copy;
 
     /// <summary>
     /// Takes the five cards and the powers chosen in the prematch window for a new match. The cards
@@ -89,20 +89,20 @@ public class MyDeck : MonoBehaviour
     /// powers change the card for this match only. If the opponent has picked already, the bout
     /// starts one second later; otherwise AwayDeck starts it once it picks.
     /// </summary>
-    public void CardSelected(WrestlerCard W)
+    public void CardSelected(WrestlerCard card)
     {
         if (CanSel)
         {
             CanSel = false;
             ISelectedCard = true;
-            SelectedCard = W;
-            w = new Wrestler();
-            w.Clone(W.mydata);
-            SquenceControler.ins.PrematchCardP1.SetData(w);
+            SelectedCard = card;
+            copy = new Wrestler();
+            copy.Clone(card.mydata);
+            SquenceControler.ins.PrematchCardP1.SetData(copy);
             SquenceControler.ins.PrematchCardP1.ShowAbility(SquenceControler.ins.TargetWin.target);
             for (int i = 0; i < 5; i++)
             {
-                if (AllSlot[i] == W)
+                if (AllSlot[i] == card)
                 {
                     AllSlotObj[i].SetActive(false);
                 }
@@ -135,9 +135,9 @@ public class MyDeck : MonoBehaviour
             {
                 if (AllSlotObj[i].activeSelf)
                 {
-                    w = new Wrestler();
-                    w.Clone(AllSlot[i].mydata);
-                    AllSlot[i].SetData(w);
+                    copy = new Wrestler();
+                    copy.Clone(AllSlot[i].mydata);
+                    AllSlot[i].SetData(copy);
                     AllSlot[i].AddExtraPower(true, SquenceControler.ins.P1MatchPower.Percent_f);
                 }
             }
