@@ -107,14 +107,14 @@ public class WrestlerCard : MonoBehaviour
         }
 
         if (Up == true)
-            EPtemp = Instantiate(ExtraPowerUI, transform);
+            powerPopup = Instantiate(ExtraPowerUI, transform);
         else
-            EPtemp = Instantiate(DownPowerUI, transform);
+            powerPopup = Instantiate(DownPowerUI, transform);
 
         // The label puts the percent sign first: value 0.25 shows "%25". The popup is destroyed
         // after 1.5 s.
-        EPtemp.GetComponentInChildren<Text>().text = "%" + (value * 100).ToString();
-        Destroy(EPtemp, 1.5f);
+        powerPopup.GetComponentInChildren<Text>().text = "%" + (value * 100).ToString();
+        Destroy(powerPopup, 1.5f);
     }
 
     /// <summary>
@@ -239,37 +239,37 @@ public class WrestlerCard : MonoBehaviour
         {
             r = Random.Range(0, LocalDataCtrl.ins.CommonSprite.Length);
             FaceIm.sprite = LocalDataCtrl.ins.CommonSprite[r];
-            s = LocalDataCtrl.ins.CommonSprite[r].name;
+            faceName = LocalDataCtrl.ins.CommonSprite[r].name;
         }
         else if (L == 1)
         {
             r = Random.Range(0, LocalDataCtrl.ins.ProSprite.Length);
             FaceIm.sprite = LocalDataCtrl.ins.ProSprite[r];
-            s = LocalDataCtrl.ins.ProSprite[r].name;
+            faceName = LocalDataCtrl.ins.ProSprite[r].name;
         }
         else if (L == 2)
         {
             r = Random.Range(0, LocalDataCtrl.ins.UltraProSprite.Length);
             FaceIm.sprite = LocalDataCtrl.ins.UltraProSprite[r];
-            s = LocalDataCtrl.ins.UltraProSprite[r].name;
+            faceName = LocalDataCtrl.ins.UltraProSprite[r].name;
         }
         else if (L == 3)
         {
             r = Random.Range(0, LocalDataCtrl.ins.LegendSprite.Length);
             FaceIm.sprite = LocalDataCtrl.ins.LegendSprite[r];
-            s = LocalDataCtrl.ins.LegendSprite[r].name;
+            faceName = LocalDataCtrl.ins.LegendSprite[r].name;
         }
         else if (L == 4)
         {
             r = Random.Range(0, LocalDataCtrl.ins.UltraLegendSprite.Length);
             FaceIm.sprite = LocalDataCtrl.ins.UltraLegendSprite[r];
-            s = LocalDataCtrl.ins.UltraLegendSprite[r].name;
+            faceName = LocalDataCtrl.ins.UltraLegendSprite[r].name;
         }
         else if (L == 5)
         {
             r = Random.Range(0, LocalDataCtrl.ins.MythSprite.Length);
             FaceIm.sprite = LocalDataCtrl.ins.MythSprite[r];
-            s = LocalDataCtrl.ins.MythSprite[r].name;
+            faceName = LocalDataCtrl.ins.MythSprite[r].name;
 
         }
         else if (L >= 100)
@@ -279,11 +279,11 @@ public class WrestlerCard : MonoBehaviour
             // four entries.
             r = Random.Range(0, 4);
             FaceIm.sprite = LocalDataCtrl.ins.SupportSprite[r];
-            s = LocalDataCtrl.ins.SupportSprite[r].name;
+            faceName = LocalDataCtrl.ins.SupportSprite[r].name;
             CardbackIm.sprite = gameController.AllsoupportCard[L - 100];
         }
         // A wrestler whose Id equals the sprite name must exist in AllWrestler.
-        Givewrestler = LocalDataCtrl.ins.AllWrestler.Find(a => a.Id == s);
+        Givewrestler = LocalDataCtrl.ins.AllWrestler.Find(a => a.Id == faceName);
         mydata = Givewrestler;
         mydata.Id = Givewrestler.Id;
         mydata.Level = Givewrestler.Level;
@@ -524,26 +524,26 @@ public class WrestlerCard : MonoBehaviour
                 // TEC alone picks the unit, and all four stats are divided by the same amount.
                 if (mydata.TEC > 1000000)
                 {
-                    long t1 = mydata.TEC / 1000000;
-                    long s1 = mydata.SPD / 1000000;
-                    long S1 = mydata.STA / 1000000;
-                    long g1 = mydata.GEN / 1000000;
-                    TecTxt.text = string.Format("{0:#,###0}", t1) + "m";
-                    SpdTxt.text = string.Format("{0:#,###0}", s1) + "m";
-                    StaTxt.text = string.Format("{0:#,###0}", S1) + "m";
-                    GenTxt.text = string.Format("{0:#,###0}", g1) + "m";
+                    long tec = mydata.TEC / 1000000;
+                    long spd = mydata.SPD / 1000000;
+                    long sta = mydata.STA / 1000000;
+                    long gen = mydata.GEN / 1000000;
+                    TecTxt.text = string.Format("{0:#,###0}", tec) + "m";
+                    SpdTxt.text = string.Format("{0:#,###0}", spd) + "m";
+                    StaTxt.text = string.Format("{0:#,###0}", sta) + "m";
+                    GenTxt.text = string.Format("{0:#,###0}", gen) + "m";
                     RateTxt.text = string.Format("{0:#,###0}", mydata.GetRate() / 1000000) + "m";
                 }
                 else if (mydata.TEC > 100000)
                 {
-                    long t1 = mydata.TEC / 1000;
-                    long s1 = mydata.SPD / 1000;
-                    long S1 = mydata.STA / 1000;
-                    long g1 = mydata.GEN / 1000;
-                    TecTxt.text = string.Format("{0:#,###0}", t1) + "k";
-                    SpdTxt.text = string.Format("{0:#,###0}", s1) + "k";
-                    StaTxt.text = string.Format("{0:#,###0}", S1) + "k";
-                    GenTxt.text = string.Format("{0:#,###0}", g1) + "k";
+                    long tec = mydata.TEC / 1000;
+                    long spd = mydata.SPD / 1000;
+                    long sta = mydata.STA / 1000;
+                    long gen = mydata.GEN / 1000;
+                    TecTxt.text = string.Format("{0:#,###0}", tec) + "k";
+                    SpdTxt.text = string.Format("{0:#,###0}", spd) + "k";
+                    StaTxt.text = string.Format("{0:#,###0}", sta) + "k";
+                    GenTxt.text = string.Format("{0:#,###0}", gen) + "k";
                     RateTxt.text = string.Format("{0:#,###0}", mydata.GetRate() / 1000) + "k";
                 }
                 else
@@ -695,7 +695,7 @@ public class WrestlerCard : MonoBehaviour
     }
     int r;
     Wrestler Givewrestler;
-    string s;
+    string faceName;
     public bool intime;
     int ToEnd;
     public int EndUnix;
@@ -717,7 +717,7 @@ public class WrestlerCard : MonoBehaviour
     float tec_, spd_, sta_, gen_;
     int Rate_;
     public GameObject ExtraPowerUI, DownPowerUI;
-    GameObject EPtemp;
+    GameObject powerPopup;
     int incfactor;
 
     public Sprite ParentNormal;
