@@ -358,7 +358,7 @@ public class EndGameWindow : MonoBehaviour {
 					}
 					// The coach bonus is Coach_Reward percent of the base reward, with a minimum
 					// of 1. For example, 220 coins at 10% gives 22.
-					CoachCoin = Mathf.RoundToInt((float)GetCoin * (LocalDataCtrl.ins.Profile.Coach.Coach_Reward / 100.0f));
+					CoachCoin = Mathf.RoundToInt(GetCoin * (LocalDataCtrl.ins.Profile.Coach.Coach_Reward / 100.0f));
 					if (CoachCoin <= 1)
 					{
 						CoachCoin = 1;
@@ -373,7 +373,7 @@ public class EndGameWindow : MonoBehaviour {
 						GetEnergy = 15;
 					}
 					EnergyTxt.text = "+" + GetEnergy.ToString();
-					CoachEnergy = Mathf.RoundToInt((float)GetEnergy * (LocalDataCtrl.ins.Profile.Coach.Coach_Reward / 100.0f));
+					CoachEnergy = Mathf.RoundToInt(GetEnergy * (LocalDataCtrl.ins.Profile.Coach.Coach_Reward / 100.0f));
 					if (CoachEnergy <= 1)
 					{
 						CoachEnergy = 1;
@@ -383,7 +383,7 @@ public class EndGameWindow : MonoBehaviour {
 					PointTxt.transform.parent.gameObject.SetActive(true);
 					GetPoint = 30;
 					PointTxt.text = "+30";
-					CoachPoint = Mathf.RoundToInt((float)GetPoint * (LocalDataCtrl.ins.Profile.Coach.Coach_Reward / 100.0f));
+					CoachPoint = Mathf.RoundToInt(GetPoint * (LocalDataCtrl.ins.Profile.Coach.Coach_Reward / 100.0f));
 					if (CoachPoint <= 1)
 					{
 						CoachPoint = 1;
