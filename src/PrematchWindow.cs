@@ -104,7 +104,7 @@ public class PrematchWindow : MonoBehaviour
             this.allpageBtn[1].gameObject.SetActive(true);
             this.allpageBtn[2].gameObject.SetActive(true);
             this.allpageBtn[0].sprite = this.PageBtnActive;
-            this.CardPerpageCount = Mathf.RoundToInt((float)(this.MyCards.Count / 3));
+            this.CardPerpageCount = Mathf.RoundToInt(this.MyCards.Count / 3);
             this.PagePanel.SetActive(true);
             this.pagecunt = 3;
         }
@@ -113,7 +113,7 @@ public class PrematchWindow : MonoBehaviour
             this.allpageBtn[0].gameObject.SetActive(true);
             this.allpageBtn[1].gameObject.SetActive(true);
             this.allpageBtn[0].sprite = this.PageBtnActive;
-            this.CardPerpageCount = Mathf.RoundToInt((float)(this.MyCards.Count / 2));
+            this.CardPerpageCount = Mathf.RoundToInt(this.MyCards.Count / 2);
             this.PagePanel.SetActive(true);
             this.pagecunt = 2;
         }
