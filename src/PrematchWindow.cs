@@ -64,17 +64,17 @@ public class PrematchWindow : MonoBehaviour
     public GameObject PowerPanel;
     public IEnumerator getCard()
     {
-        for (int i2 = 0; i2 < this.CreatRootP1.childCount; i2++)
+        for (int i = 0; i < this.CreatRootP1.childCount; i++)
         {
-            UnityEngine.Object.Destroy(this.CreatRootP1.GetChild(i2).gameObject);
+            UnityEngine.Object.Destroy(this.CreatRootP1.GetChild(i).gameObject);
         }
-        for (int i3 = 0; i3 < this.CreatRootP2.childCount; i3++)
+        for (int i = 0; i < this.CreatRootP2.childCount; i++)
         {
-            UnityEngine.Object.Destroy(this.CreatRootP2.GetChild(i3).gameObject);
+            UnityEngine.Object.Destroy(this.CreatRootP2.GetChild(i).gameObject);
         }
-        for (int i4 = 0; i4 < this.CreatRootP3.childCount; i4++)
+        for (int i = 0; i < this.CreatRootP3.childCount; i++)
         {
-            UnityEngine.Object.Destroy(this.CreatRootP3.GetChild(i4).gameObject);
+            UnityEngine.Object.Destroy(this.CreatRootP3.GetChild(i).gameObject);
         }
         this.DownPanel.SetActive(false);
         this.SelectOppPanel.SetActive(false);
@@ -357,10 +357,10 @@ public class PrematchWindow : MonoBehaviour
         }
         if (LocalDataCtrl.ins.Profile.Mypower.Count > 2)
         {
-            for (int i5 = 0; i5 < 3; i5++)
+            for (int i = 0; i < 3; i++)
             {
-                this.SelectablePower[i5].SetData(LocalDataCtrl.ins.Profile.Mypower[i5]);
-                this.PowerDeck[i5].DeckIsEmpaty = true;
+                this.SelectablePower[i].SetData(LocalDataCtrl.ins.Profile.Mypower[i]);
+                this.PowerDeck[i].DeckIsEmpaty = true;
             }
 
             if(LocalDataCtrl.ins.Profile.Coach.Coach_NowMatchCount == 1)
@@ -396,9 +396,9 @@ public class PrematchWindow : MonoBehaviour
             if (PowerChoosCount == 2)
             {
                 this.SelectedPower.Clear();
-                for (int i4 = 0; i4 < 3; i4++)
+                for (int i = 0; i < 3; i++)
                 {
-                    this.SelectablePower[i4].UnSelect();
+                    this.SelectablePower[i].UnSelect();
                 }
                 this.SelectablePower[0].Iselected();
                 this.SelectablePower[1].Iselected();
@@ -408,9 +408,9 @@ public class PrematchWindow : MonoBehaviour
             if (PowerChoosCount == 3)
             {
                 this.SelectedPower.Clear();
-                for (int i5 = 0; i5 < 3; i5++)
+                for (int i = 0; i < 3; i++)
                 {
-                    this.SelectablePower[i5].UnSelect();
+                    this.SelectablePower[i].UnSelect();
                 }
                 this.SelectablePower[0].Iselected();
                 this.SelectablePower[1].Iselected();
