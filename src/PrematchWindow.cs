@@ -35,7 +35,7 @@ public class PrematchWindow : MonoBehaviour
     public Image DeckBack;
     public GameObject NextBtnEn;
     private int CardPerpageCount;
-    private int pagecunt;
+    private int pageCount;
     private AudioSource AS;
     public GameObject Box;
     public bool MustGiveFromFirst;
@@ -52,7 +52,7 @@ public class PrematchWindow : MonoBehaviour
     public AudioClip cardsfx;
     public GameObject GardanBtn;
     private int mylevel;
-    private int PowerChoosCount;
+    private int PowerChooseCount;
     private int powerselectcounter;
     public Text MyFindLevelTxt;
     public Text OppFindLevelTxt;
@@ -106,7 +106,7 @@ public class PrematchWindow : MonoBehaviour
             this.allpageBtn[0].sprite = this.PageBtnActive;
             this.CardPerpageCount = Mathf.RoundToInt(this.MyCards.Count / 3);
             this.PagePanel.SetActive(true);
-            this.pagecunt = 3;
+            this.pageCount = 3;
         }
         else if (this.MyCards.Count > 40)
         {
@@ -115,24 +115,24 @@ public class PrematchWindow : MonoBehaviour
             this.allpageBtn[0].sprite = this.PageBtnActive;
             this.CardPerpageCount = Mathf.RoundToInt(this.MyCards.Count / 2);
             this.PagePanel.SetActive(true);
-            this.pagecunt = 2;
+            this.pageCount = 2;
         }
         else
         {
             this.CreatRootP1.parent.parent.gameObject.SetActive(true);
             this.CardPerpageCount = 40;
-            this.pagecunt = 1;
+            this.pageCount = 1;
         }
         for (int i = 0; i < this.MyCards.Count; i++)
         {
-            if (this.pagecunt == 3)
+            if (this.pageCount == 3)
             {
                 if (i == this.CardPerpageCount || i == this.CardPerpageCount * 2)
                 {
                     this.nowpage++;
                 }
             }
-            else if (this.pagecunt == 2 && i == this.CardPerpageCount)
+            else if (this.pageCount == 2 && i == this.CardPerpageCount)
             {
                 this.nowpage++;
             }
@@ -365,20 +365,20 @@ public class PrematchWindow : MonoBehaviour
 
             if(LocalDataCtrl.ins.Profile.Coach.Coach_NowMatchCount == 1)
             {
-                PowerChoosCount = 1;
+                PowerChooseCount = 1;
             }
             else if (LocalDataCtrl.ins.Profile.Coach.Coach_NowMatchCount == 2)
             {
-                PowerChoosCount = 2;
+                PowerChooseCount = 2;
             }
             else
             {
-                PowerChoosCount = 3;
+                PowerChooseCount = 3;
 
             }
             
 
-            if (PowerChoosCount == 1)
+            if (PowerChooseCount == 1)
             {
                 this.SelectedPower.Clear();
                 for (int j = 0; j < 3; j++)
@@ -393,7 +393,7 @@ public class PrematchWindow : MonoBehaviour
                 this.PowerDeck[2].LockPower();
                 return;
             }
-            if (PowerChoosCount == 2)
+            if (PowerChooseCount == 2)
             {
                 this.SelectedPower.Clear();
                 for (int i = 0; i < 3; i++)
@@ -405,7 +405,7 @@ public class PrematchWindow : MonoBehaviour
                 this.PowerDeck[2].LockPower();
                 return;
             }
-            if (PowerChoosCount == 3)
+            if (PowerChooseCount == 3)
             {
                 this.SelectedPower.Clear();
                 for (int i = 0; i < 3; i++)
@@ -420,7 +420,7 @@ public class PrematchWindow : MonoBehaviour
     }
     public void SelectPower(Power p)
     {
-        if (PowerChoosCount == 1)
+        if (PowerChooseCount == 1)
         {
             SelectedPower.Clear();
             for (int i = 0; i < 3; i++)
@@ -447,7 +447,7 @@ public class PrematchWindow : MonoBehaviour
         }
         else
         {
-            if (this.SelectedPower.Count < this.PowerChoosCount)
+            if (this.SelectedPower.Count < this.PowerChooseCount)
             {
                 this.SelectedPower.Add(p);
                 if (this.PowerDeck[0].DeckIsEmpaty)
