@@ -284,40 +284,40 @@ public class GrandPrize : MonoBehaviour
             if (targetPower < 100)
             {
                 temp.Level = (int)WrestlerLabel.Common;
-                // Random.Range with int arguments excludes the maximum, so maxIndex falls in [0,
+                // Random.Range with int arguments excludes the maximum, so spriteIndex falls in [0,
                 // Length-1].
-                int maxIndex = Random.Range(0, LocalDataCtrl.ins.CommonSprite.Length);
-                temp.Id = LocalDataCtrl.ins.CommonSprite[maxIndex].name;
+                int spriteIndex = Random.Range(0, LocalDataCtrl.ins.CommonSprite.Length);
+                temp.Id = LocalDataCtrl.ins.CommonSprite[spriteIndex].name;
             }
             else if(targetPower < 300)
             {
                 temp.Level = (int)WrestlerLabel.Pro;
-                int maxIndex = Random.Range(0, LocalDataCtrl.ins.ProSprite.Length);
-                temp.Id = LocalDataCtrl.ins.ProSprite[maxIndex].name;
+                int spriteIndex = Random.Range(0, LocalDataCtrl.ins.ProSprite.Length);
+                temp.Id = LocalDataCtrl.ins.ProSprite[spriteIndex].name;
             }
             else if (targetPower < 600)
             {
                 temp.Level = (int)WrestlerLabel.UltraPro;
-                int maxIndex = Random.Range(0, LocalDataCtrl.ins.UltraProSprite.Length);
-                temp.Id = LocalDataCtrl.ins.UltraProSprite[maxIndex].name;
+                int spriteIndex = Random.Range(0, LocalDataCtrl.ins.UltraProSprite.Length);
+                temp.Id = LocalDataCtrl.ins.UltraProSprite[spriteIndex].name;
             }
             else if (targetPower < 1000)
             {
                 temp.Level = (int)WrestlerLabel.Legend;
-                int maxIndex = Random.Range(0, LocalDataCtrl.ins.LegendSprite.Length);
-                temp.Id = LocalDataCtrl.ins.LegendSprite[maxIndex].name;
+                int spriteIndex = Random.Range(0, LocalDataCtrl.ins.LegendSprite.Length);
+                temp.Id = LocalDataCtrl.ins.LegendSprite[spriteIndex].name;
             }
             else if (targetPower < 5000)
             {
                 temp.Level = (int)WrestlerLabel.UltraLegend;
-                int maxIndex = Random.Range(0, LocalDataCtrl.ins.UltraLegendSprite.Length);
-                temp.Id = LocalDataCtrl.ins.UltraLegendSprite[maxIndex].name;
+                int spriteIndex = Random.Range(0, LocalDataCtrl.ins.UltraLegendSprite.Length);
+                temp.Id = LocalDataCtrl.ins.UltraLegendSprite[spriteIndex].name;
             }
             else
             {
                 temp.Level = (int)WrestlerLabel.Myth;
-                int maxIndex = Random.Range(0, LocalDataCtrl.ins.MythSprite.Length);
-                temp.Id = LocalDataCtrl.ins.MythSprite[maxIndex].name;
+                int spriteIndex = Random.Range(0, LocalDataCtrl.ins.MythSprite.Length);
+                temp.Id = LocalDataCtrl.ins.MythSprite[spriteIndex].name;
             }
             // Find returns null when no entry in AllWrestler has this Id, and reading MyName would
             // then throw, so every sprite name in the tier arrays needs a matching wrestler entry.
