@@ -25,7 +25,7 @@ public class GrandPrize : MonoBehaviour
     /// 
     public List<Wrestler> AwayDeck = new List<Wrestler>();
     Wrestler temp = new Wrestler();
-    int targetPower,r, Minpower, MaxPower;
+    int targetPower,mainStat, Minpower, MaxPower;
     public WrestlerController WrestlerControler;
     void Awake()
     {
@@ -324,33 +324,33 @@ public class GrandPrize : MonoBehaviour
             temp.MyName = LocalDataCtrl.ins.AllWrestler.Find(a => a.Id == temp.Id).MyName;
             temp.IsSupport = LocalDataCtrl.ins.AllWrestler.Find(b => b.Id == temp.Id).IsSupport;
 
-            // r picks which stat is the main one; the main stat falls in [0.95 * targetPower,
+            // mainStat picks which stat is the main one; the main stat falls in [0.95 * targetPower,
             // targetPower], the second is 95% of it, and the other two are 40-70% of the second.
-            // With targetPower 1000 and r 0: TEC up to 1000, SPD about 950, STA and GEN about
+            // With targetPower 1000 and mainStat 0: TEC up to 1000, SPD about 950, STA and GEN about
             // 380-665.
-            r =Random.Range(0, 4);
-            if (r == 0)
+            mainStat =Random.Range(0, 4);
+            if (mainStat == 0)
             {
                 temp.TEC = Mathf.RoundToInt(Random.Range(targetPower * 0.95f, targetPower));
                 temp.SPD =Mathf.RoundToInt( temp.TEC * 0.95f);
                 temp.STA = Mathf.RoundToInt(temp.SPD * Random.Range(0.4f, 0.7f));
                 temp.GEN =Mathf.RoundToInt( temp.SPD * Random.Range(0.4f, 0.7f));
             }
-            else if (r == 1)
+            else if (mainStat == 1)
             {
                 temp.SPD = Mathf.RoundToInt(Random.Range(targetPower * 0.95f, targetPower));
                 temp.TEC = Mathf.RoundToInt(temp.SPD * 0.95f);
                 temp.STA = Mathf.RoundToInt(temp.TEC * Random.Range(0.4f, 0.7f));
                 temp.GEN = Mathf.RoundToInt(temp.TEC * Random.Range(0.4f, 0.7f));
             }
-            else if (r == 2)
+            else if (mainStat == 2)
             {
                 temp.STA = Mathf.RoundToInt(Random.Range(targetPower * 0.95f, targetPower));
                 temp.SPD = Mathf.RoundToInt(temp.STA * 0.95f);
                 temp.TEC =Mathf.RoundToInt( temp.SPD *Random.Range(0.4f, 0.7f));
                 temp.GEN = Mathf.RoundToInt(temp.SPD * Random.Range(0.4f, 0.7f));
             }
-            else if (r == 3)
+            else if (mainStat == 3)
             {
                 temp.GEN = Mathf.RoundToInt(Random.Range(targetPower * 0.95f, targetPower));
                 temp.STA = Mathf.RoundToInt(temp.GEN * 0.95f);
