@@ -50,7 +50,7 @@ public class GamerDataPanel : MonoBehaviour
     public AudioClip GemSfx;
     public Font ENfont;
     public Text PointTxt;
-    int levelfactor;
+    int levelUpXp;
     public GameObject TeamData;
     public Text WindowName;
 
@@ -76,7 +76,7 @@ public class GamerDataPanel : MonoBehaviour
         PointTxt.text = point.ToString();
         // XP needed to leave the current level is (L-1)*5 + L*30. Level 1 needs 30, level 2 needs
         // 65 and level 10 needs 345.
-        levelfactor = (mylevel - 1) * 5 + (mylevel) * 30;
+        levelUpXp = (mylevel - 1) * 5 + (mylevel) * 30;
         NameTxt.text = Name;
         Mypoint = point;
         // Rank titles depend on the level. The Persian list has extra tiers from level 20 and
@@ -122,7 +122,7 @@ public class GamerDataPanel : MonoBehaviour
 
         // Zero or negative XP shows an empty bar.
         if (myxp > 0)
-            FillIm.fillAmount = (float)myxp / (float)levelfactor;
+            FillIm.fillAmount = (float)myxp / (float)levelUpXp;
         else
             FillIm.fillAmount = 0;
 
@@ -183,7 +183,7 @@ public class GamerDataPanel : MonoBehaviour
         }
         // The threshold is recomputed from the current level before XP is added, so it belongs to
         // the level being left; after a level-up the bar fills against the new level's.
-        levelfactor = (mylevel - 1) * 5 + (mylevel) * 30;
+        levelUpXp = (mylevel - 1) * 5 + (mylevel) * 30;
         mycup += cup;
         if (mycup < 0)
             mycup = 0;
@@ -194,16 +194,16 @@ public class GamerDataPanel : MonoBehaviour
         myxp += givenxp * 3*PlayerPrefs.GetInt("GoldenTime",1);
         // At most one level is gained per call. At level 1 (threshold 30), 20 + 15 = 35 XP gives
         // level 2 with 5 XP left; leftover above the new threshold stays.
-        if (myxp >= levelfactor)
+        if (myxp >= levelUpXp)
         {
             mylevel++;
-            myxp = myxp - levelfactor;
-            levelfactor = (mylevel - 1) * 5 + (mylevel) * 30;
+            myxp = myxp - levelUpXp;
+            levelUpXp = (mylevel - 1) * 5 + (mylevel) * 30;
 
         }
 
         if (myxp > 0)
-            FillIm.fillAmount = (float)myxp / (float)levelfactor;
+            FillIm.fillAmount = (float)myxp / (float)levelUpXp;
         else
             FillIm.fillAmount = 0;
 
