@@ -17,7 +17,7 @@ public class msgctrl : MonoBehaviour {
 	public Sprite GemIm;
 	private int Price;
 	private int packplace;
-	private Pack temppack;
+	private Pack pendingPack;
 	private int chooscount;
 	public bool isEn;
 	public GameObject TrayAgainError;
@@ -80,7 +80,7 @@ public class msgctrl : MonoBehaviour {
 		PriceTxt.text = Price.ToString();
 		PriceIm.sprite = GemIm;
 
-		temppack = p;
+		pendingPack = p;
 		if (LocalDataCtrl.ins.Profile.gem.GetInt() < Price)
 			PriceTxt.color = Color.red;
 		else
@@ -241,8 +241,8 @@ public class msgctrl : MonoBehaviour {
 					GuiManager.ins.GamerDatapanel.AddGemToServer(Price*-1);
 					GameAnalyticsSDK.GameAnalytics.NewResourceEvent (GameAnalyticsSDK.GAResourceFlowType.Sink, "Gem", Price, "finishpack", "finishpack");
 
-					temppack.OpenPack();
-					temppack = null;
+					pendingPack.OpenPack();
+					pendingPack = null;
 					gameObject.SetActive(false);
 				}else
 				GotoShopMsg();
