@@ -48,7 +48,7 @@ public class EndRestMsg : MonoBehaviour
         // finishprice is an int and gemfactor a float, so the division is done in floating point
         // before rounding.
         GemPrice = Mathf.RoundToInt(finishprice / gemfactor);
-        Color gray = new Color(0.04f, 0.04f, 0.2f);
+        Color darkBlue = new Color(0.04f, 0.04f, 0.2f);
         GenId = genid;
         if (CoinPrice <= 1)
         {
@@ -58,7 +58,7 @@ public class EndRestMsg : MonoBehaviour
         {
             GemPrice = 1;
         }
-        GemTxt.color = gray;
+        GemTxt.color = darkBlue;
         if (LocalDataCtrl.ins.Profile.coin.GetLong() >= CoinPrice)
         {
             CointTxt.color = Color.white;
