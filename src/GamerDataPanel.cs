@@ -122,7 +122,7 @@ public class GamerDataPanel : MonoBehaviour
 
         // Zero or negative XP shows an empty bar.
         if (myxp > 0)
-            FillIm.fillAmount = (float)myxp / (float)levelUpXp;
+            FillIm.fillAmount = (float)myxp / levelUpXp;
         else
             FillIm.fillAmount = 0;
 
@@ -203,7 +203,7 @@ public class GamerDataPanel : MonoBehaviour
         }
 
         if (myxp > 0)
-            FillIm.fillAmount = (float)myxp / (float)levelUpXp;
+            FillIm.fillAmount = (float)myxp / levelUpXp;
         else
             FillIm.fillAmount = 0;
 
