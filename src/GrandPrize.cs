@@ -25,7 +25,7 @@ public class GrandPrize : MonoBehaviour
     /// 
     public List<Wrestler> AwayDeck = new List<Wrestler>();
     Wrestler temp = new Wrestler();
-    int targetPower,r, Minpower, MaxPower;
+    int targetPower,mainStat, Minpower, MaxPower;
     public WrestlerController WrestlerControler;
     void Awake()
     {
@@ -284,73 +284,73 @@ public class GrandPrize : MonoBehaviour
             if (targetPower < 100)
             {
                 temp.Level = (int)WrestlerLabel.Common;
-                // Random.Range with int arguments excludes the maximum, so maxIndex falls in [0,
+                // Random.Range with int arguments excludes the maximum, so spriteIndex falls in [0,
                 // Length-1].
-                int maxIndex = Random.Range(0, LocalDataCtrl.ins.CommonSprite.Length);
-                temp.Id = LocalDataCtrl.ins.CommonSprite[maxIndex].name;
+                int spriteIndex = Random.Range(0, LocalDataCtrl.ins.CommonSprite.Length);
+                temp.Id = LocalDataCtrl.ins.CommonSprite[spriteIndex].name;
             }
             else if(targetPower < 300)
             {
                 temp.Level = (int)WrestlerLabel.Pro;
-                int maxIndex = Random.Range(0, LocalDataCtrl.ins.ProSprite.Length);
-                temp.Id = LocalDataCtrl.ins.ProSprite[maxIndex].name;
+                int spriteIndex = Random.Range(0, LocalDataCtrl.ins.ProSprite.Length);
+                temp.Id = LocalDataCtrl.ins.ProSprite[spriteIndex].name;
             }
             else if (targetPower < 600)
             {
                 temp.Level = (int)WrestlerLabel.UltraPro;
-                int maxIndex = Random.Range(0, LocalDataCtrl.ins.UltraProSprite.Length);
-                temp.Id = LocalDataCtrl.ins.UltraProSprite[maxIndex].name;
+                int spriteIndex = Random.Range(0, LocalDataCtrl.ins.UltraProSprite.Length);
+                temp.Id = LocalDataCtrl.ins.UltraProSprite[spriteIndex].name;
             }
             else if (targetPower < 1000)
             {
                 temp.Level = (int)WrestlerLabel.Legend;
-                int maxIndex = Random.Range(0, LocalDataCtrl.ins.LegendSprite.Length);
-                temp.Id = LocalDataCtrl.ins.LegendSprite[maxIndex].name;
+                int spriteIndex = Random.Range(0, LocalDataCtrl.ins.LegendSprite.Length);
+                temp.Id = LocalDataCtrl.ins.LegendSprite[spriteIndex].name;
             }
             else if (targetPower < 5000)
             {
                 temp.Level = (int)WrestlerLabel.UltraLegend;
-                int maxIndex = Random.Range(0, LocalDataCtrl.ins.UltraLegendSprite.Length);
-                temp.Id = LocalDataCtrl.ins.UltraLegendSprite[maxIndex].name;
+                int spriteIndex = Random.Range(0, LocalDataCtrl.ins.UltraLegendSprite.Length);
+                temp.Id = LocalDataCtrl.ins.UltraLegendSprite[spriteIndex].name;
             }
             else
             {
                 temp.Level = (int)WrestlerLabel.Myth;
-                int maxIndex = Random.Range(0, LocalDataCtrl.ins.MythSprite.Length);
-                temp.Id = LocalDataCtrl.ins.MythSprite[maxIndex].name;
+                int spriteIndex = Random.Range(0, LocalDataCtrl.ins.MythSprite.Length);
+                temp.Id = LocalDataCtrl.ins.MythSprite[spriteIndex].name;
             }
             // Find returns null when no entry in AllWrestler has this Id, and reading MyName would
             // then throw, so every sprite name in the tier arrays needs a matching wrestler entry.
             temp.MyName = LocalDataCtrl.ins.AllWrestler.Find(a => a.Id == temp.Id).MyName;
             temp.IsSupport = LocalDataCtrl.ins.AllWrestler.Find(b => b.Id == temp.Id).IsSupport;
 
-            // r picks which stat is the main one; the main stat falls in [0.95 * targetPower,
+            // mainStat picks which stat is the main one; the main stat falls in [0.95 * targetPower,
             // targetPower], the second is 95% of it, and the other two are 40-70% of the second.
-            // With targetPower 1000 and r 0: TEC up to 1000, SPD about 950, STA and GEN about
+            // With targetPower 1000 and mainStat 0: TEC up to 1000, SPD about 950, STA and GEN about
             // 380-665.
-            r =Random.Range(0, 4);
-            if (r == 0)
+            mainStat =Random.Range(0, 4);
+            if (mainStat == 0)
             {
                 temp.TEC = Mathf.RoundToInt(Random.Range(targetPower * 0.95f, targetPower));
                 temp.SPD =Mathf.RoundToInt( temp.TEC * 0.95f);
                 temp.STA = Mathf.RoundToInt(temp.SPD * Random.Range(0.4f, 0.7f));
                 temp.GEN =Mathf.RoundToInt( temp.SPD * Random.Range(0.4f, 0.7f));
             }
-            else if (r == 1)
+            else if (mainStat == 1)
             {
                 temp.SPD = Mathf.RoundToInt(Random.Range(targetPower * 0.95f, targetPower));
                 temp.TEC = Mathf.RoundToInt(temp.SPD * 0.95f);
                 temp.STA = Mathf.RoundToInt(temp.TEC * Random.Range(0.4f, 0.7f));
                 temp.GEN = Mathf.RoundToInt(temp.TEC * Random.Range(0.4f, 0.7f));
             }
-            else if (r == 2)
+            else if (mainStat == 2)
             {
                 temp.STA = Mathf.RoundToInt(Random.Range(targetPower * 0.95f, targetPower));
                 temp.SPD = Mathf.RoundToInt(temp.STA * 0.95f);
                 temp.TEC =Mathf.RoundToInt( temp.SPD *Random.Range(0.4f, 0.7f));
                 temp.GEN = Mathf.RoundToInt(temp.SPD * Random.Range(0.4f, 0.7f));
             }
-            else if (r == 3)
+            else if (mainStat == 3)
             {
                 temp.GEN = Mathf.RoundToInt(Random.Range(targetPower * 0.95f, targetPower));
                 temp.STA = Mathf.RoundToInt(temp.GEN * 0.95f);

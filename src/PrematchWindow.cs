@@ -35,7 +35,7 @@ public class PrematchWindow : MonoBehaviour
     public Image DeckBack;
     public GameObject NextBtnEn;
     private int CardPerpageCount;
-    private int pagecunt;
+    private int pageCount;
     private AudioSource AS;
     public GameObject Box;
     public bool MustGiveFromFirst;
@@ -52,7 +52,7 @@ public class PrematchWindow : MonoBehaviour
     public AudioClip cardsfx;
     public GameObject GardanBtn;
     private int mylevel;
-    private int PowerChoosCount;
+    private int PowerChooseCount;
     private int powerselectcounter;
     public Text MyFindLevelTxt;
     public Text OppFindLevelTxt;
@@ -64,17 +64,17 @@ public class PrematchWindow : MonoBehaviour
     public GameObject PowerPanel;
     public IEnumerator getCard()
     {
-        for (int i2 = 0; i2 < this.CreatRootP1.childCount; i2++)
+        for (int i = 0; i < this.CreatRootP1.childCount; i++)
         {
-            UnityEngine.Object.Destroy(this.CreatRootP1.GetChild(i2).gameObject);
+            UnityEngine.Object.Destroy(this.CreatRootP1.GetChild(i).gameObject);
         }
-        for (int i3 = 0; i3 < this.CreatRootP2.childCount; i3++)
+        for (int i = 0; i < this.CreatRootP2.childCount; i++)
         {
-            UnityEngine.Object.Destroy(this.CreatRootP2.GetChild(i3).gameObject);
+            UnityEngine.Object.Destroy(this.CreatRootP2.GetChild(i).gameObject);
         }
-        for (int i4 = 0; i4 < this.CreatRootP3.childCount; i4++)
+        for (int i = 0; i < this.CreatRootP3.childCount; i++)
         {
-            UnityEngine.Object.Destroy(this.CreatRootP3.GetChild(i4).gameObject);
+            UnityEngine.Object.Destroy(this.CreatRootP3.GetChild(i).gameObject);
         }
         this.DownPanel.SetActive(false);
         this.SelectOppPanel.SetActive(false);
@@ -104,35 +104,35 @@ public class PrematchWindow : MonoBehaviour
             this.allpageBtn[1].gameObject.SetActive(true);
             this.allpageBtn[2].gameObject.SetActive(true);
             this.allpageBtn[0].sprite = this.PageBtnActive;
-            this.CardPerpageCount = Mathf.RoundToInt((float)(this.MyCards.Count / 3));
+            this.CardPerpageCount = Mathf.RoundToInt(this.MyCards.Count / 3);
             this.PagePanel.SetActive(true);
-            this.pagecunt = 3;
+            this.pageCount = 3;
         }
         else if (this.MyCards.Count > 40)
         {
             this.allpageBtn[0].gameObject.SetActive(true);
             this.allpageBtn[1].gameObject.SetActive(true);
             this.allpageBtn[0].sprite = this.PageBtnActive;
-            this.CardPerpageCount = Mathf.RoundToInt((float)(this.MyCards.Count / 2));
+            this.CardPerpageCount = Mathf.RoundToInt(this.MyCards.Count / 2);
             this.PagePanel.SetActive(true);
-            this.pagecunt = 2;
+            this.pageCount = 2;
         }
         else
         {
             this.CreatRootP1.parent.parent.gameObject.SetActive(true);
             this.CardPerpageCount = 40;
-            this.pagecunt = 1;
+            this.pageCount = 1;
         }
         for (int i = 0; i < this.MyCards.Count; i++)
         {
-            if (this.pagecunt == 3)
+            if (this.pageCount == 3)
             {
                 if (i == this.CardPerpageCount || i == this.CardPerpageCount * 2)
                 {
                     this.nowpage++;
                 }
             }
-            else if (this.pagecunt == 2 && i == this.CardPerpageCount)
+            else if (this.pageCount == 2 && i == this.CardPerpageCount)
             {
                 this.nowpage++;
             }
@@ -357,28 +357,28 @@ public class PrematchWindow : MonoBehaviour
         }
         if (LocalDataCtrl.ins.Profile.Mypower.Count > 2)
         {
-            for (int i5 = 0; i5 < 3; i5++)
+            for (int i = 0; i < 3; i++)
             {
-                this.SelectablePower[i5].SetData(LocalDataCtrl.ins.Profile.Mypower[i5]);
-                this.PowerDeck[i5].DeckIsEmpaty = true;
+                this.SelectablePower[i].SetData(LocalDataCtrl.ins.Profile.Mypower[i]);
+                this.PowerDeck[i].DeckIsEmpaty = true;
             }
 
             if(LocalDataCtrl.ins.Profile.Coach.Coach_NowMatchCount == 1)
             {
-                PowerChoosCount = 1;
+                PowerChooseCount = 1;
             }
             else if (LocalDataCtrl.ins.Profile.Coach.Coach_NowMatchCount == 2)
             {
-                PowerChoosCount = 2;
+                PowerChooseCount = 2;
             }
             else
             {
-                PowerChoosCount = 3;
+                PowerChooseCount = 3;
 
             }
             
 
-            if (PowerChoosCount == 1)
+            if (PowerChooseCount == 1)
             {
                 this.SelectedPower.Clear();
                 for (int j = 0; j < 3; j++)
@@ -393,24 +393,24 @@ public class PrematchWindow : MonoBehaviour
                 this.PowerDeck[2].LockPower();
                 return;
             }
-            if (PowerChoosCount == 2)
+            if (PowerChooseCount == 2)
             {
                 this.SelectedPower.Clear();
-                for (int i4 = 0; i4 < 3; i4++)
+                for (int i = 0; i < 3; i++)
                 {
-                    this.SelectablePower[i4].UnSelect();
+                    this.SelectablePower[i].UnSelect();
                 }
                 this.SelectablePower[0].Iselected();
                 this.SelectablePower[1].Iselected();
                 this.PowerDeck[2].LockPower();
                 return;
             }
-            if (PowerChoosCount == 3)
+            if (PowerChooseCount == 3)
             {
                 this.SelectedPower.Clear();
-                for (int i5 = 0; i5 < 3; i5++)
+                for (int i = 0; i < 3; i++)
                 {
-                    this.SelectablePower[i5].UnSelect();
+                    this.SelectablePower[i].UnSelect();
                 }
                 this.SelectablePower[0].Iselected();
                 this.SelectablePower[1].Iselected();
@@ -420,7 +420,7 @@ public class PrematchWindow : MonoBehaviour
     }
     public void SelectPower(Power p)
     {
-        if (PowerChoosCount == 1)
+        if (PowerChooseCount == 1)
         {
             SelectedPower.Clear();
             for (int i = 0; i < 3; i++)
@@ -447,7 +447,7 @@ public class PrematchWindow : MonoBehaviour
         }
         else
         {
-            if (this.SelectedPower.Count < this.PowerChoosCount)
+            if (this.SelectedPower.Count < this.PowerChooseCount)
             {
                 this.SelectedPower.Add(p);
                 if (this.PowerDeck[0].DeckIsEmpaty)
