@@ -128,19 +128,19 @@ public class RewardSystem : MonoBehaviour
         {
             GuiManager.ins.GamerDatapanel.AddGemToServer(10);
             SetReward();
-            GameAnalyticsSDK.GameAnalytics.NewResourceEvent(GameAnalyticsSDK.GAResourceFlowType.Source, "Gem", (float)10, "DailyReward", "GemReward");
+            GameAnalyticsSDK.GameAnalytics.NewResourceEvent(GameAnalyticsSDK.GAResourceFlowType.Source, "Gem", 10, "DailyReward", "GemReward");
         }
         else if (MyReward == Reward.coinPack)
         {
             GuiManager.ins.GamerDatapanel.AddCoinToServer(500);
             SetReward();
-            GameAnalyticsSDK.GameAnalytics.NewResourceEvent(GameAnalyticsSDK.GAResourceFlowType.Source, "Coin", (float)500, "DailyReward", "CoinReward");
+            GameAnalyticsSDK.GameAnalytics.NewResourceEvent(GameAnalyticsSDK.GAResourceFlowType.Source, "Coin", 500, "DailyReward", "CoinReward");
         }
         else if (MyReward == Reward.Energy)
         {
             GuiManager.ins.GamerDatapanel.AddEnergyToServer(30);
             SetReward();
-            GameAnalyticsSDK.GameAnalytics.NewResourceEvent(GameAnalyticsSDK.GAResourceFlowType.Source, "Energy", (float)30, "DailyReward", "EnergyReward");
+            GameAnalyticsSDK.GameAnalytics.NewResourceEvent(GameAnalyticsSDK.GAResourceFlowType.Source, "Energy", 30, "DailyReward", "EnergyReward");
         }
         PlayerPrefs.SetInt("LastReward", LocalDataCtrl.ins.NowUnix);
     }
