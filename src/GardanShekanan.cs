@@ -513,18 +513,18 @@ public class GardanShekanan : MonoBehaviour
     }
     public GameObject LockPanel;
     /// <summary>
-    /// Each minute shows 60 minus menet and then starts itself again with menet one higher. Nothing
-    /// stops it, so past 60 the number goes negative.
+    /// Each minute shows 60 minus minutesPassed and then starts itself again with minutesPassed one
+    /// higher. Nothing stops it, so past 60 the number goes negative.
     /// </summary>
-    IEnumerator DecTime(int menet)
+    IEnumerator DecTime(int minutesPassed)
     {
         yield return new WaitForSeconds(60);
         if (IsEn)
-            TimeCaption.text = (60 - menet).ToString() + "min remain";
+            TimeCaption.text = (60 - minutesPassed).ToString() + "min remain";
         else
-            TimeCaption.text = (60 - menet).ToString() + " دقیقه دیگر ";
-        menet++;
-        StartCoroutine(DecTime(menet));
+            TimeCaption.text = (60 - minutesPassed).ToString() + " دقیقه دیگر ";
+        minutesPassed++;
+        StartCoroutine(DecTime(minutesPassed));
 
     }
 
