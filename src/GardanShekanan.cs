@@ -42,7 +42,7 @@ public class GardanShekanan : MonoBehaviour
     public int CountinuePrice;
     public GameObject InTimePanel;
     public bool IsEn;
-    WrestlerCard temp;
+    WrestlerCard card;
     Wrestler w;
     public Text TimeCaption;
     public Text RewardCaption;
@@ -306,26 +306,26 @@ public class GardanShekanan : MonoBehaviour
             // Find returns null if an id is not in AllWrestler, and that null goes into SetData.
             w = LocalDataCtrl.ins.AllWrestler.Find(a => a.Id == id[0]);
             if (IsEn)
-                temp = Instantiate(LocalDataCtrl.ins.CardsPrefabEN[2], RewardPanelCards[0]);
+                card = Instantiate(LocalDataCtrl.ins.CardsPrefabEN[2], RewardPanelCards[0]);
             else
-                temp = Instantiate(LocalDataCtrl.ins.CardsPrefabFA[2], RewardPanelCards[0]);
-            temp.SetData(w);
+                card = Instantiate(LocalDataCtrl.ins.CardsPrefabFA[2], RewardPanelCards[0]);
+            card.SetData(w);
 
            
             w = LocalDataCtrl.ins.AllWrestler.Find(a => a.Id == id[1]);
             if (IsEn)
-                temp = Instantiate(LocalDataCtrl.ins.CardsPrefabEN[3], RewardPanelCards[1]);             
+                card = Instantiate(LocalDataCtrl.ins.CardsPrefabEN[3], RewardPanelCards[1]);             
             else            
-                temp = Instantiate(LocalDataCtrl.ins.CardsPrefabFA[3], RewardPanelCards[1]);             
-            temp.SetData(w);
+                card = Instantiate(LocalDataCtrl.ins.CardsPrefabFA[3], RewardPanelCards[1]);             
+            card.SetData(w);
 
       
             w = LocalDataCtrl.ins.AllWrestler.Find(a => a.Id == id[2]);
             if (IsEn)
-                temp = Instantiate(LocalDataCtrl.ins.CardsPrefabEN[4], RewardPanelCards[2]);
+                card = Instantiate(LocalDataCtrl.ins.CardsPrefabEN[4], RewardPanelCards[2]);
             else
-                temp = Instantiate(LocalDataCtrl.ins.CardsPrefabFA[4], RewardPanelCards[2]);
-            temp.SetData(w);      
+                card = Instantiate(LocalDataCtrl.ins.CardsPrefabFA[4], RewardPanelCards[2]);
+            card.SetData(w);      
             CardCreated = true;
         }
 
