@@ -19,7 +19,7 @@ public class GRewardElement : MonoBehaviour
     public Transform CreatPos;
     public Sprite GivedSp, activepanel, normalsp,Cardbacksp;
     private bool cardcreated;
-    private WrestlerCard temp;
+    private WrestlerCard card;
     private Wrestler w;
     private Image InfoPanelIm;
     public bool IsForChallenge;
@@ -63,9 +63,9 @@ public class GRewardElement : MonoBehaviour
                 if (!cardcreated)
                 {
                     w = LocalDataCtrl.ins.AllWrestler.Find(a => a.Id == cardid);
-                    temp = Instantiate(LocalDataCtrl.ins.cardmenu.CardsPrefab[count], CreatPos);
+                    card = Instantiate(LocalDataCtrl.ins.cardmenu.CardsPrefab[count], CreatPos);
 
-                    temp.SetData(w);
+                    card.SetData(w);
                     cardcreated = true;
                 }
             }
@@ -137,9 +137,9 @@ public class GRewardElement : MonoBehaviour
             if (!cardcreated)
             {
                 w = LocalDataCtrl.ins.AllWrestler.Find(a => a.Id == cardid);
-                temp = Instantiate(LocalDataCtrl.ins.CardsPrefabFA[count], CreatPos);
+                card = Instantiate(LocalDataCtrl.ins.CardsPrefabFA[count], CreatPos);
 
-                temp.SetData(w);
+                card.SetData(w);
                 cardcreated = true;
             }
         }
