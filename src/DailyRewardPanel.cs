@@ -11,7 +11,7 @@ public class DailyRewardPanel : MonoBehaviour
     public int Value;
 
     public Transform CardRoot;
-    WrestlerCard wtemp;
+    WrestlerCard card;
     public GameObject Lockobj;
     public GameObject CoinPanel;
     public GameObject GemPanel;
@@ -61,15 +61,15 @@ public class DailyRewardPanel : MonoBehaviour
             {
                 Wrestler w = LocalDataCtrl.ins.AllWrestler.Find(a => a.Id == Value);
 
-                wtemp = Instantiate(LocalDataCtrl.ins.CardsPrefabFA[2], CardRoot);
-                wtemp.SetData(w);
+                card = Instantiate(LocalDataCtrl.ins.CardsPrefabFA[2], CardRoot);
+                card.SetData(w);
             }
             else
             {
                 Wrestler w = LocalDataCtrl.ins.AllWrestler.Find(a => a.Id == Value);
 
-                wtemp = Instantiate(LocalDataCtrl.ins.CardsPrefabFA[1], CardRoot);
-                wtemp.SetData(w);
+                card = Instantiate(LocalDataCtrl.ins.CardsPrefabFA[1], CardRoot);
+                card.SetData(w);
             }
 
 
@@ -121,15 +121,15 @@ public class DailyRewardPanel : MonoBehaviour
             {
                 Wrestler w = LocalDataCtrl.ins.AllWrestler.Find(a => a.Id == Value);
 
-                wtemp = Instantiate(LocalDataCtrl.ins.CardsPrefabFA[2], CardRoot);
-                wtemp.SetData(w);
+                card = Instantiate(LocalDataCtrl.ins.CardsPrefabFA[2], CardRoot);
+                card.SetData(w);
             }
             else
             {
                 Wrestler w = LocalDataCtrl.ins.AllWrestler.Find(a => a.Id == Value);
 
-                wtemp = Instantiate(LocalDataCtrl.ins.CardsPrefabFA[1], CardRoot);
-                wtemp.SetData(w);
+                card = Instantiate(LocalDataCtrl.ins.CardsPrefabFA[1], CardRoot);
+                card.SetData(w);
             }
            
 
