@@ -16,12 +16,12 @@ public class DailyLogin : MonoBehaviour
     public DailyRewardPanel ReadyReward;
 
     public Transform Root;
-    DailyRewardPanel temp;
+    DailyRewardPanel panel;
     public string CurRewardCount;
     public string CurType;
     int nowday;
     int nextreward;
-    int c;
+    int count;
     public GameObject ExitBtn;
     public GameObject CollectBtn;
     void OnEnable()
@@ -127,18 +127,18 @@ public class DailyLogin : MonoBehaviour
         {
             if (i == nowday)
             {
-                temp = Instantiate(ReadyReward,Root);
-                temp.ReadytoGive(GiftValue[i], GiftType[i],i);
+                panel = Instantiate(ReadyReward,Root);
+                panel.ReadytoGive(GiftValue[i], GiftType[i],i);
                 CurRewardCount = GiftValue[i];
                 CurType = GiftType[i];
             }
             else
             {
-                temp = Instantiate(RewardPanel, Root);
-                temp.SetData(GiftValue[i], GiftType[i], i);
+                panel = Instantiate(RewardPanel, Root);
+                panel.SetData(GiftValue[i], GiftType[i], i);
             }
 
-            Allgift.Add(temp);
+            Allgift.Add(panel);
         }
 
         // Days before today show as already claimed.
@@ -170,18 +170,18 @@ public class DailyLogin : MonoBehaviour
         if(CurType == "ENERGY")
         {
             // ENERGY, GEM and COIN values must be integer strings or int.Parse throws.
-            c = int.Parse(CurRewardCount);
-            EncryptDecrypt.ins.AddEnergyToServer(c);
+            count = int.Parse(CurRewardCount);
+            EncryptDecrypt.ins.AddEnergyToServer(count);
         }
         else if (CurType == "GEM")
         {
-            c = int.Parse(CurRewardCount);
-            EncryptDecrypt.ins.AddGemToServer(c);
+            count = int.Parse(CurRewardCount);
+            EncryptDecrypt.ins.AddGemToServer(count);
         }
         else if (CurType =="COIN")
         {
-            c = int.Parse(CurRewardCount);
-            EncryptDecrypt.ins.AddCoinToServer(c);  
+            count = int.Parse(CurRewardCount);
+            EncryptDecrypt.ins.AddCoinToServer(count);  
         }
         else if (CurType =="CARD")
         {
