@@ -64,11 +64,11 @@ public class Referral : MonoBehaviour
         }
     }
 
-    public void SetReferralData(string IsInstaGive,string IsTelGive,string invitec)
+    public void SetReferralData(string IsInstaGive,string IsTelGive,string inviteCode)
     {
         Myinsta = IsInstaGive;
         MyTel = IsTelGive;
-        MyCode = invitec;
+        MyCode = inviteCode;
         if (IsInstaGive == "0")
         {
             InstaActive.SetActive(true);
@@ -89,6 +89,6 @@ public class Referral : MonoBehaviour
             TelegramActive.SetActive(false);
             TelegramLock.SetActive(true);
         }
-        IviteCodeTxt.text = invitec;
+        IviteCodeTxt.text = inviteCode;
     }
 }
