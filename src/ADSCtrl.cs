@@ -545,20 +545,20 @@ public class ADSCtrl : MonoBehaviour
 
     public string AdsCycle;
     public string OfferAdsCycle;
-    int rewardeindex = 0;
+    int rewardindex = 0;
     /// <summary>
     /// Picks the next network from AllAdsCylces in turn. The index is advanced before use, the same
     /// way as the offer cycle, and an empty array fails the same way.
     /// </summary>
     public void ReqVideoAds(adstype t)
     {
-        if (rewardeindex < AllAdsCylces.Length - 1)
+        if (rewardindex < AllAdsCylces.Length - 1)
         {
-            rewardeindex++;
+            rewardindex++;
         }
         else
         {
-            rewardeindex = 0;
+            rewardindex = 0;
         }
 
         mytype = t;
@@ -573,17 +573,17 @@ public class ADSCtrl : MonoBehaviour
         }
         else
         {
-            if (AllAdsCylces[rewardeindex] == "Tap")
+            if (AllAdsCylces[rewardindex] == "Tap")
             {
                 RequestTapselPlus(t);
 
             }
-            else if (AllAdsCylces[rewardeindex] == "Deema")
+            else if (AllAdsCylces[rewardindex] == "Deema")
             {
                 ShowDeemaVideo();
 
             }
-            else if (AllAdsCylces[rewardeindex] == "Adiver")
+            else if (AllAdsCylces[rewardindex] == "Adiver")
             {
                 ShowAdiveryVideo();
             }
@@ -817,7 +817,7 @@ ReqVideoAds(mytype);
     adstype mytype;
     public RawImage NativeAdIcon;
     string zoneid;
-    bool shoewd;
+    bool showed;
 
 
     /// <summary>
