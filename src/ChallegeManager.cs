@@ -27,12 +27,12 @@ public class ChallegeManager : MonoBehaviour
 
     public ChallengeReward[] AllRewardPanel;
     public DateTime NowDate;
-    int mg;
+    int mustGive;
 
     int PointAvrage;
     int Mylvl;
     int reward;
-    string t;
+    string targetList;
 
     public Image Fill;
     public Scrollbar ScrolBar;
@@ -97,18 +97,18 @@ public class ChallegeManager : MonoBehaviour
         for (int i = 0; i < 5; i++)
         {
             AllCollectBtn[i].SetActive(false);
-            mg = PlayerPrefs.GetInt("ChallMustGive" + i.ToString(),-1);
+            mustGive = PlayerPrefs.GetInt("ChallMustGive" + i.ToString(),-1);
 
-            if (mg == 1)
+            if (mustGive == 1)
             {
                 NotifBtn.SetActive(true);
                 AllCollectBtn[i].SetActive(true);
             }
-            else if(mg == 0)
+            else if(mustGive == 0)
             {
                 AllCollectBtn[i].SetActive(false);
             }
-            else if (mg == -1)
+            else if (mustGive == -1)
             {
                 AllCollectBtn[i].SetActive(false);
                 AllRewardPanel[i].Gived();
@@ -184,13 +184,13 @@ public class ChallegeManager : MonoBehaviour
 
             Targets = new List<int>() {1,5,10,20,40 };
 
-            t = "";
+            targetList = "";
             for (int i = 0; i < Targets.Count; i++)
             {
-                t += Targets[i].ToString()+",";
+                targetList += Targets[i].ToString()+",";
             }
             // Targets are stored as a comma-terminated list, e.g. "1,5,10,20,40,".
-            PlayerPrefs.SetString("ChallTarget",t);
+            PlayerPrefs.SetString("ChallTarget",targetList);
         }
         else if(CurChallenge == "tecpoint")
         {
@@ -253,12 +253,12 @@ public class ChallegeManager : MonoBehaviour
             // With PointAvrage 10 the targets are 60, 150, 300, 450, 600.
             Targets = new List<int>() { (2*(PointAvrage*3)), (5 * (PointAvrage * 3)), (10 * (PointAvrage * 3)), (15 * (PointAvrage * 3)), (20 * (PointAvrage * 3)) };
 
-            t = "";
+            targetList = "";
             for (int i = 0; i < Targets.Count; i++)
             {
-                t += Targets[i].ToString() + ",";
+                targetList += Targets[i].ToString() + ",";
             }
-            PlayerPrefs.SetString("ChallTarget", t);
+            PlayerPrefs.SetString("ChallTarget", targetList);
         }
         else if (CurChallenge == "win")
         {
@@ -318,12 +318,12 @@ public class ChallegeManager : MonoBehaviour
 
             Targets = new List<int>() { 2, 7, 10, 15, 20 };
 
-            t = "";
+            targetList = "";
             for (int i = 0; i < Targets.Count; i++)
             {
-                t += Targets[i].ToString() + ",";
+                targetList += Targets[i].ToString() + ",";
             }
-            PlayerPrefs.SetString("ChallTarget", t);
+            PlayerPrefs.SetString("ChallTarget", targetList);
         }
         // Refreshes bar and buttons against the new targets without adding progress.
         UpdateChallenge(0);
@@ -478,9 +478,9 @@ public class ChallegeManager : MonoBehaviour
 
             for (int i = 0; i < 5; i++)
             {
-                mg = PlayerPrefs.GetInt("ChallMustGive" + i.ToString(), -1);
+                mustGive = PlayerPrefs.GetInt("ChallMustGive" + i.ToString(), -1);
 
-                if (mg == -1 && !IsShowEndChalMsg)
+                if (mustGive == -1 && !IsShowEndChalMsg)
                 {
                     GuiManager.ins.Msgctrl.InfoMsg("پایان چالش", "چالش به پایان رسیده، منتظر چالش بعدی باش، به زودی خبرت میکنیم");
                     IsShowEndChalMsg = true;
