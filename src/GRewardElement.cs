@@ -8,7 +8,7 @@ public class GRewardElement : MonoBehaviour
     public Image RewardIm;
     public Sprite[] AllSp;
     public GameObject infopanel;
-    private int id;
+    private int typeId;
     private int count;
     private string cardid;
     public Text CurTxt;
@@ -51,9 +51,9 @@ public class GRewardElement : MonoBehaviour
             infopanel.SetActive(true);
             // TypeId 0, 1 and 2 are coins, gems and energy; 3 and up is a card, where count picks
             // the prefab index.
-            if (id < 3)
+            if (typeId < 3)
             {
-                Curim.sprite = AllSp[id];
+                Curim.sprite = AllSp[typeId];
                 CurTxt.text = count.ToString();
             }
             else
@@ -94,19 +94,19 @@ public class GRewardElement : MonoBehaviour
         if (cangive)
         {
             cangive = false;
-            if (id == 0)
+            if (typeId == 0)
             {
                 GuiManager.ins.GamerDatapanel.AddCoinToServer(count);
             }
-            else if (id == 1)
+            else if (typeId == 1)
             {
                 GuiManager.ins.GamerDatapanel.AddGemToServer(count);
             }
-            else if (id == 2)
+            else if (typeId == 2)
             {
                 GuiManager.ins.GamerDatapanel.AddEnergyToServer(count);
             }
-            else if (id >= 3)
+            else if (typeId >= 3)
             {
                 w = LocalDataCtrl.ins.AllWrestler.Find(a => a.Id == cardid);
                 EncryptDecrypt.ins.AddCard(w, 0, -1);
@@ -127,9 +127,9 @@ public class GRewardElement : MonoBehaviour
         InfoPanelIm.sprite = activepanel;
         gardanShekanan.hideallpanel();
         infopanel.SetActive(true);
-        if (id < 3)
+        if (typeId < 3)
         {
-            Curim.sprite = AllSp[id];
+            Curim.sprite = AllSp[typeId];
             CurTxt.text = count.ToString();
         }
         else
@@ -151,7 +151,7 @@ public class GRewardElement : MonoBehaviour
     }
     public void SetData(GardanShekanan.RewardElement a)
     {
-        id = a.TypeId;
+        typeId = a.TypeId;
         count = a.Count;
         cardid = a.CardId;
         // AllSp needs a sprite for every TypeId, card types included.
