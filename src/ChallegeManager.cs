@@ -68,21 +68,21 @@ public class ChallegeManager : MonoBehaviour
     /// </summary>
     public int GetPointAvrage()
     {
-        int c = 0;
-        int p = 0;
+        int total = 0;
+        int count = 0;
 
 
         for (int i = 0; i < LocalDataCtrl.ins.Profile.MyTec.Count; i++)
         {
             if (LocalDataCtrl.ins.Profile.MyTec[i].Level > 0)
             {
-                c += LocalDataCtrl.ins.Profile.MyTec[i].Point;
-                p++;
+                total += LocalDataCtrl.ins.Profile.MyTec[i].Point;
+                count++;
 
             }
         }
 
-        return c/p;
+        return total/count;
 
     }
 
