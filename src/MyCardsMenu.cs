@@ -16,7 +16,7 @@ public class MyCardsMenu : MonoBehaviour
 	public List<WrestlerCard> CardsPrefab = new List<WrestlerCard>();
 	public List<WrestlerCard> SmallCardPrefab = new List<WrestlerCard>();
 	public List<Wrestler> MyCards = new List<Wrestler>();
-	List<Wrestler> tempcard = new List<Wrestler>();
+	List<Wrestler> sortedCards = new List<Wrestler>();
 	public Transform CreatRootP1,CreatRootP2,CreatRootP3;
 	public LocalDataCtrl LDC;
     public Transform SelectCarRoot;
@@ -39,7 +39,7 @@ public class MyCardsMenu : MonoBehaviour
 
 	public Image RateCircle, FlagIm;
 	public Text[] DataPanel;
-	Color Myred, myblue, mygreen, myperpel;
+	Color Myred, myblue, mygreen, mypurple;
 	public void RefreshCard()
     {
         MustGiveFromFirst = true;
@@ -53,7 +53,7 @@ public class MyCardsMenu : MonoBehaviour
         Myred = new Color(1, 0.3f, 0.3f);
         myblue = new Color(0.25f, 0.6f, 1);
         mygreen = new Color(0.3f, 0.8f, 0.2f);
-        myperpel = new Color(0.9f, 0.2f, 0.9f);
+        mypurple = new Color(0.9f, 0.2f, 0.9f);
     }
 
     int selectedpage;
@@ -76,24 +76,24 @@ public class MyCardsMenu : MonoBehaviour
         StartCoroutine(GetCard());
     }
 
-    Transform c;
+    Transform pageRoot;
     int index;
    public void DeleteCard(Wrestler w)
     {
         counter = 0;
         if (selectedpage == 1)
         {
-            c = CreatRootP1;
+            pageRoot = CreatRootP1;
             index = 0;
         }
         else if(selectedpage==2)
         {
-            c = CreatRootP2;
+            pageRoot = CreatRootP2;
             index = CreatRootP1.childCount;
         }
         else if(selectedpage==3)
         {
-             c = CreatRootP3;
+             pageRoot = CreatRootP3;
              index = CreatRootP1.childCount + CreatRootP2.childCount;
         }
         // The scan starts at the first MyCards index of the current page, and counter counts
@@ -103,23 +103,23 @@ public class MyCardsMenu : MonoBehaviour
         {
             if(selectedpage==1)
             {
-                c = CreatRootP1;
+                pageRoot = CreatRootP1;
 
             }
             else if(selectedpage==2)
             {
-                 c = CreatRootP2;
+                 pageRoot = CreatRootP2;
             }
             else if(selectedpage==3)
             {
-                 c = CreatRootP3;
+                 pageRoot = CreatRootP3;
             }
             if (MyCards[i].GenId == w.GenId)
             {
                 // After RemoveAt the next card moves down to index i but is skipped by i++. GenId
                 // is expected to be unique, so only one match is expected.
                 MyCards.RemoveAt(i);
-                Destroy(c.GetChild(counter).gameObject);
+                Destroy(pageRoot.GetChild(counter).gameObject);
             }
             counter++;
         }
@@ -180,7 +180,7 @@ public class MyCardsMenu : MonoBehaviour
             CreatRootP3.parent.parent.gameObject.SetActive(false);
             SelectCarWin.SetActive(false);
             delmsg.SetActive(false);
-            tempcard.Clear();
+            sortedCards.Clear();
             MyCards.Clear();
             // Destroy takes effect at the end of the frame, so childCount stays stable while these
             // loops run.
@@ -198,9 +198,9 @@ public class MyCardsMenu : MonoBehaviour
             }
             // Cards are shown in descending rating order, so MyCards ends up in the same order as
             // the child objects across the three page roots.
-            tempcard = LDC.Profile.MyCards.OrderByDescending(x => x.GetRate()).ToList();
+            sortedCards = LDC.Profile.MyCards.OrderByDescending(x => x.GetRate()).ToList();
 
-            if (tempcard.Count > 100)
+            if (sortedCards.Count > 100)
             {
                 allpageBtn[0].gameObject.SetActive(true);
                 allpageBtn[1].gameObject.SetActive(true);
@@ -208,30 +208,30 @@ public class MyCardsMenu : MonoBehaviour
                 allpageBtn[0].sprite = PageBtnActive;
                 // Integer division happens before RoundToInt, so the remainder is dropped: 101
                 // cards give 33 per page, and the last page takes the 35 left over.
-                CardPerpageCount = Mathf.RoundToInt(tempcard.Count / 3);
+                CardPerpageCount = Mathf.RoundToInt(sortedCards.Count / 3);
                 PagePanel.SetActive(true);
-                pagecunt = 3;
+                pageCount = 3;
             }
-            else if (tempcard.Count > 40)
+            else if (sortedCards.Count > 40)
             {
                 allpageBtn[0].gameObject.SetActive(true);
                 allpageBtn[1].gameObject.SetActive(true);
                 allpageBtn[0].sprite = PageBtnActive;
-                CardPerpageCount = Mathf.RoundToInt(tempcard.Count / 2);
+                CardPerpageCount = Mathf.RoundToInt(sortedCards.Count / 2);
                 PagePanel.SetActive(true);
-                pagecunt = 2;
+                pageCount = 2;
             }
             else
             {
                 CreatRootP1.parent.parent.gameObject.SetActive(true);
                 CardPerpageCount = 40;
-                pagecunt = 1;
+                pageCount = 1;
             }
-            CardCountTxt.text = tempcard.Count.ToString() + "/40";
+            CardCountTxt.text = sortedCards.Count.ToString() + "/40";
             AS.Play();
-            for (int i = 0; i < tempcard.Count; i++)
+            for (int i = 0; i < sortedCards.Count; i++)
             {
-                if (pagecunt == 3)
+                if (pageCount == 3)
                 {
                     // Page changes are driven by the loop index, so items fill page 1 up to
                     // CardPerpageCount, then page 2, and every card past twice that count lands on
@@ -242,7 +242,7 @@ public class MyCardsMenu : MonoBehaviour
                         nowpage++;
                     }
                 }
-                else if (pagecunt == 2)
+                else if (pageCount == 2)
                 {
                     if (i == CardPerpageCount)
                     {
@@ -264,11 +264,11 @@ public class MyCardsMenu : MonoBehaviour
                 }
                 // The prefab is picked by Level, so CardsPrefab needs one entry per level from 0
                 // through 5.
-                WTemp = Instantiate(CardsPrefab[tempcard[i].Level], Creatroot);
-                WTemp.SetData(tempcard[i]);
+                card = Instantiate(CardsPrefab[sortedCards[i].Level], Creatroot);
+                card.SetData(sortedCards[i]);
                 // MyCards takes the card's own data object, which keeps indexes lined up with the
                 // children under the page roots.
-                MyCards.Add(WTemp.mydata);
+                MyCards.Add(card.mydata);
                 // Cards appear one at a time rather than all in a single frame.
                 yield return new WaitForSeconds(0.01f);
             }
@@ -295,7 +295,7 @@ public class MyCardsMenu : MonoBehaviour
     }
 
     Wrestler SelectedWrestler;
-    WrestlerCard WTemp;
+    WrestlerCard card;
     GameObject CreatedBox;
     public GameObject Box, delmsg;
 	public bool MustGiveFromFirst;
@@ -306,7 +306,7 @@ public class MyCardsMenu : MonoBehaviour
     int CardPerpageCount, nowpage;
 
     Transform Creatroot;
-    int pagecunt, counter;
+    int pageCount, counter;
     public void SelectCard(Wrestler W)
     {
 		CancelInvoke();
@@ -316,8 +316,8 @@ public class MyCardsMenu : MonoBehaviour
 		{
 			Destroy(SelectCarRoot.GetChild(0).gameObject);
 		}
-        WTemp = Instantiate(CardsPrefab[W.Level], SelectCarRoot);
-		WTemp.SetData(W);
+        card = Instantiate(CardsPrefab[W.Level], SelectCarRoot);
+		card.SetData(W);
 		SelectCarRoot.gameObject.SetActive(true);
 		SelectCarWin.SetActive(true);
 		// Level runs from 0 to 5. Each level sets its colour, its localized caption and the
@@ -346,7 +346,7 @@ public class MyCardsMenu : MonoBehaviour
         }
 		else if (W.Level == 3)
 		{
-			LevelCaptionIm.color = myperpel;
+			LevelCaptionIm.color = mypurple;
             MaxUpgradeC = 60;
 			if(IsEn)
 				LevelCapTxt.text = "LEGEND";else 
