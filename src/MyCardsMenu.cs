@@ -322,21 +322,21 @@ public class MyCardsMenu : MonoBehaviour
 		SelectCarWin.SetActive(true);
 		// Level runs from 0 to 5. Each level sets its colour, its localized caption and the
 		// training cap MaxUpgradeC. Any other level leaves the previous values in place.
-		if (W.Level == 0)
+		if (W.Level == (int)WrestlerLabel.Common)
 		{
 			LevelCaptionIm.color = Color.grey;
             MaxUpgradeC = 15;
 			if(IsEn)
 				LevelCapTxt.text = "COMMON"; else LevelCapTxt.text = "معمولی";
         }
-		else if (W.Level == 1)
+		else if (W.Level == (int)WrestlerLabel.Pro)
 		{
 			LevelCaptionIm.color = myblue;
 			if(IsEn)
 				LevelCapTxt.text = "PRO";else  LevelCapTxt.text = "حرفه ای";
             MaxUpgradeC = 30;
         }
-		else if (W.Level == 2)
+		else if (W.Level == (int)WrestlerLabel.UltraPro)
 		{
 			LevelCaptionIm.color = mygreen;
             MaxUpgradeC = 40;
@@ -344,7 +344,7 @@ public class MyCardsMenu : MonoBehaviour
 				LevelCapTxt.text = "ULTRA PRO";else 
 				LevelCapTxt.text = "فوق حرفه ای";
         }
-		else if (W.Level == 3)
+		else if (W.Level == (int)WrestlerLabel.Legend)
 		{
 			LevelCaptionIm.color = mypurple;
             MaxUpgradeC = 60;
@@ -352,7 +352,7 @@ public class MyCardsMenu : MonoBehaviour
 				LevelCapTxt.text = "LEGEND";else 
 				LevelCapTxt.text = "افسانه ای";
         }
-		else if (W.Level == 4)
+		else if (W.Level == (int)WrestlerLabel.UltraLegend)
 		{
 			LevelCaptionIm.color = Myred;
             MaxUpgradeC = 80;
@@ -360,7 +360,7 @@ public class MyCardsMenu : MonoBehaviour
 				LevelCapTxt.text = "ULTRA LEGEND";else 
 				LevelCapTxt.text = "فوق افسانه ای";
         }
-		else if (W.Level == 5)
+		else if (W.Level == (int)WrestlerLabel.Myth)
 		{
 			LevelCaptionIm.color = Color.yellow;
             MaxUpgradeC = 100;
