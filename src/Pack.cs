@@ -30,7 +30,7 @@ public class Pack : MonoBehaviour
     bool IsEn;
     public bool intime;
     public int EndUnix;
-    int t;
+    int unlockTime;
     string packname;
 
     // Start is called before the first frame update
@@ -99,7 +99,7 @@ public class Pack : MonoBehaviour
         // while the object exists.
         MyUpdate();
     }
-    int chooscount;
+    int chooseCount;
     /// <summary>
     /// An endtime of 0 means the pack has not been started yet; any other value is when it unlocks.
     /// </summary>
@@ -110,17 +110,17 @@ public class Pack : MonoBehaviour
         pack tempPack = LocalDataCtrl.ins.Profile.FindPack(myPlace);
         if (tempPack.endtime==0)
         {
-            // Only one pack may be counting down at a time; the flag is named the other way round
+            // Only one pack may be counting down at a time; the flag starts true
             // and becomes false when some pack is still in time.
-            bool anyPackOpen = true;
+            bool noPackInTime = true;
             foreach (Pack p in FindObjectsOfType<Pack>())
             {
                 if (p.intime)
                 {
-                    anyPackOpen = false;
+                    noPackInTime = false;
                 }
             }
-            if (anyPackOpen)
+            if (noPackInTime)
             {
                 if (PackType==PType.common)
                 {
@@ -128,13 +128,13 @@ public class Pack : MonoBehaviour
                     // Unlock times in seconds: common 7190, Pro 14390, UltraPro 43200, Legend and
                     // UltraLegend 86399, TrainPack 5.
                     EncryptDecrypt.ins.startpack(myPlace,7190);
-                    t = 7190;
+                    unlockTime = 7190;
                     packname= "معمولی";
                 }
                 else if (PackType==PType.Pro)
                 {
                     EncryptDecrypt.ins.startpack(myPlace,14390);
-                    t = 14390;
+                    unlockTime = 14390;
                     packname= "حرفه ای";
                 }
                 
@@ -142,28 +142,28 @@ public class Pack : MonoBehaviour
 
             else if (PackType==PType.UltraPro)
             {
-                t = 43200;
+                unlockTime = 43200;
                 packname= "فوق حرفه ای";
                 EncryptDecrypt.ins.startpack(myPlace,43200);
             }
             else if (PackType==PType.Legend)
             {
                 
-                   t = 86399; 
+                   unlockTime = 86399; 
                      packname= "افسانه ای";
                 EncryptDecrypt.ins.startpack(myPlace,86399);
                 
             }
              else if (PackType==PType.UltraLegend)
             {
-                t = 86399;
+                unlockTime = 86399;
                 packname= "فوق افسانه ای";
                 EncryptDecrypt.ins.startpack(myPlace,86399);
                 
             }
                  else if (PackType==PType.TrainPack)
                 {
-                       t = 5;
+                       unlockTime = 5;
                     packname= "تمرینی";
                     // The training pack always starts in slot 0, whatever this pack's place is.
                     EncryptDecrypt.ins.startpack(0,5);
@@ -171,7 +171,7 @@ public class Pack : MonoBehaviour
                 }
                 // startpack's Init has already scheduled the notification from the saved end time and
                 // type; these values are what a later reschedule (EndGameWindow) announces.
-                LocalNotification.Ins.RemainPackOpen=t;
+                LocalNotification.Ins.RemainPackOpen=unlockTime;
                 LocalNotification.Ins.PackName = packname;
                 PackAnimator.Play("StartOpen",0,0f);
                 As.Play();
@@ -200,37 +200,37 @@ public class Pack : MonoBehaviour
                 if (PackType==PType.common)
                 {
 
-                    chooscount = 3;
+                    chooseCount = 3;
                     PackOpener.PackType  = PackOpenController.PType.common;
                 }
                 else if (PackType==PType.Pro)
                 {
-                    chooscount = 4;
+                    chooseCount = 4;
                     PackOpener.PackType  = PackOpenController.PType.Pro;
                 }
                 else if (PackType==PType.UltraPro)
                 {
-                    chooscount = 5;
+                    chooseCount = 5;
                     PackOpener.PackType  = PackOpenController.PType.UltraPro;
                 }
                 else if (PackType==PType.Legend)
                 {
-                    chooscount = 7;
+                    chooseCount = 7;
                     PackOpener.PackType  = PackOpenController.PType.Legend;
                 }
                 else if (PackType==PType.UltraLegend)
                 {
-                    chooscount = 5;
+                    chooseCount = 5;
                     PackOpener.PackType  = PackOpenController.PType.UltraLegend;
                 }
                 else if (PackType==PType.TrainPack)
                 {
-                    chooscount =3;
+                    chooseCount =3;
                     PackOpener.PackType  =PackOpenController.PType.TrainPack;
                 }
                 // Opening goes ahead only if current cards plus the pack's cards stay strictly
                 // under the limit, e.g. 37 cards plus 3 with a limit of 40 is refused.
-                if ((LocalDataCtrl.ins.Profile.MyCards.Count +chooscount)< EncryptDecrypt.ins.CardCountLimit)
+                if ((LocalDataCtrl.ins.Profile.MyCards.Count +chooseCount)< EncryptDecrypt.ins.CardCountLimit)
                 {
                 GuiManager.ins.OpenPack();
                 EncryptDecrypt.ins.openpack(myPlace);
@@ -264,35 +264,35 @@ public class Pack : MonoBehaviour
                 if (PackType==PType.common)
                 {
 
-                    chooscount = 3;
+                    chooseCount = 3;
                     PackOpener.PackType  = PackOpenController.PType.common;
                 }
                 else if (PackType==PType.Pro)
                 {
-                    chooscount = 4;
+                    chooseCount = 4;
                     PackOpener.PackType  = PackOpenController.PType.Pro;
                 }
                 else if (PackType==PType.UltraPro)
                 {
-                    chooscount = 5;
+                    chooseCount = 5;
                     PackOpener.PackType  = PackOpenController.PType.UltraPro;
                 }
                 else if (PackType==PType.Legend)
                 {
-                    chooscount = 7;
+                    chooseCount = 7;
                     PackOpener.PackType  = PackOpenController.PType.Legend;
                 }
                 else if (PackType==PType.UltraLegend)
                 {
-                    chooscount = 5;
+                    chooseCount = 5;
                     PackOpener.PackType  = PackOpenController.PType.UltraLegend;
                 }
                 else if (PackType==PType.TrainPack)
                 {
-                    chooscount = 3;
+                    chooseCount = 3;
                     PackOpener.PackType  = PackOpenController.PType.TrainPack;
                 }
-                if ((LocalDataCtrl.ins.Profile.MyCards.Count+chooscount )< EncryptDecrypt.ins.CardCountLimit)
+                if ((LocalDataCtrl.ins.Profile.MyCards.Count+chooseCount )< EncryptDecrypt.ins.CardCountLimit)
                 {
 
                     // Destroy only takes effect at the end of the frame, so the calls below still
@@ -313,8 +313,7 @@ public class Pack : MonoBehaviour
                 if (intime)
                 {
                     // Remaining seconds passed on to the instant-finish dialog.
-                    int time = EndUnix - LocalDataCtrl.ins.NowUnix;
-                       GuiManager.ins.Msgctrl.FinishNowMsg(time,myPlace,this);
+                       GuiManager.ins.Msgctrl.FinishNowMsg(EndUnix - LocalDataCtrl.ins.NowUnix,myPlace,this);
                 }
                 else
                 {
