@@ -18,7 +18,7 @@ public class PackInfoWin : MonoBehaviour
     public Text PricTxt;
     public GameObject NprmalBtn;
     public GameObject PriceBtn;
-    int chooscount;
+    int chooseCount;
     public bool IsEn;
     public GameObject GemPanel;
     public GameObject CoinPanel;
@@ -67,7 +67,7 @@ public class PackInfoWin : MonoBehaviour
             price = 78;
             // BuyPack adds this card count to the collection size before checking it against the
             // card limit.
-            chooscount = 4;
+            chooseCount = 4;
         }
         else if (id == 2)
         {
@@ -84,7 +84,7 @@ public class PackInfoWin : MonoBehaviour
             PackImage.sprite = PackSprite[2];
             PricTxt.text = "225";
             price = 225;
-            chooscount = 5;
+            chooseCount = 5;
         }
         else if (id == 3)
         {
@@ -99,7 +99,7 @@ public class PackInfoWin : MonoBehaviour
             PackImage.sprite = PackSprite[3];
             PricTxt.text = "569";
             price = 569;
-            chooscount = 7;
+            chooseCount = 7;
         }
         else if (id == 4)
         {
@@ -115,7 +115,7 @@ public class PackInfoWin : MonoBehaviour
             PackImage.sprite = PackSprite[4];
             PricTxt.text = "1500";
             price = 1500;
-            chooscount = 5;
+            chooseCount = 5;
         }
         // Swaps the open button for the price button. ShowPackWin does the reverse.
         NprmalBtn.SetActive(false);
@@ -123,7 +123,7 @@ public class PackInfoWin : MonoBehaviour
         gameObject.SetActive(true);
     }
     /// <summary>
-    /// Owned-pack flow. Only the Legend branch sets price and chooscount, and the Pro, UltraPro and
+    /// Owned-pack flow. Only the Legend branch sets price and chooseCount, and the Pro, UltraPro and
     /// UltraLegend branches leave PricTxt as it was.
     /// </summary>
     public void ShowPackWin(Pack P, Pack.PType Packtype)
@@ -172,7 +172,7 @@ public class PackInfoWin : MonoBehaviour
             CoinTxt.text = "150 - 80";
             GemTxt.text = "6 - 3";
             PackImage.sprite = PackSprite[1];
-            chooscount = 4;
+            chooseCount = 4;
             Timetxt.text = "4 ساعت";
         }
         else if (Packtype == Pack.PType.UltraPro)
@@ -187,7 +187,7 @@ public class PackInfoWin : MonoBehaviour
             AllPackDataPanel[2].SetData("c", 1);
             CoinTxt.text = "350 - 250";
             PackImage.sprite = PackSprite[2];
-            chooscount = 5;
+            chooseCount = 5;
             Timetxt.text = "12 ساعت";
         }
         else if (Packtype == Pack.PType.Legend)
@@ -204,7 +204,7 @@ public class PackInfoWin : MonoBehaviour
             PackImage.sprite = PackSprite[3];
             PricTxt.text = "569";
             price = 569;
-            chooscount = 7;
+            chooseCount = 7;
             Timetxt.text = "1 روز";
         }
         else if (Packtype == Pack.PType.UltraLegend)
@@ -248,14 +248,14 @@ public class PackInfoWin : MonoBehaviour
         gameObject.SetActive(true);
     }
     /// <summary>
-    /// The card limit check is strict. For example, with a limit of 100 and chooscount 4, a
+    /// The card limit check is strict. For example, with a limit of 100 and chooseCount 4, a
     /// collection of 95 passes (99 &lt; 100), but 96 is refused.
     /// </summary>
     public void BuyPack()
     {
-        // chooscount and price are whatever the last Show call stored. If ShowBuyPack never set
+        // chooseCount and price are whatever the last Show call stored. If ShowBuyPack never set
         // them, they are still 0.
-        if (LocalDataCtrl.ins.Profile.MyCards.Count + chooscount < EncryptDecrypt.ins.CardCountLimit)
+        if (LocalDataCtrl.ins.Profile.MyCards.Count + chooseCount < EncryptDecrypt.ins.CardCountLimit)
         {
             if (LocalDataCtrl.ins.Profile.gem.GetInt() >= price)
             {
