@@ -40,7 +40,7 @@ public class PackOpenController : MonoBehaviour
     public GameObject GemObj, CoinObj;
     public Transform CreatRoot;
     public Text GemCountTxt, CoinCountTxt, RemainCountTxt;
-    Animator GemTxtanim, CointTxtAnim;
+    Animator GemTxtanim, CoinTxtAnim;
     /// <summary>
     /// Pack rewards kept between OnEnable and the reveal taps: Gr is gems, Cr is coins, Er is
     /// energy and Pr is points.
@@ -57,8 +57,8 @@ public class PackOpenController : MonoBehaviour
     bool haveCoin, haveGem, haveEnergy, havepoint;
     public Animator SqureBackAnim;
     GameObject GemTemp;
-    int c;
-    PackGivenCardCntr ptemp;
+    int createdCount;
+    PackGivenCardCntr placeholder;
     WrestlerCard InsCard, InsCard2;
     bool ShowCardHelp;
     int CardTempId;
@@ -67,7 +67,7 @@ public class PackOpenController : MonoBehaviour
     //لیست کارتهای فوق العاده یکی شان در پک معمولی دریافت میشود
     //لیست کارتهای فوق العاده یکی شان در پک حرفه ایی دریافت میشود
     //لیست کارتهای فوق العاده یکی شان در پک فوق حرفه ایی دریافت میشود
-    bool fameusUPGet, fameusPGet, fameusCGet;
+    bool famousUPGet, famousPGet, famousCGet;
     /// <summary>
     /// One rarity code per card slot. 0 to 5 index AllCards, AllCardSound and the background
     /// colour, and values of 100 or more go to SupportPrefab. -1 marks an unused slot. It must hold
@@ -120,7 +120,7 @@ public class PackOpenController : MonoBehaviour
             haveCoin = false;
 
             GemTxtanim = GemCountTxt.GetComponent<Animator>();
-            CointTxtAnim = CoinCountTxt.GetComponent<Animator>();
+            CoinTxtAnim = CoinCountTxt.GetComponent<Animator>();
             if (PackImAnim == null)
             {
                 PackImAnim = PackIm.GetComponent<Animator>();
@@ -158,7 +158,7 @@ public class PackOpenController : MonoBehaviour
             }
 
             isExtraCard = false;
-            c = 0;
+            createdCount = 0;
             ContinueBtn.SetActive(false);
             LocalData = LocalDataCtrl.ins;
             // League rewards come from per-tier tables indexed by LeagueRewardRank - 1, so the
@@ -545,9 +545,9 @@ public class PackOpenController : MonoBehaviour
                 for (int i = 0; i < ChooseCount; i++)
                 {
                     // While the player has zero wins, the first slot of each rarity 0 to 2 gets
-                    // one card from a short fixed list. The fameus flags are never reset, so this
+                    // one card from a short fixed list. The famous flags are never reset, so this
                     // happens only once per rarity for this component.
-                    if (LocalData.Profile.win.GetInt() == 0 && !fameusUPGet && GiftCycle[i] == 2)
+                    if (LocalData.Profile.win.GetInt() == 0 && !famousUPGet && GiftCycle[i] == 2)
                     {
                         // Range(0, 4) returns 0 to 3, so each of the four ids has an equal chance.
                         int a = UnityEngine.Random.Range(0, 4);
@@ -567,9 +567,9 @@ public class PackOpenController : MonoBehaviour
                         {
                             cardid = "up40";
                         }
-                        fameusUPGet = true;
+                        famousUPGet = true;
                     }
-                    else if (LocalData.Profile.win.GetInt() == 0 && !fameusPGet && GiftCycle[i] == 1)
+                    else if (LocalData.Profile.win.GetInt() == 0 && !famousPGet && GiftCycle[i] == 1)
                     {
                         int a = UnityEngine.Random.Range(0, 4);
                         if (a == 0)
@@ -588,9 +588,9 @@ public class PackOpenController : MonoBehaviour
                         {
                             cardid = "p37";
                         }
-                        fameusPGet = true;
+                        famousPGet = true;
                     }
-                    else if (LocalData.Profile.win.GetInt() == 0 && !fameusCGet && GiftCycle[i] == 0)
+                    else if (LocalData.Profile.win.GetInt() == 0 && !famousCGet && GiftCycle[i] == 0)
                     {
                         int a = UnityEngine.Random.Range(0, 4);
                         if (a == 0)
@@ -609,7 +609,7 @@ public class PackOpenController : MonoBehaviour
                         {
                             cardid = "c44";
                         }
-                        fameusCGet = true;
+                        famousCGet = true;
                     }
                     else if (GiftCycle[i] == 0)
                     {
@@ -674,7 +674,7 @@ public class PackOpenController : MonoBehaviour
     IEnumerator AddCoin()
     {
         CoinCountTxt.text = "+" + Cr.ToString();
-        CointTxtAnim.Play("Go", 0, 0);
+        CoinTxtAnim.Play("Go", 0, 0);
         for (int i = 0; i < 5; i++)
         {
 
@@ -686,12 +686,12 @@ public class PackOpenController : MonoBehaviour
     bool isExtraCard;
     void CreatAllCard()
     {
-        ptemp = Instantiate(packGivenCardCntr, AllCardRoot);
-        ptemp.poc = this;
-        // c is reset in OnEnable. ChooseCount must already be set, because the chain stops once c
-        // reaches it.
-        c++;
-        if (c < ChooseCount)
+        placeholder = Instantiate(packGivenCardCntr, AllCardRoot);
+        placeholder.poc = this;
+        // createdCount is reset in OnEnable. ChooseCount must already be set, because the chain stops
+        // once createdCount reaches it.
+        createdCount++;
+        if (createdCount < ChooseCount)
         {
             Invoke("CreatAllCard", 0.1f);
         }
