@@ -41,7 +41,7 @@ public class MatchPackPanel : MonoBehaviour
         if (MaxCount <= 30)
             MaxCount = 30;
         if (NowCount != 0)
-            Fill.fillAmount = (float)NowCount / (float)MaxCount;
+            Fill.fillAmount = (float)NowCount / MaxCount;
         else
             Fill.fillAmount = 0;
 
@@ -93,7 +93,7 @@ public class MatchPackPanel : MonoBehaviour
             }
         }
         if (NowCount != 0)
-            Fill.fillAmount = (float)NowCount / (float)MaxCount;
+            Fill.fillAmount = (float)NowCount / MaxCount;
         else
             Fill.fillAmount = 0;
     }
