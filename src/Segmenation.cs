@@ -88,11 +88,11 @@ public class Segmenation : MonoBehaviour
 
     private string URLAntiCacheRandomizer(string url)
     {
-        string url2 = "";
+        string randomDigits = "";
         // Two 7-digit random numbers are joined into a 14-digit query value, so each URL differs.
-        url2 += UnityEngine.Random.Range(1000000, 8000000).ToString();
-        url2 += UnityEngine.Random.Range(1000000, 8000000).ToString();
-        return url+"?p="+url2;
+        randomDigits += UnityEngine.Random.Range(1000000, 8000000).ToString();
+        randomDigits += UnityEngine.Random.Range(1000000, 8000000).ToString();
+        return url+"?p="+randomDigits;
     }
     public void SegmentAction()
     {
@@ -103,8 +103,7 @@ public class Segmenation : MonoBehaviour
     {
         WWWForm form = new WWWForm();
         // The device id is sent with a trailing '>', the same delimiter the response uses.
-        string Data = EncryptDecrypt.ins.imei + ">";
-        form.AddField("GetPurchaseData", Data);
+        form.AddField("GetPurchaseData", EncryptDecrypt.ins.imei + ">");
         UnityWebRequest www = UnityWebRequest.Post("http://game-backend.example/userlast7.php", form);
         www.useHttpContinue = false;
         yield return www.SendWebRequest();
