@@ -26,10 +26,10 @@ public class PackManager : MonoBehaviour
             // skips the search for a free slot.
             if (type==10)
             {
-                pack tempdata = new pack();
-                tempdata.place= 0;
-                tempdata.type =10;
-                EncryptDecrypt.ins.Addpack(tempdata);
+                pack newPack = new pack();
+                newPack.place= 0;
+                newPack.type =10;
+                EncryptDecrypt.ins.Addpack(newPack);
                 return;
             }
 
@@ -46,10 +46,10 @@ public class PackManager : MonoBehaviour
          }
          if (EmptyPlace!=-1)
          {
-             pack tempdata = new pack();
-               tempdata.place= EmptyPlace;
-                tempdata.type =type;
-             EncryptDecrypt.ins.Addpack(tempdata);
+             pack newPack = new pack();
+               newPack.place= EmptyPlace;
+                newPack.type =type;
+             EncryptDecrypt.ins.Addpack(newPack);
 
          }
     }
