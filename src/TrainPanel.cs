@@ -25,7 +25,7 @@ public class TrainPanel : MonoBehaviour
     public UpgradeController UC;
     public GameObject Index;
     int AllCardCount;
-    int reamainToMax;
+    int remainToMax;
     public Transform CreatRoot;
     GameObject CreatedBox;
     public Text TrainPercentTxt;
@@ -36,7 +36,7 @@ public long price;
 	float incfact;
     int SelectedCardLevel;
     public Transform SelectRoot;
-    WrestlerCard selectewc;
+    WrestlerCard selectedCard;
     long needCoin;
     bool CanSelect;
     public AudioSource AS;
@@ -95,18 +95,18 @@ public long price;
         {
             MaxUpgradeC = 100;
         }
-        // reamainToMax is how many more cards may be fed before the cap is reached. AddtoTrainList
+        // remainToMax is how many more cards may be fed before the cap is reached. AddtoTrainList
         // and RemoveFromTrainList count it down and up.
-        reamainToMax = MaxUpgradeC - SelectedWrestler.UpgradeC;
-        MaxCounttxt.text = reamainToMax.ToString();
+        remainToMax = MaxUpgradeC - SelectedWrestler.UpgradeC;
+        MaxCounttxt.text = remainToMax.ToString();
         SelectedCardLevel = SelectedWrestler.Level;
         UC.SelectedWrestlers.Clear();
         if (SelectRoot.childCount > 0)
         {
             Destroy(SelectRoot.GetChild(0).gameObject);
         }
-        selectewc = Instantiate(CardMenu.CardsPrefab[SelectedWrestler.Level], SelectRoot);
-        selectewc.SetData(SelectedWrestler);
+        selectedCard = Instantiate(CardMenu.CardsPrefab[SelectedWrestler.Level], SelectRoot);
+        selectedCard.SetData(SelectedWrestler);
 
         // Combining passes on the full stats. Training passes on the coach percentage, and a zero
         // coach value still gives a tenth. At 25 percent, a fed card with TEC 400 adds 100.
@@ -245,10 +245,10 @@ public long price;
         // A combine partner already picked is replaced, so its counts are given back first.
         if (isCombine && UC.SelectedWrestlers.Count > 0)
         {
-            reamainToMax++;
+            remainToMax++;
             AllCardCount++;
         }
-        if (AllCardCount > 5 && reamainToMax>0)
+        if (AllCardCount > 5 && remainToMax>0)
         {
             CanSelect = true;
         }
@@ -271,14 +271,14 @@ public long price;
                 UC.SelectedWrestlers.Add(W);
             }
             CalcPrice();
-            reamainToMax--;
+            remainToMax--;
             AllCardCount--;
             AS.Play();
         }
 	}
 	public void RemoveFromTrainList(Wrestler W, WrestlerCard WC)
 	{
-        if (AllCardCount > 5 && reamainToMax>0)
+        if (AllCardCount > 5 && remainToMax>0)
         {
             CanSelect = true;
         }
@@ -291,7 +291,7 @@ public long price;
         UC.SelectedWrestlers.Remove(W);
         CalcPrice();
 		AllCardCount++;
-        reamainToMax++;
+        remainToMax++;
 	}
 	public void SetForImprove(int id)
 	{
