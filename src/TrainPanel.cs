@@ -11,7 +11,7 @@ using System.Numerics;
 public class TrainPanel : MonoBehaviour 
 {
 	public Text Caption,BtnCap;
-	WrestlerCard WTemp;
+	WrestlerCard candidateCard;
 	public MyCardsMenu CardMenu;
 	public List<Wrestler> PossibleCard = new List<Wrestler>();
 	public WrestlerCard SuppordCardObj;
@@ -315,9 +315,9 @@ public long price;
 		}
 		for (int i = 0; i < PossibleCard.Count; i++)
 		{
-            WTemp = Instantiate(CardMenu.CardsPrefab[PossibleCard[i].Level], CreatRoot);
-            WTemp.SetData(PossibleCard[i]);
-			WTemp.IsForTrain = true;
+            candidateCard = Instantiate(CardMenu.CardsPrefab[PossibleCard[i].Level], CreatRoot);
+            candidateCard.SetData(PossibleCard[i]);
+			candidateCard.IsForTrain = true;
         }
         UC.isCombine = false;
     }
@@ -343,9 +343,9 @@ public long price;
         samW.RemoveAll(a => a.GenId == id);
 		for (int i = 0; i < samW.Count; i++)
 		{
-			WTemp= Instantiate(CardMenu.CardsPrefab[samW[i].Level], CreatRoot);
-            WTemp.SetData(samW[i]);
-            WTemp.IsForTrain = true;
+			candidateCard= Instantiate(CardMenu.CardsPrefab[samW[i].Level], CreatRoot);
+            candidateCard.SetData(samW[i]);
+            candidateCard.IsForTrain = true;
         }
 
         UC.isCombine = true;
