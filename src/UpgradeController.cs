@@ -7,7 +7,7 @@ public class UpgradeController : MonoBehaviour
     public Animator RootAnim;
     public Transform[] pos;
     public Transform CreatRoot;
-    WrestlerCard CardTemp;
+    WrestlerCard selectedCard;
     public Wrestler SelectedWrestler;
     public Transform CombineRoot1,CombineRoot2;
     public bool isCombine;
@@ -21,9 +21,9 @@ public class UpgradeController : MonoBehaviour
     public List<Wrestler> SelectedWrestlers = new List<Wrestler>();
 
     public static UpgradeController ins;
-    int r;
-    WrestlerCard a;
-    int i;
+    int posIndex;
+    WrestlerCard fedCard;
+    int cardsLeft;
     float incfact;
     Wrestler nw = new Wrestler();
     public Text TecTxt,SpdTxt,StaTxt,GenTxt,ExtraTecTxt, ExtraSpdTxt, ExtraStaTxt,ExtragenTxt;
@@ -37,12 +37,12 @@ public class UpgradeController : MonoBehaviour
         if (CreatRoot.GetChild(0).childCount > 0) {
             Destroy(CreatRoot.GetChild(0).GetChild(0).gameObject);
         }
-        CardTemp = Instantiate(CardMenu.CardsPrefab[SelectedWrestler.Level], CreatRoot.GetChild(0));
+        selectedCard = Instantiate(CardMenu.CardsPrefab[SelectedWrestler.Level], CreatRoot.GetChild(0));
         StarLight.SetActive(false);
-        CardTemp.SetData(SelectedWrestler);
-        // i counts the cards still to animate; AddaCard decrements it before indexing, so cards
+        selectedCard.SetData(SelectedWrestler);
+        // cardsLeft counts the cards still to animate; AddaCard decrements it before indexing, so cards
         // play from last to first.
-        i = SelectedWrestlers.Count;
+        cardsLeft = SelectedWrestlers.Count;
         calculateInc();
     }
     private void Start() {
@@ -90,7 +90,7 @@ public class UpgradeController : MonoBehaviour
         }
         // The stored card is found by GenId and changed in place, then saved before any animation
         // plays.
-        nw = LocalDataCtrl.ins.Profile.MyCards.Find((Wrestler a) => a.GenId == CardTemp.mydata.GenId);
+        nw = LocalDataCtrl.ins.Profile.MyCards.Find((Wrestler a) => a.GenId == selectedCard.mydata.GenId);
         nw.TEC += IncTec;
         nw.SPD += IncSPD;
         nw.STA += IncSTA;
@@ -99,7 +99,7 @@ public class UpgradeController : MonoBehaviour
 
         EncryptDecrypt.ins.UpdateCard(nw);
         // Starts the AddaCard and PlayRootAnim chain that alternates every 0.2 and 0.3 seconds
-        // until i reaches zero.
+        // until cardsLeft reaches zero.
         Invoke("AddaCard", 1);
         
     }
@@ -120,12 +120,12 @@ public class UpgradeController : MonoBehaviour
         }
     }
     void PlayRootAnim() {
-        Destroy(a.gameObject);
+        Destroy(fedCard.gameObject);
         RootAnim.Play("Upgrade",0,0);
         AS.PlayOneShot(AddSfx);
         // After the last card the training price is charged once as a negative coin grant, the fed
         // cards are deleted and the end effects are shown.
-        if (i > 0) {
+        if (cardsLeft > 0) {
             
             Invoke("AddaCard", .3f);
         }
@@ -142,12 +142,12 @@ public class UpgradeController : MonoBehaviour
     }
 
     void AddaCard() {
-        i = i - 1;
-        r = Random.Range(0, pos.Length);
-        a = Instantiate(CardMenu.CardsPrefab[SelectedWrestlers[i].Level], pos[r]);
-        a.TrainCard = true;
-        a.SetData(SelectedWrestlers[i]);
-        pos[r].GetComponent<Animator>().Play("Go",0,0);
+        cardsLeft = cardsLeft - 1;
+        posIndex = Random.Range(0, pos.Length);
+        fedCard = Instantiate(CardMenu.CardsPrefab[SelectedWrestlers[cardsLeft].Level], pos[posIndex]);
+        fedCard.TrainCard = true;
+        fedCard.SetData(SelectedWrestlers[cardsLeft]);
+        pos[posIndex].GetComponent<Animator>().Play("Go",0,0);
         Invoke("PlayRootAnim", .2f);
     }
 
