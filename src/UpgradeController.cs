@@ -25,7 +25,7 @@ public class UpgradeController : MonoBehaviour
     WrestlerCard fedCard;
     int cardsLeft;
     float incfact;
-    Wrestler nw = new Wrestler();
+    Wrestler upgradedWrestler = new Wrestler();
     public Text TecTxt,SpdTxt,StaTxt,GenTxt,ExtraTecTxt, ExtraSpdTxt, ExtraStaTxt,ExtragenTxt;
     public GameObject DataPanel;
     Wrestler w;
@@ -90,14 +90,14 @@ public class UpgradeController : MonoBehaviour
         }
         // The stored card is found by GenId and changed in place, then saved before any animation
         // plays.
-        nw = LocalDataCtrl.ins.Profile.MyCards.Find((Wrestler a) => a.GenId == selectedCard.mydata.GenId);
-        nw.TEC += IncTec;
-        nw.SPD += IncSPD;
-        nw.STA += IncSTA;
-        nw.GEN += IncGEN;
-        nw.UpgradeC += SelectedWrestlers.Count;
+        upgradedWrestler = LocalDataCtrl.ins.Profile.MyCards.Find((Wrestler a) => a.GenId == selectedCard.mydata.GenId);
+        upgradedWrestler.TEC += IncTec;
+        upgradedWrestler.SPD += IncSPD;
+        upgradedWrestler.STA += IncSTA;
+        upgradedWrestler.GEN += IncGEN;
+        upgradedWrestler.UpgradeC += SelectedWrestlers.Count;
 
-        EncryptDecrypt.ins.UpdateCard(nw);
+        EncryptDecrypt.ins.UpdateCard(upgradedWrestler);
         // Starts the AddaCard and PlayRootAnim chain that alternates every 0.2 and 0.3 seconds
         // until cardsLeft reaches zero.
         Invoke("AddaCard", 1);
@@ -165,7 +165,7 @@ public class UpgradeController : MonoBehaviour
         MyCardsMenu.ins.MustGiveFromFirst = true;
         GuiManager.ins.PreMatchWin.MustGiveFromFirst = true;
         MyCardsMenu.ins.gameObject.SetActive(true);
-        MyCardsMenu.ins.SelectCard(nw);
+        MyCardsMenu.ins.SelectCard(upgradedWrestler);
         if (PlayerPrefs.GetInt("OnBoardingLevel", 0) == 5) {
             OnBoarding.Ins.ShowCoach();
         }
