@@ -707,7 +707,7 @@ public class TecPanel : MonoBehaviour
         FullNeedCount = NeedEnergy - T.TecXp;
         FullNeedTxt.text = FullNeedCount.ToString();
         ProgressTxt.text = T.TecXp.ToString() + "/" + NeedEnergy.ToString();
-        FillBar.fillAmount = ((float)T.TecXp) / ((float)NeedEnergy);
+        FillBar.fillAmount = (float)T.TecXp / NeedEnergy;
         // Shown only while this level's XP is full; a max or locked panel has no XP.
         NowUpgradeBtn.SetActive(T.TecXp > 0 && T.TecXp >= NeedEnergy);
         NowPointTxt.text = NowPoint.ToString();
@@ -736,7 +736,7 @@ public class TecPanel : MonoBehaviour
         {
             MyData.TecXp = MyData.TecXp + 10;
             ProgressTxt.text = MyData.TecXp.ToString() + "/" + NeedEnergy.ToString();
-            FillBar.fillAmount = ((float)MyData.TecXp) / ((float)NeedEnergy);
+            FillBar.fillAmount = (float)MyData.TecXp / NeedEnergy;
             GuiManager.ins.GamerDatapanel.AddEnergy(-10);
             // All NeedEnergy values are multiples of 10, so 10-step XP reaches NeedEnergy exactly.
             if (MyData.TecXp >= NeedEnergy)
