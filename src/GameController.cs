@@ -46,7 +46,7 @@ public class GameController : MonoBehaviour
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
         turn = 1;
         // Height-to-width ratio rounded to two decimals, e.g. 1920 by 1080 gives 1.78.
-        ScreenFactor = (float)System.Math.Round((float)Screen.height / (float)Screen.width, 2);
+        ScreenFactor = (float)System.Math.Round((float)Screen.height / Screen.width, 2);
         Rect R = new Rect(0, 0, 1, ScreenFactor);
     }
   
