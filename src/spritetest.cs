@@ -7,7 +7,7 @@ public class spritetest : MonoBehaviour
     void Start()
     {
         // Scales against a 1280x720 reference, e.g. 1920x1080 gives 1.5 on both axes.
-        transform.localScale = new Vector3((float)Screen.width/ 1280f, (float)Screen.height/720f, 1);
+        transform.localScale = new Vector3(Screen.width/ 1280f, Screen.height/720f, 1);
     }
 
     // Update is called once per frame
