@@ -11,13 +11,13 @@ public class SpriteResize : MonoBehaviour
     public        int     defaultHeight  = 220;
     public        Vector3 scale;
     float ScaleFactor;
-    float factor1;
-    float factor2;
+    float referenceAspect;
+    float screenAspect;
     void Start()
     {
-        factor1 = 0.5625f  ;
-        factor2 = (float)Screen.width / (float)Screen.height;
-        ScaleFactor=factor2 / factor1;
+        referenceAspect = 0.5625f  ;
+        screenAspect = (float)Screen.width / Screen.height;
+        ScaleFactor=screenAspect / referenceAspect;
         transform.localScale = Vector3.Scale(transform.localScale, new Vector3(ScaleFactor, 1f, 1f));
     }
 
