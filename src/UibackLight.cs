@@ -3,14 +3,14 @@ using UnityEngine.UI;
 
 public class UibackLight : MonoBehaviour
 {
-    private Text text1;
+    private Text jordanText;
     // Start is called before the first frame update
     void Start()
     {
         // Needs an active object with exactly this name in the scene; otherwise GetComponent
         // throws here.
-        text1 = GameObject.Find("Jordan Text").GetComponent<Text>();
-        text1.text = "Hi";
+        jordanText = GameObject.Find("Jordan Text").GetComponent<Text>();
+        jordanText.text = "Hi";
     }
 
     // Update is called once per frame
