@@ -6,7 +6,7 @@ public class ThingsCreator : MonoBehaviour {
     public float mintime, maxtime;
     public float ObjLife;
     int count = 0;
-    GameObject temp;
+    GameObject spawned;
 
     public void StartCreat() {
         // Clears any pending Create so restarting never runs two spawn chains at once.
@@ -20,8 +20,8 @@ public class ThingsCreator : MonoBehaviour {
         // spawn schedules the next after a random delay between mintime and maxtime.
         if (count < 5 && transform.parent.gameObject.activeSelf) {
             count++;
-            temp = Instantiate(obj, AllPos[UnityEngine.Random.Range(0, AllPos.Length)]);
-            Destroy(temp, ObjLife);
+            spawned = Instantiate(obj, AllPos[UnityEngine.Random.Range(0, AllPos.Length)]);
+            Destroy(spawned, ObjLife);
             Invoke("Create", UnityEngine.Random.Range(mintime, maxtime));
         }
 
