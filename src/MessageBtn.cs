@@ -6,7 +6,7 @@ public class MessageBtn : MonoBehaviour
     public string MyMessage;
     public Text MyTxt;
     public MatchMessage MatchMesage;
-    private MatchMessage temp;
+    private MatchMessage shownMessage;
     private void Start()
     {
         MyTxt.text = MyMessage;
@@ -16,8 +16,8 @@ public class MessageBtn : MonoBehaviour
     {
         // The message spawns beside the target menu, and then the panel holding this button is
         // hidden.
-        temp = Instantiate(MatchMesage, SquenceControler.ins.TargetMenu.transform.parent);
-        temp.ShowMessage(MyMessage);
+        shownMessage = Instantiate(MatchMesage, SquenceControler.ins.TargetMenu.transform.parent);
+        shownMessage.ShowMessage(MyMessage);
         transform.parent.gameObject.SetActive(false);
 
     }
