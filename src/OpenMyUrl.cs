@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public class OpenMyUrl : MonoBehaviour
 {
-    int chanse;
+    int chance;
     public GameObject GoodVotePanel;
     public GameObject BadVotePanel;
 
@@ -35,8 +35,8 @@ public class OpenMyUrl : MonoBehaviour
             // Integer Random.Range excludes its upper bound, giving 0..99. Values 0–19 (20%) may
             // show the rating prompt, 20–49 (30%) show an offer after 2 seconds, and the rest do
             // nothing.
-            chanse = Random.Range(0, 100);
-            if (chanse < 20)
+            chance = Random.Range(0, 100);
+            if (chance < 20)
             {
                 // GoUrl stores "ClickVote1" once the Vote object is clicked and GamerGiveRate
                 // "RateSystem_IsLike" once the player rated, so the prompt shows until either.
@@ -46,7 +46,7 @@ public class OpenMyUrl : MonoBehaviour
                     this.gameObject.SetActive(true);
                 }
             }
-            else if (chanse < 50)
+            else if (chance < 50)
             {
                // Invoke finds the method by name, so renaming ShowOneOffer breaks this without a
                // compile error.
@@ -117,8 +117,8 @@ public class OpenMyUrl : MonoBehaviour
         if (LocalDataCtrl.ins.Profile.win.GetInt() > 3)
         {
             // The range is 0..29, so only 26–29 pass, which is 4 in 30 (about 13%).
-            chanse = Random.Range(0, 30);
-            if (chanse > 25)
+            chance = Random.Range(0, 30);
+            if (chance > 25)
             {
                 GameAnalytics.NewDesignEvent("SocialMedia:Show");
                 this.gameObject.SetActive(true);
