@@ -323,7 +323,7 @@ public class GuiManager : MonoBehaviour {
 	{
 
 	}
-	int poinadFactor;
+	int pointAddFactor;
 	int p;
 	public int pointdef;
 	int counter;
@@ -345,7 +345,7 @@ public class GuiManager : MonoBehaviour {
 		// Each call lowers counter first, so starting from 3 gives exactly three updates of the
 		// point text.
 		counter--;
-		pointdef += poinadFactor;
+		pointdef += pointAddFactor;
 		GamerDatapanel.PointTxt.text = pointdef.ToString();
 		if (counter > 0)
 		{
@@ -373,7 +373,7 @@ public class GuiManager : MonoBehaviour {
 
 			// Integer division spreads the earned points over three ticks; with 10 points each
 			// tick adds 3, so the counter ends at 9 and the remainder 1 is never shown.
-			poinadFactor = EndGamewindow.finalpointCount / 3;
+			pointAddFactor = EndGamewindow.finalpointCount / 3;
 			LeagueAnim.PlayInFixedTime("add point", 0, 0);
 			// The counter starts from the profile points minus the points just earned, since the
 			// profile already holds the new total.
