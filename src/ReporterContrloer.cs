@@ -32,8 +32,8 @@ public class ReporterContrloer : MonoBehaviour
     public AudioClip endgamesfx;
 
 
-    int p1p;
-    int p2p;
+    int lastP1Point;
+    int lastP2Point;
     // Use this for initialization
     void Start()
     {
@@ -109,8 +109,8 @@ public class ReporterContrloer : MonoBehaviour
     }
     public void SayPoint(int p1point,int p2point)
     {
-       p1p = p1point;
-        p2p = p2point;
+       lastP1Point = p1point;
+        lastP2Point = p2point;
         AS.Stop();
         // Scores are matched either way round, so 0-1 and 1-0 share a clip; other scores such as
         // 2-2 only stop the current clip.
@@ -142,12 +142,12 @@ public class ReporterContrloer : MonoBehaviour
     public void EndGame() {
         AS.Stop();
         // Uses the last score passed to SayPoint: 1-2 plays sad, 2-1 plays happy.
-        if (p1p == 1 && p2p == 2)
+        if (lastP1Point == 1 && lastP2Point == 2)
         {
             AS.PlayOneShot(sad);
         }
         else
-        if (p1p == 2 && p2p == 1)
+        if (lastP1Point == 2 && lastP2Point == 1)
         {
             AS.PlayOneShot(happy);
         }
