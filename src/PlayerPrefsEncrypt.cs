@@ -15,10 +15,10 @@ public class PlayerPrefsEncrypt
 
 	private Encrypted encrypted=new Encrypted();
 
-	public PlayerPrefsEncrypt(string k , bool isL)
+	public PlayerPrefsEncrypt(string key , bool isLocal)
 	{
-		IsLocal=isL;
-		Key=k;
+		IsLocal=isLocal;
+		Key=key;
 	}
 
 	public void DeleteKey()
@@ -54,7 +54,7 @@ public class PlayerPrefsEncrypt
 
 		if (IsLocal)
 		{
-			return (long)encrypted.DecryptToInt(Current);
+			return encrypted.DecryptToInt(Current);
 		}
 		else
 		{
@@ -89,7 +89,7 @@ public class PlayerPrefsEncrypt
 
 	}
 
-	public float GetFlaot()
+	public float GetFloat()
 	{
 
 		if (IsLocal)
@@ -196,14 +196,14 @@ public class PlayerPrefsEncrypt
 		{	
 
 
-			var tmprr = s.Split(','); 
+			var itemIds = s.Split(','); 
 
 			JsonArray jsonArray = new JsonArray(); 
 
-			for (int i = 0; i < tmprr.Length; i++)
+			for (int i = 0; i < itemIds.Length; i++)
 			{
 				JsonObject jsonObject = new JsonObject();
-				jsonObject.Add("ItemId",tmprr[i]);
+				jsonObject.Add("ItemId",itemIds[i]);
 				jsonObject.Add("count", 1);
 				jsonArray.Add(jsonObject);
 
