@@ -58,9 +58,9 @@ public class PlayerEvents : MonoBehaviour
         // The bundled text is read as a list, and each entry becomes one EventData in AllData.
         for (int i = 0; i < root.Count; i++)
         {
-            EventData Data = new EventData();
-            Data.Init(root[i]);
-            AllData.Add(Data);
+            EventData entry = new EventData();
+            entry.Init(root[i]);
+            AllData.Add(entry);
         }
         AddEvent();
     }
@@ -110,8 +110,7 @@ public class PlayerEvents : MonoBehaviour
                 Data.Caption = "اضافه شدن 10 سکه";
                 Data.Date = "2020/12/9";
                 Data.Time = "19:25:23";
-                var json = ToJson(Data);
-                WriteToFile(file, json);
+                WriteToFile(file, ToJson(Data));
             }
     }
 
@@ -146,8 +145,7 @@ public class PlayerEvents : MonoBehaviour
         {
             using (var Stream = new StreamReader(TheFilePath))
             {
-                string content = Stream.ReadToEnd();
-                return content;
+                return Stream.ReadToEnd();
             }
         }
         else
