@@ -14,7 +14,7 @@ public class RemoteConfigue : MonoBehaviour
 {
     public static RemoteConfigue ins;
     public bool IsDailyOfferActive;
-    JSONNode j;
+    JSONNode config;
     public ChallegeManager chm;
     public SpecialOffer DailyOffer;
     public GameObject ChalDeactive;
@@ -50,7 +50,7 @@ public class RemoteConfigue : MonoBehaviour
                 StartCoroutine(GetRemoteConfigue());
                 yield break;
             }
-            j = SimpleJSON.JSONNode.Parse(www.downloadHandler.text);
+            config = SimpleJSON.JSONNode.Parse(www.downloadHandler.text);
             EncryptDecrypt.ins.GardanReward = FindConfigueAsString("GardanReward");
             ADSCtrl.ins.AllAdsCylces = FindConfigueAsString("AdsCycle").Split(',');
             ADSCtrl.ins.AllOfferCycles = FindConfigueAsString("OfferAdsCycle").Split(',');
@@ -88,11 +88,11 @@ public class RemoteConfigue : MonoBehaviour
 
     public string FindConfigueAsString(string KeyName)
     {
-       return j[KeyName].Value;
+       return config[KeyName].Value;
     }
     public int FindConfigueAsint(string KeyName)
     {
-       return j[KeyName].AsInt;
+       return config[KeyName].AsInt;
     }
 
 }
