@@ -19,7 +19,7 @@ public class LanguegaManager : MonoBehaviour {
 
     public List<string> AllFaText = new List<string>();
     public List<string> AllENText = new List<string>();
-    SimpleJSON.JSONNode j;
+    SimpleJSON.JSONNode uiTexts;
 
 
     public TextAsset AllUiText;
@@ -28,12 +28,12 @@ public class LanguegaManager : MonoBehaviour {
     {
         // The UI text file must be a JSON array of objects with "FA" and "EN" keys; entry i
         // supplies text i.
-        j = SimpleJSON.JSONNode.Parse(AllUiText.text);
+        uiTexts = SimpleJSON.JSONNode.Parse(AllUiText.text);
 
-        for (int i = 0; i < j.Count; i++)
+        for (int i = 0; i < uiTexts.Count; i++)
         {
-            AllFaText.Add(j[i]["FA"]);
-            AllENText.Add(j[i]["EN"]);
+            AllFaText.Add(uiTexts[i]["FA"]);
+            AllENText.Add(uiTexts[i]["EN"]);
         }
 
         if (Mylang == LanguageType.FA)
