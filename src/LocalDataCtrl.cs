@@ -156,7 +156,7 @@ public class LocalDataCtrl : MonoBehaviour
         Profile.gem.Set(50);
         Profile.Energy.Set(150);
         Profile.MyCards = new List<Wrestler>();
-        foreach (Wrestler w in AllWrestler.Where(a => a.Level == 0 && a.IsSupport == 0).Take(5))
+        foreach (Wrestler w in AllWrestler.Where(a => a.Level == (int)WrestlerLabel.Common && a.IsSupport == 0).Take(5))
         {
             Wrestler card = new Wrestler();
             card.Clone(w);
