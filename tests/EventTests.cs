@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Grand Prize, the Gardan Shekanan event and its duel board, the timed challenge and the league (issue 10).</summary>
+/// <summary>Grand Prize, the Gardan Shekanan event and its duel board, the timed challenge and the league.</summary>
 public class EventTests
 {
     // Five strong cards, as the shop or a pack gives them.

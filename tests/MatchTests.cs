@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Prematch, exhibition and training matches, onboarding and the end-of-match rewards (issue 9).</summary>
+/// <summary>Prematch, exhibition and training matches, onboarding and the end-of-match rewards.</summary>
 public class MatchTests
 {
     // The tap on a card or technique button: the i-th active object of its type.

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Offers and purchases, rewarded ads, rating, social and referral (issue 11).</summary>
+/// <summary>Offers and purchases, rewarded ads, rating, social and referral.</summary>
 public class OffersTests
 {
     static SpecialOffer MenuOffer(Game game) => game.Get<OfferManager>().MenuSpecialOffer;

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Settings, language, event log, analytics, on-screen log and effects (issue 12).</summary>
+/// <summary>Settings, language, event log, analytics, on-screen log and effects.</summary>
 public class SettingsTests
 {
     [Fact]
