@@ -277,7 +277,7 @@ public class MatchTests
             game.Do(power);
             Assert.True(sc.IsSelectPower);
             WrestlerCard card = sc.mydeck.AllSlot[0];
-            long tec = card.mydata.TEC, up = (long)Mathf.RoundToInt(card.mydata.GetRate() * 0.5f);
+            long tec = card.mydata.TEC, up = Mathf.RoundToInt(card.mydata.GetRate() * 0.5f);
             game.Do(Tap(card, "MyDeck.CardSelected WrestlerCard#"));
             WaitFor(game, () => sc.TecPanel.activeSelf || sc.matchCount > 0);
             Assert.Equal(tec + up, sc.p1.TEC);
