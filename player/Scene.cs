@@ -82,7 +82,7 @@ public class Scene
                     if (!with.ContainsKey(t)) with[t] = new List<Type>();
                     with[t].Add(TypeNamed(words[1]));
                 }
-            else throw new FormatException("scene.txt: " + line);
+            else throw new FormatException("scene/*.txt: " + line);
         }
     }
 
@@ -131,7 +131,7 @@ public class Scene
         return go;
     }
 
-    /// <summary>Adds a component with the ones that always sit beside it (a button's image, scene.txt's "with").</summary>
+    /// <summary>Adds a component with the ones that always sit beside it (a button's image, the scene files' "with").</summary>
     Component Add(GameObject go, Type type)
     {
         Component c = go.AddComponent(type);
@@ -214,7 +214,7 @@ public class Scene
         return c;
     }
 
-    /// <summary>A value from a rule of scene.txt, for a field of the given type.</summary>
+    /// <summary>A value from a rule of the scene files, for a field of the given type.</summary>
     object Make(string rule, Type type, GameObject owner, string name, string path)
     {
         string[] words = rule.Split(' ', StringSplitOptions.RemoveEmptyEntries);
