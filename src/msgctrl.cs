@@ -18,7 +18,7 @@ public class msgctrl : MonoBehaviour {
 	private int Price;
 	private int packplace;
 	private Pack pendingPack;
-	private int chooscount;
+	private int chooseCount;
 	public bool isEn;
 	public GameObject TrayAgainError;
 	public string TrayFuction;
@@ -50,15 +50,15 @@ public class msgctrl : MonoBehaviour {
 		UpdateBtn.SetActive(false);
 
 		if (p.PackType==Pack.PType.common)
-			chooscount=3;
+			chooseCount=3;
 		else if (p.PackType==Pack.PType.Pro)
-			chooscount=4;
+			chooseCount=4;
 		else if (p.PackType==Pack.PType.UltraPro)
-			chooscount=5;
+			chooseCount=5;
 		else if (p.PackType==Pack.PType.Legend)
-			chooscount=7;
+			chooseCount=7;
 		else if (p.PackType==Pack.PType.UltraLegend)
-			chooscount=5;
+			chooseCount=5;
 
 		MyType=MsgBoxType.finishpack;
 		packplace=place;
@@ -232,7 +232,7 @@ public class msgctrl : MonoBehaviour {
 		}
 		else if (MyType == MsgBoxType.finishpack)
 		{
-			if (LocalDataCtrl.ins.Profile.MyCards.Count + chooscount < EncryptDecrypt.ins.CardCountLimit)
+			if (LocalDataCtrl.ins.Profile.MyCards.Count + chooseCount < EncryptDecrypt.ins.CardCountLimit)
 			{
 
 				if (LocalDataCtrl.ins.Profile.gem.GetInt() >= Price)
