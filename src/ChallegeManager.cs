@@ -143,28 +143,28 @@ public class ChallegeManager : MonoBehaviour
             AllReward.Add(re);
 
              re = new RewardElement();
-            re.TypeId = 0;  //Energy
+            re.TypeId = 0;  //Gem
             reward = 10 + Mylvl * 1;
             re.Count = Mathf.Clamp(reward, 10, 20);
             re.CardId = "";
             AllReward.Add(re);
 
             re = new RewardElement();
-            re.TypeId = 2; //Exp
+            re.TypeId = 2; //Energy
             reward = 100 + Mylvl * 5;
             re.Count = Mathf.Clamp(reward, 100, 300);
             re.CardId = "";
             AllReward.Add(re);
 
             re = new RewardElement();
-            re.TypeId = 2; //Exp
+            re.TypeId = 2; //Energy
             reward = 150 + Mylvl * 5;
             re.Count = Mathf.Clamp(reward, 100, 350);
             re.CardId = "";
             AllReward.Add(re);
 
             re = new RewardElement();
-            re.TypeId = 0; //Energy
+            re.TypeId = 0; //Gem
             reward = 25 + Mylvl * 5;
             re.Count = Mathf.Clamp(reward, 25, 40);
             re.CardId = "";
@@ -216,21 +216,21 @@ public class ChallegeManager : MonoBehaviour
             AllReward.Add(re);
 
             re = new RewardElement();
-            re.TypeId = 2; //Exp
+            re.TypeId = 2; //Energy
             reward = 150 + Mylvl * 10;
             re.Count = Mathf.Clamp(reward, 150, 300);
             re.CardId = "";
             AllReward.Add(re);
 
             re = new RewardElement();
-            re.TypeId = 2; //Exp
+            re.TypeId = 2; //Energy
             reward = 200 + Mylvl * 10;
             re.Count = Mathf.Clamp(reward, 200, 400);
             re.CardId = "";
             AllReward.Add(re);
 
             re = new RewardElement();
-            re.TypeId = 2; //Exp
+            re.TypeId = 2; //Energy
             reward = 250 + Mylvl * 10;
             re.Count = Mathf.Clamp(reward, 250, 500);
             re.CardId = "";
@@ -270,7 +270,7 @@ public class ChallegeManager : MonoBehaviour
 
 
             re = new RewardElement();
-            re.TypeId = 0;  //Energy
+            re.TypeId = 0;  //Gem
             reward = 15 + Mylvl * 5;
             re.Count = Mathf.Clamp(reward, 15, 25);
             re.CardId = "";
@@ -284,21 +284,21 @@ public class ChallegeManager : MonoBehaviour
             AllReward.Add(re);
 
             re = new RewardElement();
-            re.TypeId = 2; //Exp
+            re.TypeId = 2; //Energy
             reward = 250 + Mylvl * 10;
             re.Count = Mathf.Clamp(reward, 250, 350);
             re.CardId = "";
             AllReward.Add(re);
 
             re = new RewardElement();
-            re.TypeId = 2; //Exp
+            re.TypeId = 2; //Energy
             reward = 250 + Mylvl * 10;
             re.Count = Mathf.Clamp(reward, 250, 500);
             re.CardId = "";
             AllReward.Add(re);
 
             re = new RewardElement();
-            re.TypeId = 0; //Energy
+            re.TypeId = 0; //Gem
             reward = 30 + Mylvl * 1;
             re.Count = Mathf.Clamp(reward, 30, 45);
             re.CardId = "";
